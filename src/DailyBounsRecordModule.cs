@@ -1,0 +1,23 @@
+using UnityEngine;
+using strange.extensions.command.impl;
+using Game;
+
+public class DailyBounsRecordModule : TallenorModuleBase
+{
+
+		/// <summary>
+		/// Pause also records, since a suspended mobile app may never receive a quit call.
+		/// </summary>
+		private void OnApplicationPause(bool paused)
+		{
+				if (paused)
+				{
+						DailyBounsData.Instance.RecordLeveTime();
+				}
+		}
+
+		private void OnApplicationQuit()
+		{
+				DailyBounsData.Instance.RecordLeveTime();
+		}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class ImageExtensions
+{
+    /// <summary>
+    /// Changes only alpha; RGB stays as is.
+    /// </summary>
+    public static void SetAlpha( this Image _this , float alpha )
+    {
+        Color tNowColor = _this.color;
+        tNowColor.a = alpha;
+        _this.color = tNowColor;
+    }   
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using strange.extensions.command.impl;
+using Game;
+using ZenmeNia;
+
+
+//----------------------------------
+public class RequestLocalNotificaitonWithOtherCommand : RequestGeneralLocalNotificationCommand {
+}
