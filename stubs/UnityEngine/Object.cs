@@ -94,7 +94,9 @@ namespace UnityEngine
 
 		internal static void CopyFields(object from, object to, Dictionary<object, object> map)
 		{
-			for (Type t = from.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+			var b = from as Behaviour;
+			if (b != null) ((Behaviour)to).enabled = b.enabled;
+			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
@@ -215,6 +217,16 @@ namespace UnityEngine
 			t.Attach(this);
 			t.CopyFrom(old);
 			components[0] = t;
+			Transform parent = old.parent;
+			if (parent != null)
+			{
+				int index = old.GetSiblingIndex();
+				old.AttachParent(null);
+				GameObject.roots.Remove(this);
+				t.AttachParent(parent);
+				t.SetSiblingIndex(index);
+			}
+			foreach (Transform child in old.children.ToList()) child.AttachParent(t);
 		}
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }

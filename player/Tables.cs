@@ -1,0 +1,160 @@
+// The player's tables: the objects, project components (by type name) and field values that each scene file and prefab holds.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Player
+{
+	public static class Tables
+	{
+		// Scene name → its objects. Obj: a root (or a path under one); Ui: under the "Canvas" root (SceneFile.MakeCanvas).
+		public static readonly Dictionary<string, Action<Build>> Scenes = new Dictionary<string, Action<Build>>
+		{
+			["Test"] = s => s.MainCamera().Ui("TestPopup", "ZenmeNia.TallenorUINormalButton").Obj("GameTestSceneManage", "Game.GameTestSceneManage"),
+		};
+
+		// Prefab path (or its file name) → what the blank prefab carries: Add/Set on the prefab itself, Obj/Ui for its children.
+		public static readonly Dictionary<string, Action<Build>> Prefabs = new Dictionary<string, Action<Build>>
+		{
+			["Panel_TestPop"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "TestPop").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
+			["Panel_Invitation"] = p => p.Add("InvitationPopup").Set("m_PopupKey", "Invitation").Ui("EnterInvitation", "ZenmeNia.TallenorUINormalButton"),
+			["GameLoading"] = p => p.Add("GameLoadingAnim").Set("m_LogoTargetY", 0),
+		};
+
+		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.
+		public static bool BuildScene(string name)
+		{
+			Action<Build> make;
+			if (!Scenes.TryGetValue(name, out make)) return false;
+			var b = new Build(null);
+			make(b);
+			SceneFile.Fill(b.roots.ToArray());
+			foreach (GameObject r in b.roots)
+			{
+				if (!b.off.Contains(r)) r.SetActive(true);
+			}
+			return true;
+		}
+
+		// Resources.PrefabMade.
+		public static void PrefabMade(string path, GameObject go)
+		{
+			Action<Build> make;
+			if (Prefabs.TryGetValue(path, out make) || Prefabs.TryGetValue(Path.GetFileName(path), out make)) make(new Build(go));
+			SceneFile.Fill(go);
+		}
+	}
+
+	// Makes a scene's or a prefab's objects; each call acts on the last object made (at first the prefab itself).
+	public class Build
+	{
+		readonly GameObject prefab;
+		internal readonly List<GameObject> roots = new List<GameObject>();
+		internal readonly List<GameObject> off = new List<GameObject>();
+		GameObject current;
+
+		public Build(GameObject prefab) { this.prefab = current = prefab; }
+
+		// An object at path (missing parents made blank) carrying the named components (project or engine types).
+		public Build Obj(string path, params string[] types) { return Make(path, false, types); }
+		// The same with a RectTransform, under the scene's "Canvas" root or in the prefab.
+		public Build Ui(string path, params string[] types) { return Make(path, true, types); }
+
+		public Build MainCamera(float x = 0f, float y = 1f, float z = -10f)
+		{
+			Obj("Main Camera", "UnityEngine.Camera").At(x, y, z);
+			current.tag = "MainCamera";
+			return this;
+		}
+
+		public Build At(float x, float y, float z = 0f) { current.transform.localPosition = new Vector3(x, y, z); return this; }
+		public Build Off() { if (roots.Contains(current)) off.Add(current); else current.SetActive(false); return this; }
+
+		public Build Add(params string[] types)
+		{
+			foreach (string name in types)
+			{
+				Type t = Runner.FindType(name);
+				if (t != null && !current.GetComponents<Component>().Any(c => c.GetType() == t)) current.AddComponent(t);
+			}
+			return this;
+		}
+
+		// Sets a field (or property) of the current object's components; strings name objects of this build or assets, lists convert.
+		public Build Set(string member, object value)
+		{
+			foreach (Component c in current.GetComponents<Component>().Reverse())
+			{
+				for (Type t = c.GetType(); t != null; t = t.BaseType)
+				{
+					const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+					FieldInfo f = t.GetField(member, all);
+					PropertyInfo p = f == null ? t.GetProperty(member, all) : null;
+					if (f != null) { f.SetValue(c, Convert(value, f.FieldType)); return this; }
+					if (p != null && p.CanWrite) { p.SetValue(c, Convert(value, p.PropertyType)); return this; }
+				}
+			}
+			Debug.LogWarning("player: no field " + member + " on " + current.name);
+			return this;
+		}
+
+		Build Make(string path, bool ui, string[] types)
+		{
+			if (ui && prefab != null && !(prefab.transform is RectTransform) && prefab.transform.childCount == 0) prefab.AddComponent<RectTransform>();
+			Transform parent = prefab != null ? prefab.transform : (ui ? Root("Canvas", true) : null);
+			string[] parts = path.Split('/');
+			for (int i = 0; i < parts.Length - 1; i++) parent = parent == null ? Root(parts[i], false) : parent.Find(parts[i]);
+			GameObject go = SceneFile.NewObject(parts[parts.Length - 1], parent, ui);
+			if (parent == null) { go.SetActive(false); roots.Add(go); }
+			current = go;
+			return Add(types);
+		}
+
+		Transform Root(string name, bool canvas)
+		{
+			GameObject r = roots.FirstOrDefault(x => x.name == name);
+			if (r != null) return r.transform;
+			r = canvas ? SceneFile.MakeCanvas(name).gameObject : SceneFile.NewObject(name, null, false);
+			r.SetActive(false);
+			roots.Add(r);
+			return r.transform;
+		}
+
+		object Convert(object v, Type type)
+		{
+			if (v == null || type.IsInstanceOfType(v)) return v;
+			if (type.IsEnum) return Enum.Parse(type, v.ToString());
+			if (typeof(Object).IsAssignableFrom(type) && v is string) return Ref((string)v, type);
+			List<object> items = v is IEnumerable && !(v is string) ? ((IEnumerable)v).Cast<object>().ToList() : null;
+			if (items != null && type.IsArray)
+			{
+				Array a = Array.CreateInstance(type.GetElementType(), items.Count);
+				for (int i = 0; i < items.Count; i++) a.SetValue(Convert(items[i], type.GetElementType()), i);
+				return a;
+			}
+			if (items != null && type.IsGenericType && typeof(IList).IsAssignableFrom(type))
+			{
+				var list = (IList)Activator.CreateInstance(type);
+				foreach (object o in items) list.Add(Convert(o, type.GetGenericArguments()[0]));
+				return list;
+			}
+			return System.Convert.ChangeType(v, type, CultureInfo.InvariantCulture);
+		}
+
+		// An object of this build by path (its GameObject or component), else an asset by Resources.
+		Object Ref(string path, Type type)
+		{
+			if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type)) return Resources.Load(path, type);
+			string[] parts = path.Split(new[] { '/' }, 2);
+			Transform t = prefab != null ? prefab.transform.Find(path) : Root(parts[0], parts[0] == "Canvas");
+			if (prefab == null && parts.Length > 1) t = t.Find(parts[1]);
+			return type == typeof(GameObject) ? (Object)t.gameObject : t.GetComponent(type);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// Analytics events; each one goes to the log.
+	/// </summary>
+	public static class CCFlurry
+	{
+		public static void LogEvent(string eventName)
+		{
+			Debug.Log("Flurry: " + eventName);
+		}
+
+		public static void LogEvent(string eventName, Dictionary<string, object> parameters)
+		{
+			Debug.Log("Flurry: " + eventName + " {" + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value).ToArray()) + "}");
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using System.Collections;
+using Game;
+using TabTale;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// The app's root: it lives through every scene, builds the app context, the UI camera and canvas,
+	/// changes scenes behind the loading transition, opens popups and passes the back key on.
+	/// </summary>
+	public class TallenorMainController : MonoBehaviour
+	{
+		private const string LoadingPrefab = "GameLoading";
+
+		private TallenorRoot m_Context;
+
+		public static TallenorMainController Instance { get; private set; }
+
+		public static Camera UICamera { get; private set; }
+
+		public static Canvas Canvas_UI { get; private set; }
+
+		/// <summary>
+		/// Off while a transition or an animation must not be interrupted: buttons then ignore touches.
+		/// </summary>
+		public bool TouchEnable { get; set; }
+
+		private void Awake()
+		{
+			Instance = this;
+			TouchEnable = true;
+			DontDestroyOnLoad(gameObject);
+			TallenorAudio.Init(new GameAudioData());
+
+			GameObject cameraObj = new GameObject("UICamera");
+			cameraObj.transform.SetParent(transform, false);
+			cameraObj.transform.localPosition = new Vector3(0, 0, -10);
+			UICamera = cameraObj.AddComponent<Camera>();
+			UICamera.orthographic = true;
+			UICamera.orthographicSize = Screen.height / 2f;
+
+			GameObject canvasObj = new GameObject("Canvas_UI", typeof(RectTransform));
+			canvasObj.transform.SetParent(transform, false);
+			Canvas_UI = canvasObj.AddComponent<Canvas>();
+			Canvas_UI.worldCamera = UICamera;
+
+			m_Context = new TallenorRoot(this);
+		}
+
+		private void Start()
+		{
+			StartCoroutine(Transition(null));
+		}
+
+		private void Update()
+		{
+			if (!Input.GetKeyDown(KeyCode.Escape) || !TouchEnable)
+			{
+				return;
+			}
+			TallenorGenericPopupBase popup = TallenorGenericPopupBase.Top;
+			if (popup != null)
+			{
+				popup.HandleBackKey();
+			}
+			else if (TallenorGenericSceneBase.Current != null)
+			{
+				TallenorGenericSceneBase.Current.HandleBackKey();
+			}
+		}
+
+		public static void EnterScene(TallenorSceneID sceneID)
+		{
+			Instance.StartCoroutine(Instance.Transition(sceneID.ToString()));
+		}
+
+		public static IModalHandle ShowPopup(string popupName, IModalMaskType maskType)
+		{
+			return TallenorRoot.GetInstance<IModalityManager>().Add(new AppModalHandle(popupName, maskType), false, false);
+		}
+
+		/// <summary>
+		/// Covers the screen, loads the scene (none at the start, when the first scene is already
+		/// there), and uncovers it; touch is off meanwhile.
+		/// </summary>
+		private IEnumerator Transition(string sceneName)
+		{
+			TouchEnable = false;
+			GameObject loading = TallenorLoad.Instantiate(LoadingPrefab, Canvas_UI.transform, TallenorLoad.TransStayOption.Non);
+			TallenorSceneTransitionBase transition = loading.GetComponent<TallenorSceneTransitionBase>();
+			yield return StartCoroutine(transition.TransitionInAsync());
+			if (sceneName != null)
+			{
+				AsyncOperation load = SceneManager.LoadSceneAsync(sceneName);
+				while (!load.isDone)
+				{
+					yield return null;
+				}
+			}
+			yield return StartCoroutine(transition.TransitionOutAsync());
+			Destroy(loading);
+			TouchEnable = true;
+		}
+	}
+}

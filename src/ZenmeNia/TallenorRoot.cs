@@ -1,0 +1,31 @@
+using strange.extensions.context.impl;
+using TabTale;
+using UnityEngine;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// The app context: it binds the app-wide models, signals and services, and gives them to code
+	/// that is not injected.
+	/// </summary>
+	public class TallenorRoot : MVCSContext
+	{
+		public TallenorRoot(TallenorMainController view) : base(view)
+		{
+		}
+
+		public static T GetInstance<T>()
+		{
+			return ((Context)firstContext).injectionBinder.GetInstance<T>();
+		}
+
+		protected override void mapBindings()
+		{
+			base.mapBindings();
+			injectionBinder.Bind<TallenorMainController>().ToValue(contextView.GetComponent<TallenorMainController>());
+			injectionBinder.Bind<IModalityManager>().ToValue(new ModalityManager(TallenorMainController.Canvas_UI.transform));
+			injectionBinder.Bind<TallenorUIButtonClickSignal>().ToSingleton();
+			injectionBinder.Bind<TallenorPopupClosedSignal>().ToSingleton();
+		}
+	}
+}
