@@ -1,3 +1,4 @@
+using Game;
 using strange.extensions.context.impl;
 using TabTale;
 using UnityEngine;
@@ -26,6 +27,10 @@ namespace ZenmeNia
 			injectionBinder.Bind<IModalityManager>().ToValue(new ModalityManager(TallenorMainController.Canvas_UI.transform));
 			injectionBinder.Bind<TallenorUIButtonClickSignal>().ToSingleton();
 			injectionBinder.Bind<TallenorPopupClosedSignal>().ToSingleton();
+			injectionBinder.Bind<GameRecordStateModel>().ToSingleton();
+			injectionBinder.Bind<TallenorGlobalRecordModel>().ToSingleton();
+			injectionBinder.Bind<CharacterProfileData>().ToSingleton();
+			injectionBinder.Bind<GameGlobalData>().ToSingleton();
 		}
 	}
 }
