@@ -17,7 +17,25 @@ namespace Player
 		public static readonly Dictionary<string, Action<Build>> Scenes = new Dictionary<string, Action<Build>>
 		{
 			["Test"] = s => s.MainCamera().Ui("TestPopup", "ZenmeNia.TallenorUINormalButton").Obj("GameTestSceneManage", "Game.GameTestSceneManage"),
+			["DressupPopShop"] = s => Dressup(s, "DressupPopShop"),
+			["DressupClubCraze"] = s => Dressup(s, "DressupClubCraze"),
+			["DressupEclaires"] = s => Dressup(s, "DressupEclaires"),
+			["DressupRMoney"] = s => Dressup(s, "DressupRMoney"),
+			["DressupSunSports"] = s => Dressup(s, "DressupSunSports"),
 		};
+
+		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
+
+		// A dress-up scene: the line-up, the item panel off to the right and the buttons.
+		static void Dressup(Build s, string id)
+		{
+			s.MainCamera().Ui("RightPanel").At(463, 0).Ui("RightPanel/Categories").At(-300, 300).Ui("RightPanel/Items").At(0, 150)
+				.Ui("Back", Image, Button).At(-72, 300).Set("m_ButtonID", "Common_Back").Ui("Home", Image, Button).At(-440, 300).Set("m_ButtonID", "Common_Return")
+				.Ui("Random", Image, Button).At(-440, -300).Set("m_ButtonID", "Dress_Romdom").Ui("right", Image, Button).At(440, -300)
+				.Obj("GameDressupSceneManage", "Game.GameDressupSceneManage", "ZenmeNia.TallenorDressupUIControl").Set("m_SceneID", id)
+				.Set("m_RightScorllBg", "Canvas/RightPanel").Set("backButton", "Canvas/Back").Set("homeButton", "Canvas/Home").Set("canvas", "Canvas")
+				.Set("m_CategoryParent", "Canvas/RightPanel/Categories").Set("m_ItemParent", "Canvas/RightPanel/Items");
+		}
 
 		// Prefab path (or its file name) → what the blank prefab carries: Add/Set on the prefab itself, Obj/Ui for its children.
 		public static readonly Dictionary<string, Action<Build>> Prefabs = new Dictionary<string, Action<Build>>
@@ -25,6 +43,8 @@ namespace Player
 			["Panel_TestPop"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "TestPop").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
 			["Panel_Invitation"] = p => p.Add("InvitationPopup").Set("m_PopupKey", "Invitation").Ui("EnterInvitation", "ZenmeNia.TallenorUINormalButton"),
 			["GameLoading"] = p => p.Add("GameLoadingAnim").Set("m_LogoTargetY", 0),
+			["prefabs/dressup_category"] = p => p.Add(Image),
+			["prefabs/dressup_item"] = p => p.Add(Image),
 		};
 
 		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.

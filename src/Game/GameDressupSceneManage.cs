@@ -4,7 +4,6 @@ using Game;
 using UnityEngine.UI;
 using System.Collections;
 using UnityEngine;
-using TabTale.Zenmenia;
 
 namespace Game
 {

@@ -31,6 +31,17 @@ namespace ZenmeNia
 			injectionBinder.Bind<TallenorGlobalRecordModel>().ToSingleton();
 			injectionBinder.Bind<CharacterProfileData>().ToSingleton();
 			injectionBinder.Bind<GameGlobalData>().ToSingleton();
+			injectionBinder.Bind<TallenorAssetControl>().ToSingleton();
+			injectionBinder.Bind<TallenorRoleControl>().ToSingleton();
+			injectionBinder.Bind<TallenorDressupData>().ToSingleton();
+			injectionBinder.Bind<TapGestureSignal>().ToSingleton();
+			injectionBinder.Bind<DragGestureSignal>().ToSingleton();
+			injectionBinder.Bind<PinchGestureSignal>().ToSingleton();
+			injectionBinder.Bind<DownEventSignal>().ToSingleton();
+			injectionBinder.Bind<CameraFinishSignal>().ToSingleton();
+			injectionBinder.Bind<NeedCameraSignal>().ToSingleton();
+			injectionBinder.Bind<TallenorDressupCategoryBtnClickSignal>().ToSingleton();
+			injectionBinder.Bind<TallenorDressupItemBtnClickSignal>().ToSingleton();
 		}
 	}
 }

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// One clip a character can play: the animator state, the clip's resource (empty when the
+/// controller has it already) and whether it loops.
+/// </summary>
+public class CCAnimationData
+{
+	public string m_StateName;
+	public string m_ClipName;
+	public WrapMode m_WrapMode;
+
+	public CCAnimationData(string stateName, string clipName, WrapMode wrapMode = WrapMode.Once)
+	{
+		m_StateName = stateName;
+		m_ClipName = clipName;
+		m_WrapMode = wrapMode;
+	}
+}

@@ -1,0 +1,188 @@
+using System;
+using TabTale;
+using UnityEngine;
+using ZenmeNia;
+
+namespace Game
+{
+	/// <summary>
+	/// The scene of the three main roles: they stand in a line-up; a tap on one moves the camera to
+	/// her (CameraFinishSignal), and NeedCameraSignal brings the camera back. Back leaves for
+	/// BackSceneID, the map unless set. Leaving the scene ends it: PlayEnd, then Clear.
+	/// </summary>
+	public class GameGenericSceneBase : TallenorGenericSceneBase
+	{
+		private const float CameraMoveTime = 0.8f;
+
+		[SerializeField]
+		protected TallenorSceneID m_SceneID;
+
+		protected TallenorRoleEntity[] m_Roles;
+		protected TallenorRoleEntity m_CurRole;
+		protected GenericSceneStatus m_CurSceneStatus = GenericSceneStatus.SelectCharacter;
+		private TallenorSceneID m_BackSceneID = TallenorSceneID.Map;
+		private Vector3 m_LineUpCameraPos;
+		private Quaternion m_LineUpCameraRot;
+		private bool m_CameraMoving;
+
+		[Inject]
+		public TallenorRoleControl roleControl { get; set; }
+
+		[Inject]
+		public GameGlobalData gameGlobalData { get; set; }
+
+		[Inject]
+		public TallenorGlobalRecordModel GlobalRecordModel { get; set; }
+
+		[Inject]
+		public TapGestureSignal selectTapSignal { get; set; }
+
+		[Inject]
+		public CameraFinishSignal cameraFinishSignal { get; set; }
+
+		[Inject]
+		public NeedCameraSignal cameraBackSignal { get; set; }
+
+		public GameGlobalData GlobalData
+		{
+			get { return gameGlobalData; }
+		}
+
+		public TallenorRoleEntity[] Roles
+		{
+			get { return m_Roles; }
+		}
+
+		public TallenorSceneID BackSceneID
+		{
+			set { m_BackSceneID = value; }
+		}
+
+		protected override void Start()
+		{
+			base.Start();
+			gameGlobalData.CurSceneID = m_SceneID;
+			initScene();
+			initCharacter();
+		}
+
+		protected override void AddListeners()
+		{
+			base.AddListeners();
+			selectTapSignal.AddListener(OnSelectTap);
+			cameraBackSignal.AddListener(OnCameraBack);
+		}
+
+		protected override void RemoveListeners()
+		{
+			selectTapSignal.RemoveListener(OnSelectTap);
+			cameraBackSignal.RemoveListener(OnCameraBack);
+			base.RemoveListeners();
+		}
+
+		protected override void OnUnRegister()
+		{
+			PlayEnd();
+			Clear();
+			base.OnUnRegister();
+		}
+
+		protected virtual void initScene()
+		{
+		}
+
+		/// <summary>
+		/// Gets the three main roles, hidden; the scene shows and places them.
+		/// </summary>
+		protected virtual void initCharacter()
+		{
+			m_Roles = new TallenorRoleEntity[gameGlobalData.MainRoleNames.Count];
+			for (int i = 0; i < m_Roles.Length; i++)
+			{
+				Pair<GameRoleID, string> role = gameGlobalData.MainRoleNames[i];
+				m_Roles[i] = roleControl.GetOrCreateMainRole(gameGlobalData.GetRoleConfigID(role.First), role.Second);
+				m_Roles[i].gameObject.SetActive(false);
+			}
+		}
+
+		/// <summary>
+		/// Hides the main roles again, for the next scene.
+		/// </summary>
+		protected virtual void cleanCharacter()
+		{
+			if (m_Roles == null)
+			{
+				return;
+			}
+			foreach (TallenorRoleEntity role in m_Roles)
+			{
+				if (role != null)
+				{
+					LeanTween.cancel(role.gameObject);
+					role.gameObject.SetActive(false);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The scene's own end, before it is cleared.
+		/// </summary>
+		protected virtual void PlayEnd()
+		{
+		}
+
+		public virtual void Clear()
+		{
+			cleanCharacter();
+		}
+
+		protected override void OnBackButtonClick()
+		{
+			TallenorMainController.EnterScene(m_BackSceneID);
+		}
+
+		private void OnSelectTap(TapGesture gesture)
+		{
+			RaycastHit hit;
+			if (m_CurSceneStatus != GenericSceneStatus.SelectCharacter || m_CameraMoving || m_Roles == null
+				|| !TallenorMainController.Instance.TouchEnable || !Physics.Raycast(Camera.main.ScreenPointToRay(gesture.Position), out hit))
+			{
+				return;
+			}
+			TallenorRoleEntity role = hit.collider.GetComponent<TallenorRoleEntity>();
+			if (role != null && Array.IndexOf(m_Roles, role) >= 0)
+			{
+				MoveCameraToRole(role);
+			}
+		}
+
+		/// <summary>
+		/// The camera slides across until the role is in the middle of the view.
+		/// </summary>
+		private void MoveCameraToRole(TallenorRoleEntity role)
+		{
+			Transform cam = Camera.main.transform;
+			m_LineUpCameraPos = cam.position;
+			m_LineUpCameraRot = cam.rotation;
+			m_CameraMoving = true;
+			TallenorMainController.Instance.TouchEnable = false;
+			Vector3 target = new Vector3(role.transform.position.x, cam.position.y, cam.position.z);
+			LeanTween.move(cam.gameObject, target, CameraMoveTime).setEase(LeanTweenType.easeInOutQuad).setOnComplete(() =>
+			{
+				m_CameraMoving = false;
+				cameraFinishSignal.Dispatch(role);
+			});
+		}
+
+		private void OnCameraBack()
+		{
+			Transform cam = Camera.main.transform;
+			LeanTween.cancel(cam.gameObject);
+			cam.rotation = m_LineUpCameraRot;
+			LeanTween.move(cam.gameObject, m_LineUpCameraPos, CameraMoveTime).setEase(LeanTweenType.easeInOutQuad).setOnComplete(() =>
+			{
+				TallenorMainController.Instance.TouchEnable = true;
+			});
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace ZenmeNia
+{
+	public class TallenorDressupCategoryBtnClickSignal : Signal<TallenorDressupCategoryButton>
+	{
+	}
+}

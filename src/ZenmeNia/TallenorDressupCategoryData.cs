@@ -1,0 +1,7 @@
+namespace ZenmeNia
+{
+	public class TallenorDressupCategoryData
+	{
+		public string CategoryID;
+	}
+}

@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace ZenmeNia
+{
+	public class TallenorDressupItemBtnClickSignal : Signal<TallenorDressupItemButton>
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace ZenmeNia
+{
+	public enum TallenorRoleBoneID
+	{
+		Head,
+	}
+}

@@ -1,0 +1,8 @@
+namespace ZenmeNia
+{
+	public enum TallenorRoleRendererID
+	{
+		Head,
+		Eyelash,
+	}
+}
