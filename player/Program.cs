@@ -66,6 +66,7 @@ namespace Player
 		public static void Start(string scene, string dataDir = null)
 		{
 			EngineLoop.Reset();
+			NewProcess();
 			DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(DataDir);
 			Application.persistentDataPath = DataDir;
@@ -80,6 +81,20 @@ namespace Player
 			SceneFile.Fill(main);
 			main.SetActive(true);
 			Load(scene);
+		}
+
+		// As in a new process, the game's singletons (static fields of their own class) are not made yet.
+		static void NewProcess()
+		{
+			FindType("ZenmeNia.TallenorMainController");
+			if (game == null) return;
+			foreach (Type t in game.GetTypes().Where(x => !x.ContainsGenericParameters))
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
+				}
+			}
 		}
 
 		// The load happens at the end of the first frame; the second runs the new scene's Start and Update.

@@ -25,6 +25,8 @@ namespace Player
 			["Panel_TestPop"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "TestPop").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
 			["Panel_Invitation"] = p => p.Add("InvitationPopup").Set("m_PopupKey", "Invitation").Ui("EnterInvitation", "ZenmeNia.TallenorUINormalButton"),
 			["GameLoading"] = p => p.Add("GameLoadingAnim").Set("m_LogoTargetY", 0),
+			["NeedBuyGoldPopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "NeedBuyGold").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
+			["MiniStorePopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "MiniStore").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
 		};
 
 		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.

@@ -14,6 +14,8 @@ namespace ZenmeNia
 	{
 		private const string LoadingPrefab = "GameLoading";
 
+		private const string MiniStorePrefab = "MiniStorePopup";
+
 		private TallenorRoot m_Context;
 
 		public static TallenorMainController Instance { get; private set; }
@@ -21,6 +23,11 @@ namespace ZenmeNia
 		public static Camera UICamera { get; private set; }
 
 		public static Canvas Canvas_UI { get; private set; }
+
+		public static TallenorAdsControl AdsControl
+		{
+			get { return TallenorRoot.GetInstance<TallenorAdsControl>(); }
+		}
 
 		/// <summary>
 		/// Off while a transition or an animation must not be interrupted: buttons then ignore touches.
@@ -79,6 +86,15 @@ namespace ZenmeNia
 		public static IModalHandle ShowPopup(string popupName, IModalMaskType maskType)
 		{
 			return TallenorRoot.GetInstance<IModalityManager>().Add(new AppModalHandle(popupName, maskType), false, false);
+		}
+
+		/// <summary>
+		/// Opens the mini store, which offers the given product.
+		/// </summary>
+		public static void ShowMiniStorePopup(TallenorStoreID storeID, TallenorMiniStoreOpenType openType)
+		{
+			Debug.Log("MiniStore: " + storeID + " (" + openType + ")");
+			ShowPopup(MiniStorePrefab, IModalMaskType.Masked);
 		}
 
 		/// <summary>

@@ -31,6 +31,27 @@ namespace ZenmeNia
 			injectionBinder.Bind<TallenorGlobalRecordModel>().ToSingleton();
 			injectionBinder.Bind<CharacterProfileData>().ToSingleton();
 			injectionBinder.Bind<GameGlobalData>().ToSingleton();
+			injectionBinder.Bind<IBillingService>().To<BillingService>().ToSingleton();
+			injectionBinder.Bind<IRewardedAds>().To<AdsService>().ToSingleton();
+			injectionBinder.Bind<IInterstitialAds>().To<AdsService>().ToSingleton();
+			injectionBinder.Bind<RequestRewardedAdsSignal>().ToSingleton();
+			injectionBinder.Bind<RewardedAdResultSignal>().ToSingleton();
+			injectionBinder.Bind<UpdateRvStatusSignal>().ToSingleton();
+			commandBinder.Bind<RequestRewardedAdsSignal>().To<ShowRewardedAdsCommand>();
+			injectionBinder.Bind<TallenorAdsControl>().ToSingleton();
+			injectionBinder.Bind<TallenorStoreUpdateStateSignal>().ToSingleton();
+			injectionBinder.Bind<TallenorDressStateModel>().ToSingleton();
+			injectionBinder.Bind<NailStateModel>().ToSingleton();
+			injectionBinder.Bind<GoldBuySignal>().ToSingleton();
+			injectionBinder.Bind<ReleaseGoldLockSignal>().ToSingleton();
+			commandBinder.Bind<GoldBuySignal>().To<GoldBuyCommand>();
+			injectionBinder.Bind<GameCenterRecordModel>().ToSingleton();
+			injectionBinder.Bind<ISocialService>().To<SocialService>().ToSingleton();
+			injectionBinder.Bind<NetworkCheck>().ToSingleton();
+			injectionBinder.Bind<LeaderboardConfigModel>().ToSingleton();
+			injectionBinder.Bind<AchievementsConfigModel>().ToSingleton();
+			injectionBinder.Bind<RequestShowLeaderboardSignal>().ToSingleton();
+			injectionBinder.Bind<RequestShowAchievementsSignal>().ToSingleton();
 		}
 	}
 }
