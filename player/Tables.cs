@@ -45,6 +45,8 @@ namespace Player
 			["GameLoading"] = p => p.Add("GameLoadingAnim").Set("m_LogoTargetY", 0),
 			["prefabs/dressup_category"] = p => p.Add(Image),
 			["prefabs/dressup_item"] = p => p.Add(Image),
+			["NeedBuyGoldPopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "NeedBuyGold").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
+			["MiniStorePopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "MiniStore").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
 		};
 
 		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.
