@@ -273,7 +273,7 @@ namespace Player
 			foreach (Transform child in t) Dump(sb, child, depth + 1);
 		}
 
-		// What a screenshot would show of a component. (Animator and Animation states go here once their stand-ins exist.)
+		// What a screenshot would show of a component.
 		static string Show(Component c)
 		{
 			string s = c.GetType().Name;
@@ -296,6 +296,10 @@ namespace Player
 			if (ps != null && ps.isPlaying) s += " playing";
 			var cam = c as Camera;
 			if (cam != null && cam.orthographic) s += " ortho";
+			var animator = c as Animator;
+			if (animator != null) s += " controller=" + Name(animator.runtimeAnimatorController) + " state=" + (animator.CurrentState ?? "none");
+			var animation = c as Animation;
+			if (animation != null && animation.CurrentClip != null) s += " clip=" + animation.CurrentClip + (animation.isPlaying ? " playing" : "");
 			return s;
 		}
 

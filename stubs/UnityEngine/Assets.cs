@@ -97,6 +97,45 @@ namespace UnityEngine
 
 		// A blank render reads back blank pixels.
 		public void ReadPixels(Rect source, int destX, int destY) { for (int j = 0; j < (int)source.height; j++) for (int i = 0; i < (int)source.width; i++) SetPixel(destX + i, destY + j, Color.clear); }
+
+		// A real PNG of the pixels (RGBA, top row first).
+		public byte[] EncodeToPNG()
+		{
+			var raw = new MemoryStream();
+			for (int y = height - 1; y >= 0; y--)
+			{
+				raw.WriteByte(0);
+				for (int x = 0; x < width; x++) { Color32 c = pixels[y * width + x]; raw.Write(new[] { c.r, c.g, c.b, c.a }, 0, 4); }
+			}
+			var packed = new MemoryStream();
+			using (var z = new System.IO.Compression.ZLibStream(packed, System.IO.Compression.CompressionLevel.Optimal, true)) raw.WriteTo(z);
+			var png = new MemoryStream();
+			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+			Chunk(png, "IHDR", BigEndian(width).Concat(BigEndian(height)).Concat(new byte[] { 8, 6, 0, 0, 0 }).ToArray());
+			Chunk(png, "IDAT", packed.ToArray());
+			Chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+
+		static byte[] BigEndian(int v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
+
+		static void Chunk(Stream s, string type, byte[] data)
+		{
+			byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+			uint crc = 0xFFFFFFFF;
+			foreach (byte b in body) { crc ^= b; for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320 & (0u - (crc & 1))); }
+			s.Write(BigEndian(data.Length), 0, 4);
+			s.Write(body, 0, body.Length);
+			s.Write(BigEndian((int)~crc), 0, 4);
+		}
+	}
+
+	// Nothing is drawn into it.
+	public class RenderTexture : Texture
+	{
+		public static RenderTexture active { get; set; }
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+		public void Release() { }
 	}
 
 	public class Sprite : Object
@@ -156,6 +195,8 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length { get { return 1f; } }
+		// A blank clip moves nothing.
+		public void SampleAnimation(GameObject go, float time) { }
 	}
 
 	public class TextAsset : Object

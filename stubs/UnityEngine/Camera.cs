@@ -27,6 +27,7 @@ namespace UnityEngine
 		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
+		public RenderTexture targetTexture { get; set; }
 
 		static Camera() { EngineLoop.Resetting += () => all.Clear(); }
 		public Camera() { all.Add(this); }
@@ -79,5 +80,8 @@ namespace UnityEngine
 		}
 
 		public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z)); }
+
+		// Nothing is drawn.
+		public void Render() { }
 	}
 }

@@ -99,11 +99,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool IsEngineType(Type type)
-		{
-			return type.Assembly == typeof(Object).Assembly && type.Namespace != null && type.Namespace.StartsWith("UnityEngine") && !type.IsAbstract;
-		}
-
 		// Calls a message method of any access on the component, as the engine does; exceptions are logged.
 		public static object Message(Component target, string method, object arg)
 		{
@@ -235,6 +230,7 @@ namespace UnityEngine
 		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
 		public static void LogException(Exception e) { Write("Exception: ", e); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 
 		static void Write(string kind, object message)
 		{

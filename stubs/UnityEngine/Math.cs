@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's math types: Mathf, Vector2, Vector3, Vector4, Quaternion, Color, Rect, Random.
+// Stand-in for UnityEngine's math types: Mathf, Vector2, Vector3, Vector4, Quaternion, Color, ColorUtility, Rect, Random.
 using System;
 
 namespace UnityEngine
@@ -284,6 +284,22 @@ namespace UnityEngine
 		}
 
 		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+	}
+
+	public static class ColorUtility
+	{
+		// "#RGB", "#RGBA", "#RRGGBB" or "#RRGGBBAA".
+		public static bool TryParseHtmlString(string htmlString, out Color color)
+		{
+			color = new Color(0, 0, 0, 1);
+			string hex = htmlString == null || !htmlString.StartsWith("#") ? "" : htmlString.Substring(1);
+			if (hex.Length == 3 || hex.Length == 4) hex = string.Concat(Array.ConvertAll(hex.ToCharArray(), ch => new string(ch, 2)));
+			uint v;
+			if ((hex.Length != 6 && hex.Length != 8) || !uint.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out v)) return false;
+			if (hex.Length == 6) v = (v << 8) | 0xFF;
+			color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
+			return true;
+		}
 	}
 
 	public struct Color32

@@ -41,6 +41,7 @@ namespace UnityEngine
 		}
 
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
+		public static void DestroyObject(Object obj) { Destroy(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -237,9 +238,12 @@ namespace UnityEngine
 			{
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			}
-			if (isPlaceholder && EngineLoop.IsEngineType(type) && typeof(Component).IsAssignableFrom(type)) return AddComponent(type);
+			if (isPlaceholder && !type.IsAbstract && conjured.Any(t => t.IsAssignableFrom(type))) return AddComponent(type);
 			return null;
 		}
+
+		// The engine parts that blank art carries (rule 4): asked for on a placeholder, a blank one is added.
+		static readonly Type[] conjured = { typeof(Renderer), typeof(MeshFilter), typeof(Animator), typeof(Animation), typeof(ParticleSystem), typeof(AudioSource) };
 
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 

@@ -69,6 +69,8 @@ namespace UnityEngine
 		public void Stop(bool withChildren) { Stop(); }
 		public void Clear() { playedAt = float.NegativeInfinity; }
 		public void Clear(bool withChildren) { Clear(); }
+		// Rewinds to the given time (none of a blank system's particles live) and pauses.
+		public void Simulate(float t) { Clear(); Stop(); }
 	}
 
 	public class RuntimeAnimatorController : Object
