@@ -9,6 +9,14 @@ namespace ZenmeNia
 	/// </summary>
 	public static class CCFlurry
 	{
+		/// <summary>
+		/// The name a scene goes by in analytics.
+		/// </summary>
+		public static string GetFlurrySceneName(TallenorSceneID sceneID)
+		{
+			return sceneID.ToString();
+		}
+
 		public static void LogEvent(string eventName)
 		{
 			Debug.Log("Flurry: " + eventName);

@@ -57,6 +57,18 @@ namespace ZenmeNia
 		{
 		}
 
+		internal void LoadingFinished()
+		{
+			OnLoadingFinished();
+		}
+
+		/// <summary>
+		/// Called once the loading transition has uncovered the scene.
+		/// </summary>
+		protected virtual void OnLoadingFinished()
+		{
+		}
+
 		internal bool HandleBackKey()
 		{
 			return OnBackButtonPress();

@@ -54,6 +54,12 @@ namespace ZenmeNia
 			Canvas_UI.worldCamera = UICamera;
 
 			m_Context = new TallenorRoot(this);
+
+			FingerGestures gestures = gameObject.AddComponent<FingerGestures>();
+			gestures.OnFingerDown += e => TallenorRoot.GetInstance<DownEventSignal>().Dispatch(e);
+			gestures.OnTap += g => TallenorRoot.GetInstance<TapGestureSignal>().Dispatch(g);
+			gestures.OnDrag += g => TallenorRoot.GetInstance<DragGestureSignal>().Dispatch(g);
+			gestures.OnPinch += g => TallenorRoot.GetInstance<PinchGestureSignal>().Dispatch(g);
 		}
 
 		private void Start()
@@ -118,6 +124,10 @@ namespace ZenmeNia
 			yield return StartCoroutine(transition.TransitionOutAsync());
 			Destroy(loading);
 			TouchEnable = true;
+			if (TallenorGenericSceneBase.Current != null)
+			{
+				TallenorGenericSceneBase.Current.LoadingFinished();
+			}
 		}
 	}
 }

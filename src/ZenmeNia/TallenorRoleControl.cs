@@ -42,6 +42,7 @@ namespace ZenmeNia
 			GameObject go = new GameObject(name);
 			go.transform.SetParent(parent, false);
 			GameObject model = TallenorLoad.Instantiate("role/" + configID, go.transform, TallenorLoad.TransStayOption.Non);
+			model.name = "model";
 			TallenorRoleEntity role = go.AddComponent<TallenorRoleEntity>();
 			role.Init(configID, model, assetControl.ConfigHolder);
 			go.SetActive(active);

@@ -52,8 +52,7 @@ namespace ZenmeNia
 		public void AddDressItem(string id, Action<TallenorDressItemModelSet> onDone = null)
 		{
 			TallenorDressItemHolder holder = m_Config.GetItemHolder(id);
-			string category = holder.ParentHolder.id;
-			RemoveItems(m_Items.Where(i => Replaces(category, i.ItemHolder.ParentHolder.id)).ToList());
+			RemoveItems(m_Items.Where(i => Replaces(holder, i.ItemHolder)).ToList());
 			GameObject model = TallenorLoad.Instantiate(holder.ModelPath, m_Model, TallenorLoad.TransStayOption.Non);
 			TallenorDressItemModelSet set = new TallenorDressItemModelSet(holder, model);
 			m_Items.Add(set);
@@ -101,8 +100,16 @@ namespace ZenmeNia
 			model.transform.SetParent(m_Model, true);
 		}
 
-		private static bool Replaces(string newCategory, string oldCategory)
+		/// <summary>
+		/// Of the basic items, a head replaces a head and a body a body.
+		/// </summary>
+		private static bool Replaces(TallenorDressItemHolder newItem, TallenorDressItemHolder oldItem)
 		{
+			string newCategory = newItem.ParentHolder.id, oldCategory = oldItem.ParentHolder.id;
+			if (newCategory == "basic")
+			{
+				return oldCategory == "basic" && newItem.id.Split('_')[0] == oldItem.id.Split('_')[0];
+			}
 			if (newCategory == oldCategory)
 			{
 				return true;
