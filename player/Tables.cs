@@ -22,6 +22,9 @@ namespace Player
 			["DressupEclaires"] = s => Dressup(s, "DressupEclaires"),
 			["DressupRMoney"] = s => Dressup(s, "DressupRMoney"),
 			["DressupSunSports"] = s => Dressup(s, "DressupSunSports"),
+			["Map"] = s => s.MainCamera().Ui("StopPos").At(0, -200).Ui("StopPos/P0").At(-80, 0).Ui("StopPos/P1").At(80, 0).Ui("StopPos/P2").At(-160, 0).Ui("StopPos/P3").At(160, 0)
+				.Ui("Npc0", "NPCController").At(0, -200).Set("m_StopPosParent", "Canvas/StopPos").Ui("CrossPromo", "CrossPromoButton").At(-440, 300).Ui("CrossPromo/CrossPromoBtn", Image)
+				.Ui("Guide", "GuideManager").Ui("Guide/mMask", Image).Ui("Guide/guidePanel"),
 		};
 
 		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
@@ -47,6 +50,10 @@ namespace Player
 			["prefabs/dressup_category"] = p => p.Add(Image),
 			["prefabs/dressup_item"] = p => p.Add(Image),
 			["NeedBuyGoldPopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "NeedBuyGold").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
+			["GameAgeGatePopup"] = p => p.Add("GameAgeGateManagerView").Set("m_PopupKey", "AgeGate").Set("minAge", 1).Set("itemPrefab", Resources.Load<GameObject>("AgeGateItem"))
+				.Ui("imageBgUI", Image, "GameAgeGateDragView").Ui("scrollRect").Ui("dragRolerTrans").Ui("AgeGateUp", Image, Button).At(200, 100).Ui("AgeGateDown", Image, Button).At(200, -100)
+				.Ui("AgeGateOK", Image, Button).At(0, -250).Ui("disableOkButton", Image).At(0, -250),
+			["AgeGateItem"] = p => p.Add("GameAgeGateDragView").Ui("Text", "UnityEngine.UI.Text"),
 			["MiniStorePopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "MiniStore").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
 		};
 

@@ -13,4 +13,12 @@ public static class CCTool
 		DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
 		return ((long)(DateTime.Now - startTime).TotalSeconds).ToString();
 	}
+
+	/// <summary>
+	/// True or false, each half the time.
+	/// </summary>
+	public static bool RandomBool
+	{
+		get { return UnityEngine.Random.Range(0, 2) == 0; }
+	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Game;
 using ZenmeNia;
+using TabTale;
 
 
 /// <summary>
@@ -37,10 +38,12 @@ public class GuideManager : GameView
     protected override void AddListeners()
     {
         base.AddListeners();
+        m_DownSingal.AddListener( OnFingerDown );
     }
 
     protected override void RemoveListeners()
     {
+        m_DownSingal.RemoveListener( OnFingerDown );
         base.RemoveListeners();
     }
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using ZenmeNia;
 using UnityEngine;
 using TabTale;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Walks a randomly dressed role horizontally between -2500 and 2500, wrapping to a random side,

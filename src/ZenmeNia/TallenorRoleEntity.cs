@@ -15,6 +15,8 @@ namespace ZenmeNia
 
 		public CCCharacterAnimation Animation { get; private set; }
 
+		public TallenorRoleShadow Shadow { get { return TallenorLoad.GetOrAddComponent<TallenorRoleShadow>(gameObject); } }
+
 		/// <summary>
 		/// Dresses the model in the role's first outfit.
 		/// </summary>

@@ -63,6 +63,8 @@ namespace ZenmeNia
 			injectionBinder.Bind<AchievementsConfigModel>().ToSingleton();
 			injectionBinder.Bind<RequestShowLeaderboardSignal>().ToSingleton();
 			injectionBinder.Bind<RequestShowAchievementsSignal>().ToSingleton();
+			injectionBinder.Bind<RequestLocalNotificationSignal>().ToSingleton();
+			commandBinder.Bind<RequestLocalNotificationSignal>().To<RequestLocalNotificaitonWithOtherCommand>();
 		}
 	}
 }

@@ -214,6 +214,7 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
 		public static string temporaryCachePath { get { return persistentDataPath; } }
 		public static NetworkReachability internetReachability = NetworkReachability.NotReachable;
+		static Application() { EngineLoop.Resetting += () => internetReachability = NetworkReachability.NotReachable; }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }

@@ -171,8 +171,8 @@ namespace UnityEngine
 			var go = o as GameObject;
 			if (go != null)
 			{
-				foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
 				foreach (Component c in go.components.ToList()) DestroyComponent(c, true);
+				foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
 				go.transform.AttachParent(null);
 				GameObject.roots.Remove(go);
 				go.destroyed = true;

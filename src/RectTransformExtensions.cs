@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public static class RectTransformExtensions
+{
+	/// <summary>
+	/// Changes only the height; the width stays as is.
+	/// </summary>
+	public static void SetHeight(this RectTransform rect, float height)
+	{
+		rect.sizeDelta = new Vector2(rect.sizeDelta.x, height);
+	}
+}
