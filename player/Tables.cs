@@ -22,6 +22,8 @@ namespace Player
 			["DressupEclaires"] = s => Dressup(s, "DressupEclaires"),
 			["DressupRMoney"] = s => Dressup(s, "DressupRMoney"),
 			["DressupSunSports"] = s => Dressup(s, "DressupSunSports"),
+			["Map"] = s => s.MainCamera().Ui("CoverShoot", Image, "MapHouseButton", "GiftSymbolControl").Set("sceneId", "CoverShoot").Set("sceneType", "CoverShoot")
+				.Ui("CoverShoot/CountTime", "MapGiftCountTimeView").At(0, -80),
 		};
 
 		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
@@ -38,6 +40,26 @@ namespace Player
 				.Set("m_CategoryParent", "Canvas/RightPanel/Categories").Set("m_ItemParent", "Canvas/RightPanel/Items").Set("m_UICollider", "Canvas/UICollider");
 		}
 
+		// The daily bonus popup: help text, the three buttons, six gift boxes and the five days of the streak.
+		static void DailyBouns(Build p)
+		{
+			const string Text = "UnityEngine.UI.Text";
+			p.Add("DailyBounsPopupView").Set("m_PopupKey", "DailyBouns").Ui("BackGround").Ui("BackGround/HelpPanel").At(0, 200).Ui("BackGround/HelpPanel/HelpText", Text)
+				.Ui("BackGround/HaveDone", Image, Button).At(-200, -250).Ui("BackGround/OpenAllItem", Image, Button).At(0, -250).Ui("BackGround/MoreAward", Image, Button).At(200, -250)
+				.Ui("BackGround/Close", Image, Button).At(450, 330).Set("m_ButtonID", "Popup_Close");
+			var gifts = new List<string>();
+			for (int i = 1; i <= 6; i++)
+			{
+				string g = "BackGround/Gift" + i;
+				gifts.Add(g);
+				p.Ui(g, Image, "DailyRewardItemView").At(-375 + 150 * (i - 1), 0).Set("GiftBoxAnim", new[] { "gift_open_1", "gift_open_2", "gift_open_3", "gift_open_4" })
+					.Ui(g + "/gifticon", Image).Ui(g + "/AwardIcon", Image).Ui(g + "/AwardIcon/coinNum", Text);
+			}
+			for (int d = 1; d <= 5; d++) p.Ui("BackGround/Day" + d, "DailyBounsProgressView").At(-360 + 180 * (d - 1), 120).Set("DayIndex", d).Ui("BackGround/Day" + d + "/completeSymbol", Image);
+			p.Self().Set("mHelpTextPanel", "BackGround/HelpPanel").Set("mHelpText", "BackGround/HelpPanel/HelpText").Set("mHaveDoneButton", "BackGround/HaveDone")
+				.Set("mOpenAllBoxButton", "BackGround/OpenAllItem").Set("mShowRvButton", "BackGround/MoreAward").Set("closeBtn", "BackGround/Close").Set("giftItems", gifts);
+		}
+
 		// Prefab path (or its file name) → what the blank prefab carries: Add/Set on the prefab itself, Obj/Ui for its children.
 		public static readonly Dictionary<string, Action<Build>> Prefabs = new Dictionary<string, Action<Build>>
 		{
@@ -48,6 +70,9 @@ namespace Player
 			["prefabs/dressup_item"] = p => p.Add(Image),
 			["NeedBuyGoldPopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "NeedBuyGold").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
 			["MiniStorePopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "MiniStore").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
+			["DailyBounsPopup"] = DailyBouns,
+			["CoinGround"] = p => p.Add("DailyRewardCoinView").Ui("coin1", Image).Ui("coin2", Image).Ui("coin3", Image).Ui("coin4", Image).Ui("coin5", Image)
+				.Self().Set("Allcoins", new[] { "coin1", "coin2", "coin3", "coin4", "coin5" }),
 		};
 
 		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.
@@ -95,6 +120,9 @@ namespace Player
 			current.tag = "MainCamera";
 			return this;
 		}
+
+		// Back to the prefab itself: Add and Set act on it again.
+		public Build Self() { current = prefab; return this; }
 
 		public Build At(float x, float y, float z = 0f) { current.transform.localPosition = new Vector3(x, y, z); return this; }
 		public Build Off() { if (roots.Contains(current)) off.Add(current); else current.SetActive(false); return this; }

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using System;
 using ZenmeNia;
 using Game;
-using TabTale.Publishing;
 
 /// <summary>
 /// Daily bonus popup. Each open rebuilds the reward bag and shows the streak. It allows one

@@ -1,6 +1,7 @@
 using UnityEngine;
 using strange.extensions.command.impl;
 using Game;
+using ZenmeNia;
 
 public class DailyBounsRecordModule : TallenorModuleBase
 {

@@ -54,6 +54,7 @@ namespace ZenmeNia
 			Canvas_UI.worldCamera = UICamera;
 
 			m_Context = new TallenorRoot(this);
+			gameObject.AddComponent<DailyBounsRecordModule>();
 
 			FingerGestures gestures = gameObject.AddComponent<FingerGestures>();
 			gestures.OnFingerDown += e => TallenorRoot.GetInstance<DownEventSignal>().Dispatch(e);

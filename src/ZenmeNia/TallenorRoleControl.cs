@@ -15,10 +15,27 @@ namespace ZenmeNia
 		[Inject]
 		public TallenorAssetControl assetControl { get; set; }
 
+		[Inject]
+		public Game.GameGlobalData globalData { get; set; }
+
+		private TallenorRoleEntity m_CurRole;
+
 		/// <summary>
-		/// The role being made over now.
+		/// The role being made over now; the first main role until a scene picks one.
 		/// </summary>
-		public TallenorRoleEntity CurRole { get; set; }
+		public TallenorRoleEntity CurRole
+		{
+			get
+			{
+				if (m_CurRole == null)
+				{
+					Pair<Game.GameRoleID, string> role = globalData.MainRoleNames[0];
+					m_CurRole = GetOrCreateMainRole(globalData.GetRoleConfigID(role.First), role.Second);
+				}
+				return m_CurRole;
+			}
+			set { m_CurRole = value; }
+		}
 
 		public TallenorRoleEntity GetOrCreateMainRole(string configID, string name)
 		{

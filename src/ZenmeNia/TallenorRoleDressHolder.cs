@@ -35,6 +35,18 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
+		/// The items of the scenes, of the given categories, that are not bought yet; distinct gives
+		/// an item offered by several scenes once.
+		/// </summary>
+		public List<TallenorRoleDressItemHolder> GetUnOwnedItemHolders(List<string> categories, bool distinct)
+		{
+			TallenorDressStateModel stateModel = TallenorRoot.GetInstance<TallenorDressStateModel>();
+			IEnumerable<TallenorRoleDressItemHolder> items = m_SceneHolders.SelectMany(s => s.itemHolders)
+				.Where(i => categories.Contains(i.LinkedDressItemHolder.ParentHolder.id) && !stateModel.IsPurchased(i.LinkedDressItemHolder.id));
+			return (distinct ? items.GroupBy(i => i.LinkedDressItemHolder.id).Select(g => g.First()) : items).ToList();
+		}
+
+		/// <summary>
 		/// A whole outfit of the scene: a dress or a top and bottom, with shoes, stockings and an
 		/// accessory; a random one, or else the scene's first.
 		/// </summary>

@@ -63,6 +63,11 @@ namespace ZenmeNia
 			injectionBinder.Bind<AchievementsConfigModel>().ToSingleton();
 			injectionBinder.Bind<RequestShowLeaderboardSignal>().ToSingleton();
 			injectionBinder.Bind<RequestShowAchievementsSignal>().ToSingleton();
+			injectionBinder.Bind<DailyProgressSignal>().ToSingleton();
+			injectionBinder.Bind<DailyProgressStateUpdateSignal>().ToSingleton();
+			injectionBinder.Bind<ControlRewardItem>().ToSingleton();
+			injectionBinder.Bind<GenerCoinGroundSignal>().ToSingleton();
+			injectionBinder.Bind<GoldUpdateSignal>().ToSingleton();
 		}
 	}
 }

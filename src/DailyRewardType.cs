@@ -1,0 +1,8 @@
+/// <summary>
+/// What a daily bonus box holds: gold or a dress item.
+/// </summary>
+public enum DailyRewardType
+{
+    Gold,
+    Dress,
+}
