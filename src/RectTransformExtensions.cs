@@ -9,4 +9,12 @@ public static class RectTransformExtensions
 	{
 		rect.sizeDelta = new Vector2(rect.sizeDelta.x, height);
 	}
+
+	/// <summary>
+	/// Changes only the width; the height stays as is.
+	/// </summary>
+	public static void SetWidth(this RectTransform rect, float width)
+	{
+		rect.sizeDelta = new Vector2(width, rect.sizeDelta.y);
+	}
 }

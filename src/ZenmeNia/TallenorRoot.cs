@@ -65,6 +65,11 @@ namespace ZenmeNia
 			injectionBinder.Bind<RequestShowAchievementsSignal>().ToSingleton();
 			injectionBinder.Bind<RequestLocalNotificationSignal>().ToSingleton();
 			commandBinder.Bind<RequestLocalNotificationSignal>().To<RequestLocalNotificaitonWithOtherCommand>();
+			injectionBinder.Bind<DailyProgressSignal>().ToSingleton();
+			injectionBinder.Bind<DailyProgressStateUpdateSignal>().ToSingleton();
+			injectionBinder.Bind<ControlRewardItem>().ToSingleton();
+			injectionBinder.Bind<GenerCoinGroundSignal>().ToSingleton();
+			injectionBinder.Bind<GoldUpdateSignal>().ToSingleton();
 		}
 	}
 }
