@@ -1,4 +1,6 @@
 using System;
+using UnityEngine;
+using ZenmeNia;
 
 /// <summary>
 /// Small helpers.
@@ -12,5 +14,15 @@ public static class CCTool
 	{
 		DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
 		return ((long)(DateTime.Now - startTime).TotalSeconds).ToString();
+	}
+
+	/// <summary>
+	/// The point on the UI canvas under a screen position.
+	/// </summary>
+	public static Vector3 GetScreenToUIWorldPos(Vector3 screenPos)
+	{
+		Vector3 pos = TallenorMainController.UICamera.ScreenToWorldPoint(screenPos);
+		pos.z = TallenorMainController.Canvas_UI.transform.position.z;
+		return pos;
 	}
 }

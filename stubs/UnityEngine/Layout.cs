@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine's UI grouping and layout parts: CanvasGroup, RectOffset, GridLayoutGroup and ScrollRect keep their settings; nothing is laid out.
+// Stand-in for UnityEngine's UI grouping and layout parts: CanvasGroup, RectOffset, GridLayoutGroup and ScrollRect keep their settings; nothing is laid out; a ScrollRect's drags move its content.
+using UnityEngine.EventSystems;
+
 namespace UnityEngine
 {
 	public class CanvasGroup : Behaviour
@@ -25,11 +27,22 @@ namespace UnityEngine.UI
 		public Vector2 spacing;
 	}
 
-	public class ScrollRect : MonoBehaviour
+	public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 	{
 		public RectTransform content;
 		public bool horizontal = true;
 		public bool vertical = true;
 		public Vector2 normalizedPosition;
+
+		public virtual void OnBeginDrag(PointerEventData eventData) { }
+
+		// While active and enabled, the content moves with the pointer along the axes that scroll (no bounds).
+		public virtual void OnDrag(PointerEventData eventData)
+		{
+			if (!isActiveAndEnabled || content == null) return;
+			content.anchoredPosition += new Vector2(horizontal ? eventData.delta.x : 0f, vertical ? eventData.delta.y : 0f);
+		}
+
+		public virtual void OnEndDrag(PointerEventData eventData) { }
 	}
 }
