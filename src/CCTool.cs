@@ -1,4 +1,6 @@
 using System;
+using UnityEngine;
+using ZenmeNia;
 
 /// <summary>
 /// Small helpers.
@@ -20,5 +22,15 @@ public static class CCTool
 	public static bool RandomBool
 	{
 		get { return UnityEngine.Random.Range(0, 2) == 0; }
+	}
+
+	/// <summary>
+	/// The point on the UI canvas under a screen position.
+	/// </summary>
+	public static Vector3 GetScreenToUIWorldPos(Vector3 screenPos)
+	{
+		Vector3 pos = TallenorMainController.UICamera.ScreenToWorldPoint(screenPos);
+		pos.z = TallenorMainController.Canvas_UI.transform.position.z;
+		return pos;
 	}
 }
