@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -17,5 +19,29 @@ public static class CCCollider
 	{
 		RaycastHit hit;
 		return collider != null && collider.Raycast(camera.ScreenPointToRay(screenPos), out hit, camera.farClipPlane);
+	}
+
+	/// <summary>
+	/// Where the screen point, seen through the main camera, falls on the collider; a hit with no
+	/// collider when it misses.
+	/// </summary>
+	public static RaycastHit GetColliderHit(Collider collider, Vector3 screenPos)
+	{
+		RaycastHit hit;
+		collider.Raycast(Camera.main.ScreenPointToRay(screenPos), out hit, Camera.main.farClipPlane);
+		return hit;
+	}
+
+	public static bool GetHitEnable(this Collider collider, Vector3 screenPos, Camera camera)
+	{
+		return IsTouchCollider(camera, collider, screenPos);
+	}
+
+	/// <summary>
+	/// The T of every collider under the screen point, nearest first.
+	/// </summary>
+	public static List<T> GetComponents<T>(Camera camera, Vector3 screenPos) where T : Component
+	{
+		return Physics.RaycastAll(camera.ScreenPointToRay(screenPos)).Select(h => h.collider.GetComponent<T>()).Where(c => c != null).ToList();
 	}
 }

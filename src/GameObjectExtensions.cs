@@ -19,4 +19,9 @@ public static class GameObjectExtensions
 		}
 		return result.ToArray();
 	}
+
+	public static T GetOrAddComponent<T>(this GameObject go) where T : Component
+	{
+		return ZenmeNia.TallenorLoad.GetOrAddComponent<T>(go);
+	}
 }

@@ -17,4 +17,19 @@ public static class RectTransformExtensions
 	{
 		rect.sizeDelta = new Vector2(width, rect.sizeDelta.y);
 	}
+
+	public static Vector2 GetSize(this RectTransform rect)
+	{
+		return rect.sizeDelta;
+	}
+
+	public static void SetSize(this RectTransform rect, Vector2 size)
+	{
+		rect.sizeDelta = size;
+	}
+
+	public static float GetHeight(this RectTransform rect)
+	{
+		return rect.sizeDelta.y;
+	}
 }
