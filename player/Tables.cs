@@ -22,6 +22,7 @@ namespace Player
 			["DressupEclaires"] = s => Dressup(s, "DressupEclaires"),
 			["DressupRMoney"] = s => Dressup(s, "DressupRMoney"),
 			["DressupSunSports"] = s => Dressup(s, "DressupSunSports"),
+			["Contest"] = Contest,
 		};
 
 		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
@@ -38,6 +39,83 @@ namespace Player
 				.Set("m_CategoryParent", "Canvas/RightPanel/Categories").Set("m_ItemParent", "Canvas/RightPanel/Items").Set("m_UICollider", "Canvas/UICollider");
 		}
 
+		// The contest: walk paths, the stage's cameras and the runway's tap game; the cards, counters, vote and results on the canvas.
+		static void Contest(Build s)
+		{
+			string[] a = WalkPath(s, "A", 2f, -0.3f), b = WalkPath(s, "B", -2f, 0.3f), exit = WalkPath(s, "Exit", 0f, 0.5f);
+			s.MainCamera(0f, 1.5f, -4f).Obj("Lights", "Game.GameContestLightControl")
+				.Ui("ChooseEvent", "Game.GameContestChooseEventControl").Ui("ChooseEvent/m_ChooseBG", Image)
+				.Ui("Gold", Image, "Game.GameGlodControl").At(-400, 340).Ui("Fans", Image, "Game.GameFansControl").At(400, 340)
+				.Ui("Vote", "Game.GameVoteControl").Off().Ui("Vote/VoteNextBtn", Image, "Game.GameVoteNextButton").At(400, -300)
+				.Ui("Vote/VoteA", Image, Button).At(250, -150).Ui("Vote/VoteB", Image, Button).At(-250, -150).Ui("Vote/VS", "GameVoteVS")
+				.Ui("Vote/StatusBar", "GameVoteStatusBar").Ui("Result", "Game.GameContestResultControl").Off().Set("m_Sprites", new[] { "num_3", "num_2", "num_1" })
+				.Ui("Result/m_Talk", "Game.GameVoteTalk").Ui("Result/m_ResultTalk", "Game.GameVoteTalk").Ui("Result/m_RankView", "Game.GameContestRankView")
+				.Ui("Result/m_ResultCamera", "Game.GameCameraAniControl").Ui("Result/m_SceneMake").Off().Ui("Result/m_ResultFlowerEffect").Off()
+				.On("Canvas/Vote").Set("m_VoteAButton", "Canvas/Vote/VoteA").Set("m_VoteBButton", "Canvas/Vote/VoteB");
+			foreach (string salon in new[] { "SPA", "Nail", "Hair", "Makeup", "Dressup" }) s.Ui("Result/" + salon, "Game.GameContestResultSceneStatus").Set("m_SceneStatusType", salon);
+			for (int i = 1; i <= 5; i++) s.Ui("Vote/StatusBar/Star" + i, Image);
+			s.On("Canvas/Vote/StatusBar").Set("m_Stars", Enumerable.Range(1, 5).Select(i => "Canvas/Vote/StatusBar/Star" + i).ToArray());
+			s.Obj("GameContestSceneManage", "Game.GameContestSceneManage").Set("m_SceneID", "Contest").Set("m_MainCameraParent", "Main Camera");
+			for (int i = 1; i <= 3; i++)
+			{
+				s.Set("CharacterPlay0" + i + "WalkTrans", exit).Set("m_CharacterPlay0" + i + "ResultStartPathTrans", a);
+				foreach (string side in new[] { "A", "B" })
+				{
+					string[] path = side == "A" ? a : b;
+					s.Set("m_Character" + side + "Play0" + i + "VoteStartPathTrans", path).Set("m_Character" + side + "Play0" + i + "VoteEndPathTrans", path)
+						.Set("m_Character" + side + "Play0" + i + "ResultStartPathTrans", path);
+				}
+			}
+			foreach (string cam in new[] { "Enter", "End", "Pose", "Walk01", "Walk02", "Walk03", "Walk04", "Walk05", "Result01" })
+			{
+				s.Obj("GameContestSceneManage/m_" + cam + "Camera", "Game.GameCameraAniControl");
+			}
+			for (int i = 1; i <= 3; i++) s.Obj("GameContestSceneManage/CharacterPlay0" + i + "InitTrans").At(i - 2, 0f, 0f);
+			s.Obj("GameContestSceneManage/MiniGame", "UnityEngine.Canvas", "Game.GameNoteMiniGameControl").Set("m_GoldTrans", "Canvas/Gold").Set("m_FansTrans", "Canvas/Fans");
+		}
+
+		// Four points of a walk path (one bezier group), half a unit apart along x from (x, 0, -1.5).
+		static string[] WalkPath(Build s, string name, float x, float step)
+		{
+			var points = new string[4];
+			for (int i = 0; i < 4; i++)
+			{
+				points[i] = "Paths/" + name + i;
+				s.Obj(points[i]).At(x + i * step, 0f, -1.5f);
+			}
+			return points;
+		}
+
+		// A popup that reports its key when its Close button closes it.
+		static Build Popup(Build p, string type, string key)
+		{
+			return p.Add(type).Set("m_PopupKey", key).Ui("Close", Image, Button).Set("m_ButtonID", "Popup_Close");
+		}
+
+		// A runway tap target (under `under`): the button, its ring (from 1.5 wide, shrinking while it shows) and the grade pictures, hidden until graded.
+		static void Tap(Build p, string under)
+		{
+			p.Ui(under + "mButtonObj", Image, "UnityEngine.CanvasGroup").Ui(under + "Image - Button - BG", Image).Set("localScale", new Vector3(1.5f, 1.5f, 1f));
+			foreach (string grade in new[] { "Perfect", "Good", "Cool", "Miss" }) p.Ui(under + "mScore" + grade).Off();
+		}
+
+		// The double tap target: two buttons, each with its ring, grades, trail and burst.
+		static void DoubleTap(Build p)
+		{
+			string[] buttons = { "mDanceButton1/", "mDanceButton2/" };
+			foreach (string b in buttons)
+			{
+				p.Ui(b.TrimEnd('/'));
+				Tap(p, b);
+				p.Ui(b + "mTralling", "UnityEngine.ParticleSystem").Ui(b + "mBoom", "UnityEngine.ParticleSystem");
+			}
+			p.On("").Set("mButton1Obj", "mDanceButton1/mButtonObj").Set("mButton2Obj", "mDanceButton2/mButtonObj");
+			foreach (string field in new[] { "mScorePerfect", "mScoreGood", "mScoreCool", "mScoreMiss", "mTralling", "mBoom" })
+			{
+				p.Set(field, buttons.Select(b => b + field).ToArray());
+			}
+		}
+
 		// Prefab path (or its file name) → what the blank prefab carries: Add/Set on the prefab itself, Obj/Ui for its children.
 		public static readonly Dictionary<string, Action<Build>> Prefabs = new Dictionary<string, Action<Build>>
 		{
@@ -48,6 +126,17 @@ namespace Player
 			["prefabs/dressup_item"] = p => p.Add(Image),
 			["NeedBuyGoldPopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "NeedBuyGold").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
 			["MiniStorePopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "MiniStore").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
+			["contest_event_item"] = p => p.Add(Image, "Game.GameContestEventItemView").Ui("m_LockIcon", Image),
+			["Panel_ContestChooseScene"] = p => Popup(p, "Game.GameContestChooseScenePopup", "ContestChooseScene").Ui("Ready", Image, Button)
+				.Ui("DressupPopShop", Image, Button).Ui("MakeupEyes", Image, Button).Ui("Hairsalon", Image, Button),
+			["Panel_HowToPlay"] = p => Popup(p, "ZenmeNia.TallenorGenericPopupBase", "HowToPlay"),
+			["Panel_ContestResult"] = p => Popup(p, "Game.GameContestResultPopup", "ContestResultPop"),
+			["Panel_SpecialOffer"] = p => Popup(p, "ZenmeNia.TallenorGenericPopupBase", "ContestSpecialOffer"),
+			["Panel_RateUSPop"] = p => Popup(p, "ZenmeNia.TallenorGenericPopupBase", "Rateus"),
+			["Catwalk_Button_Heart"] = p => Tap(p.Add("DanceSceneButton"), ""),
+			["Catwalk_Button_One"] = p => Tap(p.Add("DanceSceneButton"), ""),
+			["Catwalk_Button_Photo"] = p => Tap(p.Add("DanceSceneCameraButton").Set("m_ButtonType", "DanceButton_Camera"), ""),
+			["Catwalk_Button_Double"] = p => DoubleTap(p.Add("DanceSceneDoubleButton")),
 		};
 
 		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.
@@ -98,6 +187,8 @@ namespace Player
 
 		public Build At(float x, float y, float z = 0f) { current.transform.localPosition = new Vector3(x, y, z); return this; }
 		public Build Off() { if (roots.Contains(current)) off.Add(current); else current.SetActive(false); return this; }
+		// Goes back to an object made before (a path as Set takes it; "" is the prefab itself), to set more on it.
+		public Build On(string path) { current = path == "" ? prefab : (GameObject)Ref(path, typeof(GameObject)); return this; }
 
 		public Build Add(params string[] types)
 		{

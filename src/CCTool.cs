@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// Small helpers.
@@ -12,5 +13,13 @@ public static class CCTool
 	{
 		DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
 		return ((long)(DateTime.Now - startTime).TotalSeconds).ToString();
+	}
+
+	/// <summary>
+	/// The length of the clip of the object's Animation.
+	/// </summary>
+	public static float GetAnimLength(GameObject go, string clipName)
+	{
+		return go.GetComponent<Animation>().GetClip(clipName).length;
 	}
 }

@@ -47,6 +47,8 @@ public class DanceSceneCameraButton : GameView
 	{
 		base.Start();
 		EventTriggerListener.Get(mButtonObj).onDown = ButtonDown;
+		// The show clip: the ring shrinks away, then the untapped button times out.
+		LeanTween.scale(transform.FindChild("Image - Button - BG").gameObject, Vector3.zero, DanceSceneButton.ShowTime).setOnComplete(onButtonShowEnd);
 	}
 
 	/// <summary>

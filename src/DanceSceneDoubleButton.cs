@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Common.Managers;
 using UnityEngine.UI;
 using Game;
 using ZenmeNia;
@@ -58,6 +57,9 @@ public class DanceSceneDoubleButton : TabTale.GameView
 
 		EventTriggerListener.Get(mButton1Obj).onDown = Button1Down;
 		EventTriggerListener.Get(mButton2Obj).onDown = Button2Down;
+		// The show clip: both rings shrink away, then the untapped buttons time out.
+		LeanTween.scale(mDanceButton1.transform.FindChild("Image - Button - BG").gameObject, Vector3.zero, DanceSceneButton.ShowTime);
+		LeanTween.scale(mDanceButton2.transform.FindChild("Image - Button - BG").gameObject, Vector3.zero, DanceSceneButton.ShowTime).setOnComplete(onButtonShowEnd);
 	}
 	
 	/// <summary>
@@ -108,6 +110,9 @@ public class DanceSceneDoubleButton : TabTale.GameView
 	/// miss.
 	/// </summary>
 	private void onButtonShowEnd () {
+		// A tap whose effect is over counts as tapped too.
+		isButton1Clicked |= button1Clicked;
+		isButton2Clicked |= button2Clicked;
 		if(!isButton1Clicked && !isButton2Clicked) {
 
 			isButton1Clicked = true;
@@ -352,7 +357,7 @@ public class DanceSceneDoubleButton : TabTale.GameView
 		// 粒子效果
 		ParticleSystem[] tParticles = mCurClickButton.transform.GetComponentsInChildren<ParticleSystem> ();
 		foreach(ParticleSystem tParticle in tParticles) {
-			if(tParticle != mTralling[0] || tParticle != mBoom[0] || tParticle != mTralling[1] || tParticle != mBoom[1]){
+			if(tParticle != mTralling[0] && tParticle != mBoom[0] && tParticle != mTralling[1] && tParticle != mBoom[1]){
 				tParticle.Play();
 			}
 		}

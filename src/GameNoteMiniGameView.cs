@@ -108,6 +108,7 @@ public class TShowSendScoreSignal : Signal<DanceButtonType,int>
 /// </summary>
 public class DanceSceneButton : GameView
 {
+	public const float ShowTime = 1.5f;
 	bool isClicked = false;
 
 
@@ -136,6 +137,8 @@ public class DanceSceneButton : GameView
 	{
 		base.Start();
 		EventTriggerListener.Get(mButtonObj).onDown = ButtonDown;
+		// The show clip: the ring shrinks away, then the untapped button times out.
+		LeanTween.scale(transform.FindChild("Image - Button - BG").gameObject, Vector3.zero, ShowTime).setOnComplete(onButtonShowEnd);
 	}
 
 	public void SetButtonPosition(Vector2 pos,Vector3 pScoreWorldPos,DanceButtonType pButtonType)

@@ -2,7 +2,6 @@ namespace Game
 {
     using UnityEngine;
     using System.Collections;
-    using Common.Structs;
 
     public class GameCameraAniControl : MonoBehaviour
     {

@@ -1,11 +1,9 @@
 using TabTale;
-using Zenject;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ZenmeNia;
-using DG.Tweening;
 
 namespace Game
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using ZenmeNia;
-using Common.Structs;
-using Common.Managers;
 
 namespace Game
 {

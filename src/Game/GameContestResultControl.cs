@@ -533,9 +533,7 @@ namespace Game
                 {
                     fashionScore += GameGlobalData.TopNotMatch;
                 }
-                // The category key "buttom" is spelled as the dress data expects; changing it
-                // breaks the lookup.
-                if (IsContansItem(roles, "buttom"))
+                if (IsContansItem(roles, "bottom"))
                 {
                     fashionScore += GameGlobalData.ButtonMatch;
                 }
@@ -552,7 +550,7 @@ namespace Game
             {
                 fashionScore += GameGlobalData.ShoesNotMatch;
             }
-            if (IsContansItem(roles, "socks"))
+            if (IsContansItem(roles, "stockings"))
             {
                 fashionScore += GameGlobalData.SocksMatch;
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ZenmeNia;
-using Core;
 using UnityEngine;
 
 using TabTale;
@@ -381,7 +380,7 @@ namespace Game
             {
                 RecordStateModel.RemoveTempUnlocked(gameGlobalData.EventItemList[i].m_EventName);
             }
-            if (gameGlobalData.SelectCurEventStatus == EventStatusType.TimeLock)
+            if (gameGlobalData.SelectCurEventStatusType == EventStatusType.TimeLock)
             {
                 gameGlobalData.RecordTime();
             }

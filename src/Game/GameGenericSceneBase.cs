@@ -1,6 +1,7 @@
 using System;
 using TabTale;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using ZenmeNia;
 
 namespace Game
@@ -9,6 +10,8 @@ namespace Game
 	/// The scene of the three main roles: they stand in a line-up; a tap on one moves the camera to
 	/// her (CameraFinishSignal), and NeedCameraSignal brings the camera back. Back leaves for
 	/// BackSceneID, the map unless set. Leaving the scene ends it: PlayEnd, then Clear.
+	/// A salon's scene counts as entered once it starts, and as finished by its done button ("right"
+	/// or Common_Complete).
 	/// </summary>
 	public class GameGenericSceneBase : TallenorGenericSceneBase
 	{
@@ -62,6 +65,7 @@ namespace Game
 		{
 			base.Start();
 			gameGlobalData.CurSceneID = m_SceneID;
+			gameGlobalData.AddEnterScene(SceneManager.GetActiveScene().name);
 			initScene();
 			initCharacter();
 		}
@@ -139,6 +143,22 @@ namespace Game
 		protected override void OnBackButtonClick()
 		{
 			TallenorMainController.EnterScene(m_BackSceneID);
+		}
+
+		protected override void OnButtonClickWithButtonId(TallenorUINormalButton button, TallenorUIButtonID buttonID)
+		{
+			if (buttonID == TallenorUIButtonID.Common_Complete)
+			{
+				gameGlobalData.AddCompleteScene(SceneManager.GetActiveScene().name);
+			}
+		}
+
+		protected override void OnButtonClickWithButtonName(TallenorUINormalButton button, string buttonName)
+		{
+			if (buttonName == "right")
+			{
+				gameGlobalData.AddCompleteScene(SceneManager.GetActiveScene().name);
+			}
 		}
 
 		private void OnSelectTap(TapGesture gesture)

@@ -31,6 +31,39 @@ namespace Game
 	/// </summary>
 	public class GameRecordStateModel : StateModel<GameRecordStateData>
 	{
+		private const string ShowHowToPlayKey = "ShowHowToPlay";
+		private const string TempUnlockedKey = "TempUnlocked_";
+
+		/// <summary>
+		/// True until the contest's how-to-play popup has been shown once.
+		/// </summary>
+		public bool ShowHowToPlay
+		{
+			get { return !HasKey(ShowHowToPlayKey) || GetBool(ShowHowToPlayKey); }
+			set { SetData(ShowHowToPlayKey, value); }
+		}
+
+		/// <summary>
+		/// Unlocks the item that a reward video was watched for, until RemoveTempUnlocked.
+		/// </summary>
+		public void AddTempUnlocked(string id)
+		{
+			SetData(TempUnlockedKey + id, true);
+		}
+
+		public bool IsTempUnlocked(string id)
+		{
+			return GetBool(TempUnlockedKey + id);
+		}
+
+		public void RemoveTempUnlocked(string id)
+		{
+			if (_data.records.Remove(TempUnlockedKey + id))
+			{
+				Save();
+			}
+		}
+
 		public bool HasKey(string key)
 		{
 			return _data.records.ContainsKey(key);

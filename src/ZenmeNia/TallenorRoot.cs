@@ -63,6 +63,15 @@ namespace ZenmeNia
 			injectionBinder.Bind<AchievementsConfigModel>().ToSingleton();
 			injectionBinder.Bind<RequestShowLeaderboardSignal>().ToSingleton();
 			injectionBinder.Bind<RequestShowAchievementsSignal>().ToSingleton();
+			injectionBinder.Bind<GameContestData>().ToSingleton();
+			injectionBinder.Bind<GameNoteMiniGameData>().ToSingleton();
+			injectionBinder.Bind<TShowSendScoreSignal>().ToSingleton();
+			injectionBinder.Bind<TShowCameraEffectSignal>().ToSingleton();
+			injectionBinder.Bind<GoldMoveFinishSignal>().ToSingleton();
+			injectionBinder.Bind<PartyVoteAddSignal>().ToSingleton();
+			injectionBinder.Bind<GenerateStarSingal>().ToSingleton();
+			injectionBinder.Bind<DestoryStarSingal>().ToSingleton();
+			injectionBinder.Bind<IRateUsService>().To<RateUsService>().ToSingleton();
 		}
 	}
 }

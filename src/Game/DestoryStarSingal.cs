@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace Game
+{
+	/// <summary>
+	/// Clears the flying stars and coins.
+	/// </summary>
+	public class DestoryStarSingal : Signal
+	{
+	}
+}
