@@ -110,7 +110,7 @@ namespace Game
 		}
 
 		/// <summary>
-		/// Hides the main roles again, for the next scene.
+		/// Hides the main roles again, their idle clips stopped, for the next scene.
 		/// </summary>
 		protected virtual void cleanCharacter()
 		{
@@ -123,6 +123,7 @@ namespace Game
 				if (role != null)
 				{
 					LeanTween.cancel(role.gameObject);
+					role.Animation.SetAutoSwithEnable(false);
 					role.gameObject.SetActive(false);
 				}
 			}
