@@ -129,6 +129,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheRingsSizeAtTheTapGivesTheGradeAndAnUntappedButtonMisses()
+		{
+			Start(true);
+			Transform parent = Runner.Find("MiniGame").transform;
+			var taps = new[] { Tuple.Create(0.1f, "Good", 10), Tuple.Create(0.6f, "Cool", 20), Tuple.Create(1f, "Perfect", 30), Tuple.Create(1.25f, "Cool", 20), Tuple.Create(1.4f, "Good", 10), Tuple.Create(2f, "Miss", 0) };
+			foreach (Tuple<float, string, int> tap in taps)
+			{
+				int gold = CharacterProfileData.Instance.GoldNum;
+				var button = TallenorLoad.Instantiate<DanceSceneButton>("Catwalk_Button_One", parent);
+				button.SetButtonPosition(Vector2.zero, parent.position, DanceButtonType.DanceButton_One);
+				Runner.Execute("wait " + tap.Item1);
+				if (tap.Item2 != "Miss") Runner.Execute("click mButtonObj");
+				Assert.True(button.transform.Find("mScore" + tap.Item2).gameObject.activeSelf, tap.Item1 + " s: " + tap.Item2);
+				Runner.Execute("wait 1");
+				Assert.Equal(gold + tap.Item3, CharacterProfileData.Instance.GoldNum);
+			}
+		}
+
+		[Fact]
 		public void FiveVotesLightTheStarsAndBringFansThenTheResultsBegin()
 		{
 			Runway(false);
