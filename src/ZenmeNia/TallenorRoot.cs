@@ -70,6 +70,15 @@ namespace ZenmeNia
 			injectionBinder.Bind<ControlRewardItem>().ToSingleton();
 			injectionBinder.Bind<GenerCoinGroundSignal>().ToSingleton();
 			injectionBinder.Bind<GoldUpdateSignal>().ToSingleton();
+			injectionBinder.Bind<GameContestData>().ToSingleton();
+			injectionBinder.Bind<GameNoteMiniGameData>().ToSingleton();
+			injectionBinder.Bind<TShowSendScoreSignal>().ToSingleton();
+			injectionBinder.Bind<TShowCameraEffectSignal>().ToSingleton();
+			injectionBinder.Bind<GoldMoveFinishSignal>().ToSingleton();
+			injectionBinder.Bind<PartyVoteAddSignal>().ToSingleton();
+			injectionBinder.Bind<GenerateStarSingal>().ToSingleton();
+			injectionBinder.Bind<DestoryStarSingal>().ToSingleton();
+			injectionBinder.Bind<IRateUsService>().To<RateUsService>().ToSingleton();
 		}
 	}
 }
