@@ -27,6 +27,7 @@ namespace Player
 				.Ui("Guide", "GuideManager").Ui("Guide/mMask", Image).Ui("Guide/guidePanel")
 				.Ui("CoverShoot", Image, "MapHouseButton", "GiftSymbolControl").Set("sceneId", "CoverShoot").Set("sceneType", "CoverShoot")
 				.Ui("CoverShoot/CountTime", "MapGiftCountTimeView").At(0, -80),
+			["Hairsalon"] = HairSalon,
 		};
 
 		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
@@ -41,6 +42,43 @@ namespace Player
 				.Obj("GameDressupSceneManage", "Game.GameDressupSceneManage", "ZenmeNia.TallenorDressupUIControl").Set("m_SceneID", id)
 				.Set("m_RightScorllBg", "Canvas/RightPanel").Set("backButton", "Canvas/Back").Set("homeButton", "Canvas/Home").Set("canvas", "Canvas")
 				.Set("m_CategoryParent", "Canvas/RightPanel/Categories").Set("m_ItemParent", "Canvas/RightPanel/Items").Set("m_UICollider", "Canvas/UICollider");
+		}
+
+		// The hair salon: the line-up's buttons and hand, the head and panel colliders; under HairSalon (the scene's module,
+		// manager and role control) the eight foam and water spots on her head, the tool tray above it (one tool shown at a
+		// time) and the style panel, off to the right until shown.
+		static void HairSalon(Build s)
+		{
+			const string H = "HairSalon/", Panel = H + "Side/Panel/";
+			s.MainCamera().Obj("Camera_UI", "UnityEngine.Camera").At(0, 0, -10).Set("orthographic", true).Set("orthographicSize", 384f).Set("tag", "UICamera")
+				.Obj("HairRoot").At(0, 1.5f, 0).Ui("Left").At(-512, 300).Ui("Left/Map", Image, Button).At(65, 0).Set("m_ButtonID", "Common_Return")
+				.Ui("Left/Select", Image, Button).At(-65, 0).Set("m_ButtonID", "Common_Back").Ui("Right").At(512, -300).Ui("Right/Next", Image, Button).At(-65, 0)
+				.Set("m_ButtonID", "Common_Complete").Ui("Guide", Image).Ui("Head", "UnityEngine.BoxCollider").At(0, 210).Set("size", new Vector3(240, 200, 10))
+				.Ui("UICollider", "UnityEngine.BoxCollider").At(362, 0).Set("size", new Vector3(300, 768, 10))
+				.Ui("HairSalon", "HairsalonSceneModule", "Game.GameHairSalonScenceManager", "HairSalonRoleControl", "HairsalonRoleSelectControl").Set("m_SceneID", "Hairsalon")
+				.Set("m_HairRoot", "HairRoot").Set("m_SelectButton", "Canvas/Left/Select").Set("m_MapButton", "Canvas/Left/Map").Set("m_NextButton", "Canvas/Right/Next")
+				.Set("m_Guide", "Canvas/Guide").Ui(H + "Water", "HairsalonWaterControl");
+			float[] spots = { -50, 250, 0, 270, 50, 250, -50, 200, 0, 210, 50, 200, -25, 150, 25, 150 };
+			for (int i = 1; i <= 8; i++)
+			{
+				string spot = H + "Water/Spot" + i;
+				s.Ui(spot, "HairsalonWaterItem").At(spots[2 * i - 2], spots[2 * i - 1]).Set("index", i).Ui(spot + "/m_pao", Image).Ui(spot + "/m_water", Image);
+			}
+			s.Ui(H + "Tray", "HairSalonAllItemView", "HairSalonRotateControl").At(0, 330).Set("m_UIColldier", "Canvas/UICollider")
+				.Ui(H + "Tray/Shampoo", Image, "HairSalonShampooView").Off().Ui(H + "Tray/Shower", Image, "HairSalonShowerView").Off().Set("m_Collider", "Canvas/Head")
+				.Ui(H + "Tray/Shower/moveTarget").Off().Ui(H + "Tray/Shower/m_SplashPar", "UnityEngine.ParticleSystem").Set("playOnAwake", false)
+				.Ui(H + "Tray/Dryer", Image, "HairSalonDirerView").Off().Set("m_Collider", "Canvas/Head").Ui(H + "Tray/Dryer/moveTarget").Off().Ui(H + "Tray/Dryer/m_MoveObj").Off()
+				.Ui(H + "Tray/Comb", Image, "HairSalonCombView").At(360, 0).Off().Set("m_Collider", "Canvas/Head")
+				.Ui(H + "Side").At(350, 0).Ui(H + "Side/Panel", "HairSalonUIControl").At(324, 0)
+				.Ui(Panel + "Dress", Image, "HairSalonCategoryButton").At(-60, 300).Set("category", "HairDress").Ui(Panel + "Color", Image, "HairSalonCategoryButton").At(60, 300).Set("category", "HairColor")
+				.Ui(Panel + "List", "ZenmeNia.TallenorScrollControl").At(0, -50).Ui(Panel + "List/m_GridGroup", "UnityEngine.UI.GridLayoutGroup")
+				.Ui(Panel + "List/m_ScrollRect", "UnityEngine.UI.ScrollRect").Set("content", "Canvas/" + Panel + "List/m_GridGroup");
+		}
+
+		// A hairstyle or colour item of the style panel: its icon, the selected mark and the lock with the price.
+		static void HairItem(Build p)
+		{
+			p.Add(Image).Ui("iconImage", Image).Ui("m_Selected", Image).Ui("State", "GameButtonStateControl");
 		}
 
 		// The daily bonus popup: help text, the three buttons, six gift boxes and the five days of the streak.
@@ -80,6 +118,12 @@ namespace Player
 			["DailyBounsPopup"] = DailyBouns,
 			["CoinGround"] = p => p.Add("DailyRewardCoinView").Ui("coin1", Image).Ui("coin2", Image).Ui("coin3", Image).Ui("coin4", Image).Ui("coin5", Image)
 				.Self().Set("Allcoins", new[] { "coin1", "coin2", "coin3", "coin4", "coin5" }),
+			["hair_button_dress"] = HairItem,
+			["hair_button_color"] = HairItem,
+			["hair/blow_hair"] = p => p.Add("HairMoveAnimationControl"),
+			["hair/blow_water"] = p => p.Add("HairMoveAnimationControl", "HairSalonDyeWaterHideControl"),
+			["hair/drop_water"] = p => p.Ui("img", Image).Self().Set("imgRect", "img"),
+			["hairParticle"] = p => p.Set("playOnAwake", false),
 		};
 
 		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.

@@ -10,6 +10,16 @@ public class CCAnimationData
 	public string m_ClipName;
 	public WrapMode m_WrapMode;
 
+	public string AnimName
+	{
+		get { return m_StateName; }
+	}
+
+	public WrapMode mWrapMode
+	{
+		get { return m_WrapMode; }
+	}
+
 	public CCAnimationData(string stateName, string clipName, WrapMode wrapMode = WrapMode.Once)
 	{
 		m_StateName = stateName;

@@ -38,6 +38,22 @@ public static class CCCollider
 	}
 
 	/// <summary>
+	/// True when the screen point, seen through the main camera, falls on the collider.
+	/// </summary>
+	public static bool GetHitEnable(this Collider collider, Vector3 screenPos)
+	{
+		return IsTouchCollider(Camera.main, collider, screenPos);
+	}
+
+	/// <summary>
+	/// True when the point of the UI canvas lies over the collider, as the UI camera sees it.
+	/// </summary>
+	public static bool IsTouchUICollider(this Collider collider, Vector3 uiPos)
+	{
+		return IsTouchCollider(ZenmeNia.TallenorMainController.UICamera, collider, uiPos.GetUIToScreenPos());
+	}
+
+	/// <summary>
 	/// The T of every collider under the screen point, nearest first.
 	/// </summary>
 	public static List<T> GetComponents<T>(Camera camera, Vector3 screenPos) where T : Component

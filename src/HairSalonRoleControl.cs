@@ -4,7 +4,6 @@ using Game;
 using ZenmeNia;
 using System.Collections.Generic;
 using TabTale;
-using DG.Tweening;
 
 /// <summary>
 /// Owns the three selectable characters, their line-up positions and the temporary blow-dry hair

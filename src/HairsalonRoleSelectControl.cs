@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System;
 using System.Collections;
 using TabTale;
-using TabTale.Ads;
 
 /// <summary>
 /// Handles tapping a character to start styling it, and returning to the line-up, including button
