@@ -27,6 +27,7 @@ namespace Player
 				.Ui("Guide", "GuideManager").Ui("Guide/mMask", Image).Ui("Guide/guidePanel")
 				.Ui("CoverShoot", Image, "MapHouseButton", "GiftSymbolControl").Set("sceneId", "CoverShoot").Set("sceneType", "CoverShoot")
 				.Ui("CoverShoot/CountTime", "MapGiftCountTimeView").At(0, -80),
+			["Nail"] = Nail,
 		};
 
 		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
@@ -42,6 +43,34 @@ namespace Player
 				.Set("m_RightScorllBg", "Canvas/RightPanel").Set("backButton", "Canvas/Back").Set("homeButton", "Canvas/Home").Set("canvas", "Canvas")
 				.Set("m_CategoryParent", "Canvas/RightPanel/Categories").Set("m_ItemParent", "Canvas/RightPanel/Items").Set("m_UICollider", "Canvas/UICollider");
 		}
+
+		// The nail salon: the line-up seen from afar, the hands seen up close (the wrist a little further), the bracelet
+		// target at the left wrist; the buttons at the screen's edges, the panel off (two lists: categories and items), and
+		// the manager on the UI over its guides.
+		static void Nail(Build s)
+		{
+			const string L = "Canvas/NailPanel/";
+			string[] List = { "UnityEngine.UI.ScrollRect", "UnityEngine.UI.GridLayoutGroup", "ZenmeNia.TallenorScrollControl" };
+			s.MainCamera(0, 1, -5).Obj("CameraFar").At(0, 1, -5).Obj("CameraNear").At(0, 0, -1).Obj("CameraBracelets").At(-0.1f, 0, -1.5f)
+				.Obj("BackgroundFar").Obj("BackgroundNear").Off().Obj("BraceletsCollider").At(-0.2f, 0, 0)
+				.Ui("Left").At(-512, 0).Ui("Left/Map", Image, Button).At(65, 300).Ui("Left/nail_select_role", Image, Button).At(-65, 300)
+				.Ui("Right").At(512, 0).Ui("Right/Next", Image, Button).At(-65, -300).Set("m_ButtonID", "Common_Complete")
+				.Ui("NailPanel").Off().Ui("NailPanel/nail_photo", Image, Button).At(-440, -180).Ui("NailPanel/NailStateButton", Image, "NailStateButton").At(-440, -300)
+				.Ui("NailPanel/Categories", List).At(300, 0).Set("horizontal", false).Set("content", L + "Categories").Set("m_ScrollRect", L + "Categories").Set("m_GridGroup", L + "Categories")
+				.Set("m_DragRootObj", L + "DragRoot")
+				.Ui("NailPanel/ItemList", List).At(420, 0).Set("horizontal", false).Set("content", L + "ItemList").Set("m_ScrollRect", L + "ItemList").Set("m_GridGroup", L + "ItemList")
+				.Set("m_DragRootObj", L + "DragRoot")
+				.Ui("NailScene", "ZenmeNia.NailSceneModule", "Game.NailSceneManager").Set("m_BraceletsColliderRoot", "BraceletsCollider").Set("m_MapButton", "Canvas/Left/Map")
+				.Add("NailRoleControl", "NailRoleSelectControl", "NailUIControl")
+				.Set("m_BraceletsColliderRoot", "BraceletsCollider").Set("m_MapButton", "Canvas/Left/Map").Set("m_SelectButton", "Canvas/Left/nail_select_role")
+				.Set("m_NextButton", "Canvas/Right/Next").Set("m_CameraNear", "CameraNear").Set("m_CameraFar", "CameraFar").Set("m_BackgroundNear", "BackgroundNear")
+				.Set("m_BackgroundFar", "BackgroundFar").Set("m_Panel", "Canvas/NailPanel").Set("m_CategoryParent", L + "Categories").Set("m_ScrollControl", L + "ItemList")
+				.Set("m_NailCamera", "CameraNear").Set("m_BraceletsCamera", "CameraBracelets")
+				.Ui("NailScene/Guide", "NailGuideControl").Ui("NailScene/Guide/m_AccessoryGuide", "CCGuideCircle").Ui("NailScene/Guide/Hand", "ZenmeNia.CCGuideManager").Off();
+		}
+
+		// A nail item: its class and its lock.
+		static void NailItem(Build p, string type) { p.Add(Image, type).Ui("ItemLock", "GameButtonStateControl"); }
 
 		// The daily bonus popup: help text, the three buttons, six gift boxes and the five days of the streak.
 		static void DailyBouns(Build p)
@@ -63,7 +92,7 @@ namespace Player
 				.Set("mOpenAllBoxButton", "BackGround/OpenAllItem").Set("mShowRvButton", "BackGround/MoreAward").Set("closeBtn", "BackGround/Close").Set("giftItems", gifts);
 		}
 
-		// Prefab path (or its file name) → what the blank prefab carries: Add/Set on the prefab itself, Obj/Ui for its children.
+		// Prefab path (or its file name, or "folder/*" for any prefab of a folder) → what the blank prefab carries: Add/Set on the prefab itself, Obj/Ui for its children.
 		public static readonly Dictionary<string, Action<Build>> Prefabs = new Dictionary<string, Action<Build>>
 		{
 			["Panel_TestPop"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "TestPop").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
@@ -80,6 +109,19 @@ namespace Player
 			["DailyBounsPopup"] = DailyBouns,
 			["CoinGround"] = p => p.Add("DailyRewardCoinView").Ui("coin1", Image).Ui("coin2", Image).Ui("coin3", Image).Ui("coin4", Image).Ui("coin5", Image)
 				.Self().Set("Allcoins", new[] { "coin1", "coin2", "coin3", "coin4", "coin5" }),
+			["NailShapeButton"] = p => NailItem(p, "Game.NailShapeButton"),
+			["NailPolishButton"] = p => { NailItem(p, "NailPolishButton"); p.Ui("Tool").Off().Ui("Tool/m_Tool", Image).Self().Set("m_Tool", "Tool/m_Tool"); },
+			["NailPatternButton"] = p => NailItem(p, "Game.NailPatternButton"),
+			["NailRhinestoneButton"] = p => NailItem(p, "Game.NailRhinestoneButton"),
+			["NailringButton"] = p => NailItem(p, "Game.NailRingButton"),
+			["NailAccessoryButton"] = p => NailItem(p, "Game.NailAccessoryButton"),
+			["NailClearButton"] = p => p.Add(Image, "Game.NailClearButton"),
+			["NailCategoryButton"] = p => p.Set("m_EnableMove", false),
+			["nail_guide"] = p => p.Add("CCGuideCircle"),
+			["Particle_nail_star_001"] = p => p.Add("ParticleAutoDestory"),
+			["Particle_nail_star_002"] = p => p.Add("ParticleAutoDestory"),
+			["nail/collider/*"] = p => p.Obj("mesh", "UnityEngine.SkinnedMeshRenderer"),
+			["nail_shot"] = p => p.Add("NailShotView").Set("m_PopupKey", "nail_shot").Ui("m_Picture", Image).Ui("Save", Image, Button).Set("m_ButtonID", "Popup_Save"),
 		};
 
 		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.
@@ -102,6 +144,7 @@ namespace Player
 		{
 			Action<Build> make;
 			if (Prefabs.TryGetValue(path, out make) || Prefabs.TryGetValue(Path.GetFileName(path), out make)) make(new Build(go));
+			else if (Prefabs.TryGetValue(Path.GetDirectoryName(path) + "/*", out make)) make(new Build(go));
 			SceneFile.Fill(go);
 		}
 	}

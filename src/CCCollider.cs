@@ -32,6 +32,14 @@ public static class CCCollider
 		return hit;
 	}
 
+	/// <summary>
+	/// True when the screen point, seen through the main camera, falls on the collider.
+	/// </summary>
+	public static bool GetHitEnable(this Collider collider, Vector3 screenPos)
+	{
+		return IsTouchCollider(Camera.main, collider, screenPos);
+	}
+
 	public static bool GetHitEnable(this Collider collider, Vector3 screenPos, Camera camera)
 	{
 		return IsTouchCollider(camera, collider, screenPos);

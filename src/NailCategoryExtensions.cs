@@ -4,6 +4,14 @@ using UnityEngine;
 
 public static class NailCategoryExtensions
 {
+	/// <summary>
+	/// The category's word in resource paths and keys: its name in lower case, e.g. "shape".
+	/// </summary>
+	public static string Get(this NailCategory category)
+	{
+		return category.ToString().ToLower();
+	}
+
 	public static string GetCategorySpritePath(this NailCategory category, bool pSelect)
 	{
 		return string.Format("UI/nail_category/ico_{0}{1}", category.Get(), (!pSelect) ? "_normal" : "_focus");

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZenmeNia;
-using DG.Tweening;
 
 namespace Game
 {

@@ -10,7 +10,6 @@ using strange.extensions.dispatcher.api;
 using ZenmeNia;
 using strange.extensions.signal.impl;
 using strange.extensions.implicitBind.api;
-using Stores;
 
 namespace ZenmeNia
 {

@@ -70,6 +70,7 @@ namespace ZenmeNia
 			injectionBinder.Bind<ControlRewardItem>().ToSingleton();
 			injectionBinder.Bind<GenerCoinGroundSignal>().ToSingleton();
 			injectionBinder.Bind<GoldUpdateSignal>().ToSingleton();
+			commandBinder.Bind<SaveImageSignal>().To<SaveImageCommand>();
 		}
 	}
 }
