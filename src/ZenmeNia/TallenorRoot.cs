@@ -79,6 +79,7 @@ namespace ZenmeNia
 			injectionBinder.Bind<GenerateStarSingal>().ToSingleton();
 			injectionBinder.Bind<DestoryStarSingal>().ToSingleton();
 			injectionBinder.Bind<IRateUsService>().To<RateUsService>().ToSingleton();
+			commandBinder.Bind<SaveImageSignal>().To<SaveImageCommand>();
 		}
 	}
 }
