@@ -27,6 +27,9 @@ namespace Player
 				.Ui("Guide", "GuideManager").Ui("Guide/mMask", Image).Ui("Guide/guidePanel")
 				.Ui("CoverShoot", Image, "MapHouseButton", "GiftSymbolControl").Set("sceneId", "CoverShoot").Set("sceneType", "CoverShoot")
 				.Ui("CoverShoot/CountTime", "MapGiftCountTimeView").At(0, -80),
+			["MakeupEyes"] = s => MakeupLineUp(s, "MakeupEyes"),
+			["MakeupFace"] = s => MakeupLineUp(s, "MakeupFace"),
+			["Makeup"] = s => Makeup(s.MainCamera(-0.06f, 1.57f, 0.81f).Set("localEulerAngles", new Vector3(0, 180, 0)).Ui("UIItem").At(380, 0), "Game.GameMakeupSceneManage"),
 		};
 
 		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
@@ -41,6 +44,53 @@ namespace Player
 				.Obj("GameDressupSceneManage", "Game.GameDressupSceneManage", "ZenmeNia.TallenorDressupUIControl").Set("m_SceneID", id)
 				.Set("m_RightScorllBg", "Canvas/RightPanel").Set("backButton", "Canvas/Back").Set("homeButton", "Canvas/Home").Set("canvas", "Canvas")
 				.Set("m_CategoryParent", "Canvas/RightPanel/Categories").Set("m_ItemParent", "Canvas/RightPanel/Items").Set("m_UICollider", "Canvas/UICollider");
+		}
+
+		// A makeup scene: the camera looks at her face (-z), the panel of tab and item lists, the face
+		// areas of the clear tool and the scene's object (the makeup bindings first).
+		static Build Makeup(Build s, string manager)
+		{
+			const string Tag = "MakeupClearColliderTag", Box = "UnityEngine.BoxCollider";
+			foreach (string list in new[] { "Categories", "Items" })
+			{
+				s.Ui("UIItem/" + list, "ZenmeNia.TallenorScrollControl").At(list == "Items" ? -60 : 90, 0).Ui("UIItem/" + list + "/m_GridGroup", "UnityEngine.UI.GridLayoutGroup")
+					.Ui("UIItem/" + list + "/m_ScrollRect", "UnityEngine.UI.ScrollRect").Set("content", "Canvas/UIItem/" + list + "/m_GridGroup");
+			}
+			return s.Ui("UICollider", Box).At(380, 0).Set("size", new Vector3(300, 768, 10)).Obj("Face/Eyes/EyeL", Box, Tag).At(0.035f, 1.6f, 0.13f).Set("size", new Vector3(0.05f, 0.03f, 0.02f)).Set("tag", "Eye")
+				.Obj("Face/Eyes/EyeR", Box, Tag).At(-0.035f, 1.6f, 0.13f).Set("size", new Vector3(0.05f, 0.03f, 0.02f)).Set("tag", "Eye")
+				.Obj("Face/CheekL", Box, Tag).At(0.07f, 1.52f, 0.13f).Set("size", new Vector3(0.06f, 0.05f, 0.02f)).Set("tag", "Cheek")
+				.Obj("Face/CheekR", Box, Tag).At(-0.07f, 1.52f, 0.13f).Set("size", new Vector3(0.06f, 0.05f, 0.02f)).Set("tag", "Cheek")
+				.Obj("Face/Mouth", Box, Tag).At(0, 1.46f, 0.13f).Set("size", new Vector3(0.07f, 0.03f, 0.02f)).Set("tag", "Mouth")
+				.Obj("Face/Whole", Box, Tag).At(0, 1.55f, 0.135f).Set("size", new Vector3(0.25f, 0.3f, 0.01f)).Set("tag", "face")
+				.Obj(manager.Substring(5), "Game.GameMakeupSceneModule", manager, "ZenmeNia.TallenorMakeupControl", "ZenmeNia.MakeupUIControl")
+				.Set("m_CategoryScroll", "Canvas/UIItem/Categories").Set("m_ItemScroll", "Canvas/UIItem/Items").Set("m_UICollider", "Canvas/UICollider");
+		}
+
+		// MakeupEyes and MakeupFace: the line-up with the name buttons, the panel out to the right, home (line-up) and back (makeup) on the left, V (right) and the hints.
+		static void MakeupLineUp(Build s, string id)
+		{
+			s.MainCamera(0, 1.6f, 2.15f).Set("localEulerAngles", new Vector3(0, 180, 0)).Ui("Names").Ui("Names/Mia", Image, Button).At(155, -250).Ui("Names/Tallenor", Image, Button).At(0, -250)
+				.Ui("Names/Marry", Image, Button).At(-155, -250).Ui("Left").At(-512, 300).Ui("Left/Home", Image, Button).At(68, 0).Set("m_ButtonID", "Common_Return")
+				.Ui("Left/Back", Image, Button).At(-72, -100).Set("m_ButtonID", "Common_Return").Ui("Right").At(512, -300).Ui("Right/right", Image, Button).At(-68, 0)
+				.Ui("UIItem").At(700, 0).Ui("UINormalPos").At(380, 0).Ui("UIHidePos").At(700, 0).Ui("Hint/Hand", "MakeupGestureControl").Off().Ui("Guide", "MakeupGuideControl");
+			var hints = new List<string>();
+			foreach (string g in new[] { "m_EyeShadow", "m_EyeLine", "m_EyeLash", "m_Lip", "m_Cheek", "m_Patting", "m_Patting1", "m_EyeBrow" }) s.Ui("Guide/" + g).Off();
+			for (int i = 0; i < 3; i++) { s.Ui("Gesture" + i).Off(); hints.Add("Canvas/Gesture" + i); }
+			Makeup(s, "Game.GameMakeupFaceAndEyeSceneManage").Set("m_SceneID", id).Set("m_Gesture", hints).Set("m_Category", "Canvas/UIItem/Categories/m_GridGroup").Set("UIItem", "Canvas/UIItem")
+				.Set("UINormalPos", "Canvas/UINormalPos").Set("UIHidePos", "Canvas/UIHidePos").Set("m_NameUI", "Canvas/Names").Set("m_HomeButton", "Canvas/Left/Home")
+				.Set("m_BackUI", "Canvas/Left/Back").Set("m_VButton", "Canvas/Right/right");
+		}
+
+		// A main role's face parts (the model is blank art): head, eyelash, eye and eyebrow at her face.
+		static void RoleFace(Build p)
+		{
+			foreach (string part in new[] { "head", "eyelash", "eye", "eyebrow" }) p.Obj(part, "UnityEngine.SkinnedMeshRenderer").At(0, 1.55f, 0).Set("localScale", new Vector3(0.25f, 0.3f, 0.25f));
+		}
+
+		// A makeup swatch: the drag button and its lock.
+		static void MakeupItem(Build p)
+		{
+			p.Add("MakeupDragButton").Ui("State", "GameButtonStateControl");
 		}
 
 		// The daily bonus popup: help text, the three buttons, six gift boxes and the five days of the streak.
@@ -80,6 +130,13 @@ namespace Player
 			["DailyBounsPopup"] = DailyBouns,
 			["CoinGround"] = p => p.Add("DailyRewardCoinView").Ui("coin1", Image).Ui("coin2", Image).Ui("coin3", Image).Ui("coin4", Image).Ui("coin5", Image)
 				.Self().Set("Allcoins", new[] { "coin1", "coin2", "coin3", "coin4", "coin5" }),
+			["role/Mia"] = RoleFace,
+			["role/Tallenor"] = RoleFace,
+			["role/Marry"] = RoleFace,
+			["prefabs/Makeup_Category"] = p => p.Add("ZenmeNia.TallenorMakeupCategoryButton").Set("m_EnableMove", false),
+			["prefabs/Makeup_Item_Cheek"] = MakeupItem, ["prefabs/Makeup_Item_Eyebrow"] = MakeupItem, ["prefabs/Makeup_Item_EyeColor"] = MakeupItem,
+			["prefabs/Makeup_Item_EyeLash"] = MakeupItem, ["prefabs/Makeup_Item_EyeLine"] = MakeupItem, ["prefabs/Makeup_Item_EyeShadow"] = MakeupItem,
+			["prefabs/Makeup_Item_Lipgloss"] = MakeupItem, ["prefabs/Makeup_Item_Lipstick"] = MakeupItem, ["prefabs/Makeup_Item_Painting"] = MakeupItem,
 		};
 
 		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.

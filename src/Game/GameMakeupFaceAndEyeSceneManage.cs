@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using ZenmeNia;
-using ZenmeNia.Analytics;
-using ZenmeNia.Messaging;
 namespace Game{
 	
 	public class GameMakeupFaceAndEyeSceneManage :GameGenericSceneBase{

@@ -4,5 +4,7 @@ namespace ZenmeNia
 	{
 		Head,
 		Eyelash,
+		Eye,
+		Eyebrow,
 	}
 }
