@@ -27,6 +27,7 @@ namespace Player
 				.Ui("Guide", "GuideManager").Ui("Guide/mMask", Image).Ui("Guide/guidePanel")
 				.Ui("CoverShoot", Image, "MapHouseButton", "GiftSymbolControl").Set("sceneId", "CoverShoot").Set("sceneType", "CoverShoot")
 				.Ui("CoverShoot/CountTime", "MapGiftCountTimeView").At(0, -80),
+			["CoverShoot"] = CoverShoot,
 		};
 
 		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
@@ -41,6 +42,38 @@ namespace Player
 				.Obj("GameDressupSceneManage", "Game.GameDressupSceneManage", "ZenmeNia.TallenorDressupUIControl").Set("m_SceneID", id)
 				.Set("m_RightScorllBg", "Canvas/RightPanel").Set("backButton", "Canvas/Back").Set("homeButton", "Canvas/Home").Set("canvas", "Canvas")
 				.Set("m_CategoryParent", "Canvas/RightPanel/Categories").Set("m_ItemParent", "Canvas/RightPanel/Items").Set("m_UICollider", "Canvas/UICollider");
+		}
+
+		// The cover shoot: the camera and its three places, backdrop and curtains, the cover, four themes (1 and 3 locked behind a video),
+		// the photo and its result button, and the image editor (tabs, item list, photo, sticker layer, selection border and its handle).
+		static void CoverShoot(Build s)
+		{
+			const string Text = "UnityEngine.UI.Text";
+			s.Obj("photoBg").At(0, 1, 5).MainCamera().Add("CoverShootCameraControl").Set("photoBg", "photoBg")
+				.Set("m_CameraPos", new[] { new Vector3(0, 1, -10), new Vector3(0, 1.2f, -7), new Vector3(0.5f, 1.4f, -5) })
+				.Set("m_CameraAngel", new[] { Vector3.zero, new Vector3(5, 0, 0), new Vector3(10, -10, 0) })
+				.Obj("Curtain", "UnityEngine.MeshRenderer").At(0, 1, 4).Obj("NormalCurtain", "UnityEngine.MeshRenderer").At(0, 1, 4)
+				.Ui("Cover", "CSCoverControl").Set("curtainGameobject", "Curtain").Set("normalCurtain", "NormalCurtain")
+				.Set("m_PhotoCoverArray", new[] { "coverShoot/cover_00", "coverShoot/cover_01", "coverShoot/cover_02", "coverShoot/cover_03" })
+				.Ui("Cover/m_Nomal_Bg", Image).Ui("Cover/m_SelectedCover", Image).Off()
+				.Ui("Photo", "CoverShootPhotoView").At(350, 150).Ui("Photo/m_Photo", Image).Off().Ui("Result", Image, "CSResultItem").At(350, -150);
+			string[] themes = { "Casual", "Party", "Sport", "Street" };
+			for (int i = 0; i < 4; i++)
+			{
+				string t = "Themes/Theme" + i;
+				s.Ui(t, Image, "CSStartItem").At(-300 + 200 * i, -300).Set("coverIndex", i).Set("itemId", themes[i]).Set("needLock", i % 2 == 1)
+					.Ui(t + "/selected", Image).Ui(t + "/select_normal", Image).Ui(t + "/title", Text).Ui(t + "/ItemLock", "GameButtonStateControl").At(0, -50);
+			}
+			const string Panel = "Editor/m_LeftItemPanel/";
+			s.Ui("Editor", "ImageEditorPopup").Ui("Editor/stickerPanel").At(-150, 0).Set("sizeDelta", new Vector2(500, 600))
+				.Ui("Editor/stickerPanel/stickerLayer", "UnityEngine.BoxCollider").Set("size", new Vector3(500, 600, 10))
+				.Ui("Editor/mSelectBorder", Image).Ui("Editor/mSelectBorder/Handle", Image, "BoaderDragControl").At(60, -60)
+				.Ui("Editor/goldPanel", "GameGlodControl").At(-440, 330).Ui("Editor/funsPanel", "GameFansControl").At(-300, 330)
+				.Ui(Panel + "CoverTab", Image, "ImageEditorCategoryButton").At(-100, 300).Set("m_Category", "Cover").Set("defaultSelect", true)
+				.Ui(Panel + "DecTab", Image, "ImageEditorCategoryButton").At(0, 300).Set("m_Category", "Dec")
+				.Ui(Panel + "StickerTab", Image, "ImageEditorCategoryButton").At(100, 300).Set("m_Category", "Sticker")
+				.Ui(Panel + "Scroll", "ZenmeNia.TallenorScrollControl").Ui(Panel + "Scroll/m_GridGroup", "UnityEngine.UI.GridLayoutGroup").Set("sizeDelta", new Vector2(300, 0))
+				.Ui(Panel + "Scroll/View", "UnityEngine.UI.ScrollRect").Set("content", "Canvas/" + Panel + "Scroll/m_GridGroup");
 		}
 
 		// The daily bonus popup: help text, the three buttons, six gift boxes and the five days of the streak.
@@ -78,6 +111,9 @@ namespace Player
 			["AgeGateItem"] = p => p.Add("GameAgeGateDragView").Ui("Text", "UnityEngine.UI.Text"),
 			["MiniStorePopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "MiniStore").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
 			["DailyBounsPopup"] = DailyBouns,
+			["PhotoItemButton"] = p => p.Add(Image, "PhotoItemButton").Ui("m_Icon", Image).Ui("ItemLock", "GameButtonStateControl"),
+			["PhotoStickerItemButton"] = p => p.Add(Image, "PhotoStickerItemButton").Ui("m_Icon", Image).Ui("ItemLock", "GameButtonStateControl"),
+			["sticker"] = p => p.Add("UnityEngine.RectTransform", Image, "StickerDragButton"),
 			["CoinGround"] = p => p.Add("DailyRewardCoinView").Ui("coin1", Image).Ui("coin2", Image).Ui("coin3", Image).Ui("coin4", Image).Ui("coin5", Image)
 				.Self().Set("Allcoins", new[] { "coin1", "coin2", "coin3", "coin4", "coin5" }),
 		};
@@ -139,6 +175,8 @@ namespace Player
 			foreach (string name in types)
 			{
 				Type t = Runner.FindType(name);
+				// A project class replaces the base class the prefab was loaded as.
+				foreach (Component b in current.GetComponents<MonoBehaviour>().Where(c => c.GetType() != t && c.GetType().IsAssignableFrom(t))) Object.DestroyImmediate(b);
 				if (t != null && !current.GetComponents<Component>().Any(c => c.GetType() == t)) current.AddComponent(t);
 			}
 			return this;

@@ -101,7 +101,7 @@ public class CoverShootPhotoView : TabTale.GameView
 		LeanTween.rotateZ(m_Photo.gameObject, 360f, 0.25f);
 		yield return new WaitForSeconds(0.25f);
 		GetComponentInChildren<ParticleSystem>().Play();
-		m_MainControl.TouchEnable = false;
+		m_MainControl.TouchEnable = true;
 		
 		SetSelectedEnable(true);
 	}

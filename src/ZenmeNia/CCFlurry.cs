@@ -17,6 +17,14 @@ namespace ZenmeNia
 			return sceneID.ToString();
 		}
 
+		/// <summary>
+		/// The gold balance as analytics records it.
+		/// </summary>
+		public static string GetCoinsBallance(int goldNum)
+		{
+			return goldNum.ToString();
+		}
+
 		public static void LogEvent(string eventName)
 		{
 			Debug.Log("Flurry: " + eventName);

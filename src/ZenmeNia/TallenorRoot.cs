@@ -70,6 +70,9 @@ namespace ZenmeNia
 			injectionBinder.Bind<ControlRewardItem>().ToSingleton();
 			injectionBinder.Bind<GenerCoinGroundSignal>().ToSingleton();
 			injectionBinder.Bind<GoldUpdateSignal>().ToSingleton();
+			injectionBinder.Bind<CSCoverShowSingal>().ToSingleton();
+			injectionBinder.Bind<CSStartSelectedSingal>().ToSingleton();
+			injectionBinder.Bind<GoldMoveFinishSignal>().ToSingleton();
 		}
 	}
 }

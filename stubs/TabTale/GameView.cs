@@ -22,6 +22,7 @@ namespace TabTale
 			base.OnDestroy();
 		}
 
+		protected virtual void OnDisable() { }
 		protected virtual void OnRegister() { }
 		protected virtual void OnUnRegister() { }
 		protected virtual void AddListeners() { }
