@@ -33,6 +33,7 @@ namespace Player
 			["MakeupEyes"] = s => MakeupLineUp(s, "MakeupEyes"),
 			["MakeupFace"] = s => MakeupLineUp(s, "MakeupFace"),
 			["Makeup"] = s => Makeup(s.MainCamera(-0.06f, 1.57f, 0.81f).Set("localEulerAngles", new Vector3(0, 180, 0)).Ui("UIItem").At(380, 0), "Game.GameMakeupSceneManage"),
+			["CoverShoot"] = CoverShoot,
 		};
 
 		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
@@ -159,6 +160,38 @@ namespace Player
 			p.Add("MakeupDragButton").Ui("State", "GameButtonStateControl");
 		}
 
+		// The cover shoot: the camera and its three places, backdrop and curtains, the cover, four themes (1 and 3 locked behind a video),
+		// the photo and its result button, and the image editor (tabs, item list, photo, sticker layer, selection border and its handle).
+		static void CoverShoot(Build s)
+		{
+			const string Text = "UnityEngine.UI.Text";
+			s.Obj("photoBg").At(0, 1, 5).MainCamera().Add("CoverShootCameraControl").Set("photoBg", "photoBg")
+				.Set("m_CameraPos", new[] { new Vector3(0, 1, -10), new Vector3(0, 1.2f, -7), new Vector3(0.5f, 1.4f, -5) })
+				.Set("m_CameraAngel", new[] { Vector3.zero, new Vector3(5, 0, 0), new Vector3(10, -10, 0) })
+				.Obj("Curtain", "UnityEngine.MeshRenderer").At(0, 1, 4).Obj("NormalCurtain", "UnityEngine.MeshRenderer").At(0, 1, 4)
+				.Ui("Cover", "CSCoverControl").Set("curtainGameobject", "Curtain").Set("normalCurtain", "NormalCurtain")
+				.Set("m_PhotoCoverArray", new[] { "coverShoot/cover_00", "coverShoot/cover_01", "coverShoot/cover_02", "coverShoot/cover_03" })
+				.Ui("Cover/m_Nomal_Bg", Image).Ui("Cover/m_SelectedCover", Image).Off()
+				.Ui("Photo", "CoverShootPhotoView").At(350, 150).Ui("Photo/m_Photo", Image).Off().Ui("Result", Image, "CSResultItem").At(350, -150);
+			string[] themes = { "Casual", "Party", "Sport", "Street" };
+			for (int i = 0; i < 4; i++)
+			{
+				string t = "Themes/Theme" + i;
+				s.Ui(t, Image, "CSStartItem").At(-300 + 200 * i, -300).Set("coverIndex", i).Set("itemId", themes[i]).Set("needLock", i % 2 == 1)
+					.Ui(t + "/selected", Image).Ui(t + "/select_normal", Image).Ui(t + "/title", Text).Ui(t + "/ItemLock", "GameButtonStateControl").At(0, -50);
+			}
+			const string Panel = "Editor/m_LeftItemPanel/";
+			s.Ui("Editor", "ImageEditorPopup").Ui("Editor/stickerPanel").At(-150, 0).Set("sizeDelta", new Vector2(500, 600))
+				.Ui("Editor/stickerPanel/stickerLayer", "UnityEngine.BoxCollider").Set("size", new Vector3(500, 600, 10))
+				.Ui("Editor/mSelectBorder", Image).Ui("Editor/mSelectBorder/Handle", Image, "BoaderDragControl").At(60, -60)
+				.Ui("Editor/goldPanel", "Game.GameGlodControl").At(-440, 330).Ui("Editor/funsPanel", "Game.GameFansControl").At(-300, 330)
+				.Ui(Panel + "CoverTab", Image, "ImageEditorCategoryButton").At(-100, 300).Set("m_Category", "Cover").Set("defaultSelect", true)
+				.Ui(Panel + "DecTab", Image, "ImageEditorCategoryButton").At(0, 300).Set("m_Category", "Dec")
+				.Ui(Panel + "StickerTab", Image, "ImageEditorCategoryButton").At(100, 300).Set("m_Category", "Sticker")
+				.Ui(Panel + "Scroll", "ZenmeNia.TallenorScrollControl").Ui(Panel + "Scroll/m_GridGroup", "UnityEngine.UI.GridLayoutGroup").Set("sizeDelta", new Vector2(300, 0))
+				.Ui(Panel + "Scroll/View", "UnityEngine.UI.ScrollRect").Set("content", "Canvas/" + Panel + "Scroll/m_GridGroup");
+		}
+
 		// The daily bonus popup: help text, the three buttons, six gift boxes and the five days of the streak.
 		static void DailyBouns(Build p)
 		{
@@ -256,7 +289,6 @@ namespace Player
 			}
 		}
 
-		// Prefab path (or its file name) → what the blank prefab carries: Add/Set on the prefab itself, Obj/Ui for its children.
 		// Prefab path (or its file name, or "folder/*" for any prefab of a folder) → what the blank prefab carries: Add/Set on the prefab itself, Obj/Ui for its children.
 		public static readonly Dictionary<string, Action<Build>> Prefabs = new Dictionary<string, Action<Build>>
 		{
@@ -272,6 +304,9 @@ namespace Player
 			["AgeGateItem"] = p => p.Add("GameAgeGateDragView").Ui("Text", "UnityEngine.UI.Text"),
 			["MiniStorePopup"] = p => p.Add("ZenmeNia.TallenorGenericPopupBase").Set("m_PopupKey", "MiniStore").Ui("Close", "ZenmeNia.TallenorUINormalButton").Set("m_ButtonID", "Popup_Close"),
 			["DailyBounsPopup"] = DailyBouns,
+			["PhotoItemButton"] = p => p.Add(Image, "PhotoItemButton").Ui("m_Icon", Image).Ui("ItemLock", "GameButtonStateControl"),
+			["PhotoStickerItemButton"] = p => p.Add(Image, "PhotoStickerItemButton").Ui("m_Icon", Image).Ui("ItemLock", "GameButtonStateControl"),
+			["sticker"] = p => p.Add("UnityEngine.RectTransform", Image, "StickerDragButton"),
 			["CoinGround"] = p => p.Add("DailyRewardCoinView").Ui("coin1", Image).Ui("coin2", Image).Ui("coin3", Image).Ui("coin4", Image).Ui("coin5", Image)
 				.Self().Set("Allcoins", new[] { "coin1", "coin2", "coin3", "coin4", "coin5" }),
 			["contest_event_item"] = p => p.Add(Image, "Game.GameContestEventItemView").Ui("m_LockIcon", Image),
@@ -373,6 +408,8 @@ namespace Player
 			foreach (string name in types)
 			{
 				Type t = Runner.FindType(name);
+				// A project class replaces the base class the prefab was loaded as.
+				foreach (Component b in current.GetComponents<MonoBehaviour>().Where(c => c.GetType() != t && c.GetType().IsAssignableFrom(t))) Object.DestroyImmediate(b);
 				if (t != null && !current.GetComponents<Component>().Any(c => c.GetType() == t)) current.AddComponent(t);
 			}
 			return this;

@@ -80,6 +80,8 @@ namespace ZenmeNia
 			injectionBinder.Bind<DestoryStarSingal>().ToSingleton();
 			injectionBinder.Bind<IRateUsService>().To<RateUsService>().ToSingleton();
 			commandBinder.Bind<SaveImageSignal>().To<SaveImageCommand>();
+			injectionBinder.Bind<CSCoverShowSingal>().ToSingleton();
+			injectionBinder.Bind<CSStartSelectedSingal>().ToSingleton();
 		}
 	}
 }
