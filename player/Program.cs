@@ -121,7 +121,7 @@ namespace Player
 				{
 					case "wait": EngineLoop.Run(Num(a[1])); break;
 					case "click": Click(Need(rest)); break;
-					case "drag": GameObject go = Need(a[i++]); GameObject target; Drag(go, Point(a, ref i, out target), target); break;
+					case "drag": GameObject go = Need(a[i++]); GameObject target; Vector2 to = Point(a, ref i, out target); Drag(go, to, target, i < a.Count ? Num(a[i]) : 0f); break;
 					case "tap": Vector2 p = Point(a, ref i); Fingers(new[] { p }, new[] { p }, 0); break;
 					case "swipe": Fingers(new[] { Point(a, ref i) }, new[] { Point(a, ref i) }, 10); break;
 					case "pinch": Pinch(Num(a[1])); break;
@@ -196,8 +196,8 @@ namespace Player
 			EngineLoop.Frame();
 		}
 
-		// Down and begin-drag; ten drag steps, a frame each; up, drop on the target object (when a name was given) and end-drag.
-		static void Drag(GameObject go, Vector2 to, GameObject target)
+		// Down and begin-drag; ten drag steps, a frame each; held there `hold` seconds; up, drop on the target object (when a name was given) and end-drag.
+		static void Drag(GameObject go, Vector2 to, GameObject target, float hold)
 		{
 			Vector2 from = ScreenPoint(go);
 			PointerEventData e = Pointer(go, from);
@@ -216,6 +216,7 @@ namespace Player
 				ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dragHandler);
 				EngineLoop.Frame();
 			}
+			if (hold > 0f) EngineLoop.Run(hold);
 			e.delta = Vector2.zero;
 			e.dragging = false;
 			Input.SetMouse(to, false);

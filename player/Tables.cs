@@ -27,6 +27,7 @@ namespace Player
 				.Ui("Guide", "GuideManager").Ui("Guide/mMask", Image).Ui("Guide/guidePanel")
 				.Ui("CoverShoot", Image, "MapHouseButton", "GiftSymbolControl").Set("sceneId", "CoverShoot").Set("sceneType", "CoverShoot")
 				.Ui("CoverShoot/CountTime", "MapGiftCountTimeView").At(0, -80),
+			["Spa"] = Spa,
 		};
 
 		const string Button = "ZenmeNia.TallenorUINormalButton", Image = "UnityEngine.UI.Image";
@@ -41,6 +42,53 @@ namespace Player
 				.Obj("GameDressupSceneManage", "Game.GameDressupSceneManage", "ZenmeNia.TallenorDressupUIControl").Set("m_SceneID", id)
 				.Set("m_RightScorllBg", "Canvas/RightPanel").Set("backButton", "Canvas/Back").Set("homeButton", "Canvas/Home").Set("canvas", "Canvas")
 				.Set("m_CategoryParent", "Canvas/RightPanel/Categories").Set("m_ItemParent", "Canvas/RightPanel/Items").Set("m_UICollider", "Canvas/UICollider");
+		}
+
+		// The spa: three girls, the shower nozzle (its showerhead's forward axis points at the face while it is held), the camera with the
+		// particles, the return/home/next buttons, the category column on the right, the guides and the scene manager with the tool tray.
+		static void Spa(Build s)
+		{
+			s.MainCamera(0.28f, 1.29f, 1.53f).Set("localEulerAngles", new Vector3(5.5f, -180f, 0f)).Add("SpaParticleControl")
+				.Obj("Nozzle", "GameSpaNozzleItemView", "UnityEngine.BoxCollider").At(-0.6f, 1.097f, 0.381f).Set("size", Vector3.one * 0.08f)
+				.Obj("Nozzle/Showerhead", "ZenmeNia.TallenorMakeupShowerhead").Set("localEulerAngles", new Vector3(5.5f, 13f, 0f))
+				.Ui("Left").At(-512, 0).Ui("Left/Home", Image, Button).At(68, 300).Set("m_ButtonID", "Common_Return")
+				.Ui("Left/Back", Image, Button).At(-72, 300).Set("m_ButtonID", "Common_Return").Ui("Right").At(512, 0).Ui("Right/Next", Image, Button).At(72, 300)
+				.Ui("Right/bg_Category").At(85, 0).Ui("Right/bg_Category/UICollider", "UnityEngine.BoxCollider").Set("size", new Vector3(184, 768, 10))
+				.Ui("Right/bg_Category/Scroll", "ZenmeNia.TallenorScrollControl", "UnityEngine.UI.ScrollRect").Ui("Right/bg_Category/Scroll/m_GridGroup", "UnityEngine.UI.GridLayoutGroup")
+				.Set("cellSize", new Vector2(150, 150)).Get("Canvas/Right/bg_Category/Scroll").Set("content", "Canvas/Right/bg_Category/Scroll/m_GridGroup")
+				.Ui("PimpleGuide", "SpaGuide").Off().Ui("PouchGuide", "SpaGuide").Off();
+			for (int i = 0; i < 7; i++) s.Ui("PimpleGuide/Icon" + i, Image).At(-90 + 30 * i, 300);
+			for (int i = 0; i < 2; i++) s.Ui("PouchGuide/Icon" + i, Image).At(-40 + 80 * i, 300);
+			s.Get("Canvas/PimpleGuide").Set("m_Icons", Enumerable.Range(0, 7).Select(i => "Canvas/PimpleGuide/Icon" + i))
+				.Get("Canvas/PouchGuide").Set("m_Icons", new[] { "Canvas/PouchGuide/Icon0", "Canvas/PouchGuide/Icon1" });
+			for (int i = 1; i <= 3; i++) s.Obj("Girls/Girl" + i, "SpaCharacterControl").Set("m_PimpleGuide", "Canvas/PimpleGuide").Set("m_PouchGuide", "Canvas/PouchGuide");
+			s.Ui("Spa", "Game.SpaSceneManager").Set("m_CharacterControl", new[] { "Girls/Girl1", "Girls/Girl2", "Girls/Girl3" }).Set("bg_Category", "Canvas/Right/bg_Category")
+				.Set("backButton", "Canvas/Left/Back").Set("homeButton", "Canvas/Left/Home").Set("nextButton", "Canvas/Right/Next")
+				.Ui("Spa/Plant", "SpaPlantControl").At(-662, -100).Set("m_ShowOffset", new Vector3(300, 0, 0))
+				.Ui("Spa/Category", "SpaCategoryControl").Set("m_UICollider", "Canvas/Right/bg_Category/UICollider").Set("UICamera", "Canvas/UICamera");
+		}
+
+		// A spa tool tray: each tool (name, class, step) in a row; the tool's icon follows the pointer; progress bars start hidden.
+		static void SpaPlant(Build p, params string[] tools)
+		{
+			for (int i = 0; i < tools.Length; i += 3)
+			{
+				string t = tools[i];
+				p.Ui(t, tools[i + 1]).At(0, 150 - 100 * i / 3).Set("m_category", tools[i + 2]).Ui(t + "/m_Progress", Image).Off().Ui(t + "/m_ProcessImage", Image).Off();
+			}
+		}
+
+		// A spa tray the pieces are put back into: two slots; it slides up from below.
+		static void SpaTray(Build p)
+		{
+			p.Add("SpaTrayView").Ui("Slot0").At(-100, 0).Ui("Slot1").At(100, 0).Self().Set("m_IconPosTranses", new[] { "Slot0", "Slot1" })
+				.Set("m_StartPos", new Vector3(0, -600, 0)).Set("m_TartetPos", new Vector3(0, -250, 0)).Set("m_EndPos", new Vector3(0, -600, 0));
+		}
+
+		// A role's model: the head (face renderer and collider) a face's size at face height.
+		static void SpaHead(Build p)
+		{
+			p.Obj("head").At(0f, 1.458f, 0f).Set("localScale", new Vector3(0.2f, 0.26f, 0.2f));
 		}
 
 		// The daily bonus popup: help text, the three buttons, six gift boxes and the five days of the streak.
@@ -80,6 +128,18 @@ namespace Player
 			["DailyBounsPopup"] = DailyBouns,
 			["CoinGround"] = p => p.Add("DailyRewardCoinView").Ui("coin1", Image).Ui("coin2", Image).Ui("coin3", Image).Ui("coin4", Image).Ui("coin5", Image)
 				.Self().Set("Allcoins", new[] { "coin1", "coin2", "coin3", "coin4", "coin5" }),
+			["role/Mia"] = SpaHead, ["role/Tallenor"] = SpaHead, ["role/Marry"] = SpaHead,
+			["spa_category"] = p => p.Add("SpaCategoryButton").Set("m_EnableMove", false).Ui("m_Icon", Image).Ui("m_SelectImage", Image).Ui("m_FinishedObj", Image).Off(),
+			["spa_plant_cleanser"] = p => SpaPlant(p, "Cleanser", "SpaCleanserButton", "Cleanser"),
+			["spa_plant_mask"] = p => { SpaPlant(p, "Mask", "SpaCleanserButton", "Mask"); p.Self().Add("SpaMaskControl").Set("m_TrayPrefab", Resources.Load("spa_tray", Runner.FindType("SpaTrayView")))
+				.Ui("m_CucumberParent").Ui("m_CucumberParent/Cucumber1", "SpaPasteButton").At(-100, 0).Ui("m_CucumberParent/Cucumber2", "SpaPasteButton").At(-100, -100).Ui("m_MaskParent"); },
+			["spa_plant_pimple"] = p => SpaPlant(p, "Pimple", "SpaPimpleButton", "Pimple", "Swab", "SpaPimpleButton", "PimpleSwab"),
+			["spa_plant_nosestrip"] = p => { SpaPlant(p, "Nosestrip", "SpaNosestripButton", "Nosestrip"); p.Self().Add("SpaNosestripControl").Set("m_TrayPrefab", Resources.Load("spa_tray", Runner.FindType("SpaTrayView"))); },
+			["spa_plant_steam"] = p => SpaPlant(p, "Steam", "SpaSteamButton", "Steam"),
+			["spa_plant_pouch"] = p => SpaPlant(p, "Pouch", "SpaPouchButton", "Pouch"),
+			["spa_plant_concealer"] = p => SpaPlant(p, "Concealer", "SpaConcealerButton", "Concealer"),
+			["spa_plant_perfume"] = p => SpaPlant(p, "Perfume", "SpaPerfumeButton", "Perfume"),
+			["spa_tray"] = SpaTray,
 		};
 
 		// SceneManager.SceneBuilder: the roots are made inactive, filled (rule 5), then woken together, as a loaded scene file is.
@@ -130,6 +190,8 @@ namespace Player
 
 		// Back to the prefab itself: Add and Set act on it again.
 		public Build Self() { current = prefab; return this; }
+		// Back to an object already made (a path as Set's strings name it): Add and Set act on it again.
+		public Build Get(string path) { current = (GameObject)Ref(path, typeof(GameObject)); return this; }
 
 		public Build At(float x, float y, float z = 0f) { current.transform.localPosition = new Vector3(x, y, z); return this; }
 		public Build Off() { if (roots.Contains(current)) off.Add(current); else current.SetActive(false); return this; }

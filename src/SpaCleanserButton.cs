@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using ZenmeNia;
+using Game;
 
 public class SpaCleanserButton : SpaDragButton {
 
@@ -100,7 +101,7 @@ public class SpaCleanserButton : SpaDragButton {
 
         if (m_Shadow != null)
         {
-            m_Shadow.SetActive(false);
+            m_Shadow.SetActive(true);
         }
 
         if (iconImage != null)

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using ZenmeNia;
+using Game;
 
 public class SpaConcealerButton : SpaDragButton {
     [SerializeField]
@@ -117,12 +118,11 @@ public class SpaConcealerButton : SpaDragButton {
         int count = posList.Count;
         for (int i = 0; i < count; i++)
         {
+            if (data.IsFinished(i)) continue;
             // 0.004 is the squared UV distance, about 0.063 UV, which is a little looser than the
             // cleanser's 0.06.
             if (Vector2.SqrMagnitude(posList[i] - pTargetPos) < 0.004)
             {
-                // The spot stays in m_PosData and AddFinished records its index, so a spot hit
-                // again can match once more.
                 data.AddFinished(i);
                 if (!IsFinished && data.IsAllFinished())
                 {

@@ -1,5 +1,4 @@
 using ZenmeNia;
-using Game.Makeup;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

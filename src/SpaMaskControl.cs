@@ -1,4 +1,3 @@
-using Game.Makeup;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Game;
-using Game.Makeup;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -106,6 +105,7 @@ public class SpaNosestripButton : SpaDragButton
 
     IEnumerator WaitForRemve()
     {
+        SetProcessBarValue(GetProcessBarValue);
         m_ProcessImage.gameObject.SetActive(true);
         // Drag is locked until the bar fills. At 0.6 per second this takes about 1.7 seconds.
         canDrag = false;

@@ -1,4 +1,5 @@
 using Game;
+using ZenmeNia;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

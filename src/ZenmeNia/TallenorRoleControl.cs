@@ -37,6 +37,15 @@ namespace ZenmeNia
 			set { m_CurRole = value; }
 		}
 
+		/// <summary>
+		/// The object that holds the main roles (made with the first of them); a scene with roles of
+		/// its own hides it.
+		/// </summary>
+		public GameObject gameObject
+		{
+			get { return m_MainRoot != null ? m_MainRoot.gameObject : null; }
+		}
+
 		public TallenorRoleEntity GetOrCreateMainRole(string configID, string name)
 		{
 			TallenorRoleEntity role;

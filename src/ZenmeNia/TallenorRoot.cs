@@ -70,6 +70,8 @@ namespace ZenmeNia
 			injectionBinder.Bind<ControlRewardItem>().ToSingleton();
 			injectionBinder.Bind<GenerCoinGroundSignal>().ToSingleton();
 			injectionBinder.Bind<GoldUpdateSignal>().ToSingleton();
+			injectionBinder.Bind<SpaCategorySignal>().ToSingleton();
+			injectionBinder.Bind<SpaNextSignal>().ToSingleton();
 		}
 	}
 }

@@ -57,8 +57,13 @@ namespace UnityEngine
 				laterDestroy.Remove(d);
 				Object.Destroy(d.Value);
 			}
-			foreach (Object o in pendingDestroy.ToList()) DestroyNow(o);
-			pendingDestroy.Clear();
+			// Objects destroyed from OnDestroy go in the same frame.
+			while (pendingDestroy.Count > 0)
+			{
+				List<Object> batch = pendingDestroy.ToList();
+				pendingDestroy.Clear();
+				foreach (Object o in batch) DestroyNow(o);
+			}
 			if (AfterFrame != null) AfterFrame();
 		}
 
