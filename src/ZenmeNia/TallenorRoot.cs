@@ -82,6 +82,8 @@ namespace ZenmeNia
 			commandBinder.Bind<SaveImageSignal>().To<SaveImageCommand>();
 			injectionBinder.Bind<CSCoverShowSingal>().ToSingleton();
 			injectionBinder.Bind<CSStartSelectedSingal>().ToSingleton();
+			injectionBinder.Bind<SpaCategorySignal>().ToSingleton();
+			injectionBinder.Bind<SpaNextSignal>().ToSingleton();
 		}
 	}
 }
