@@ -57,7 +57,7 @@ namespace Player
 		static void HairSalon(Build s)
 		{
 			const string H = "HairSalon/", Panel = H + "Side/Panel/";
-			s.MainCamera().Obj("Camera_UI", "UnityEngine.Camera").At(0, 0, -10).Set("orthographic", true).Set("orthographicSize", 384f).Set("tag", "UICamera")
+			s.MainCamera().Obj("Camera_UI", "UnityEngine.Camera").At(0, 0, -10).Set("orthographic", true).Set("orthographicSize", 5f).Set("tag", "UICamera")
 				.Obj("HairRoot").At(0, 1.5f, 0).Ui("Left").At(-512, 300).Ui("Left/Map", Image, Button).At(65, 0).Set("m_ButtonID", "Common_Return")
 				.Ui("Left/Select", Image, Button).At(-65, 0).Set("m_ButtonID", "Common_Back").Ui("Right").At(512, -300).Ui("Right/Next", Image, Button).At(-65, 0)
 				.Set("m_ButtonID", "Common_Complete").Ui("Guide", Image).Ui("Head", "UnityEngine.BoxCollider").At(0, 210).Set("size", new Vector3(240, 200, 10))

@@ -17,12 +17,6 @@ public class HairsalonWaterItem : GameView
     private const float clearPaoNeedTime = 0.3f;
     private const float clearWaterNeedTime = 0.8f;
 
-    /// <summary>
-    /// The reaches below are in units of the salon's UI camera (orthographic size 5 on a 768 high
-    /// screen), 76.8 of this canvas's units, which are pixels.
-    /// </summary>
-    private const float UIUnit = 76.8f;
-
     private RectTransform rect;
     public Image m_pao;
     public Image m_water;
@@ -151,7 +145,7 @@ public class HairsalonWaterItem : GameView
 
         // As in IsInRect, the vertical test is one-sided, so touches far above the spot still
         // count.
-        if (Mathf.Abs(rect.position.x - position.x) < 0.25f * UIUnit && rect.position.y - position.y < 0.25f * UIUnit)
+        if (Mathf.Abs(rect.position.x - position.x) < 0.25f && rect.position.y - position.y < 0.25f)
         {
             clearWatertime += Time.deltaTime;
             if (!waterInShake)
@@ -220,9 +214,9 @@ public class HairsalonWaterItem : GameView
 
     private bool IsInRect(Vector3 trigger, float x, float y)
     {
-        if (Mathf.Abs(rect.position.x - trigger.x) < x * UIUnit)
+        if (Mathf.Abs(rect.position.x - trigger.x) < x)
         {
-            if (rect.position.y - trigger.y < y * UIUnit)
+            if (rect.position.y - trigger.y < y)
             {
                 return true;
             }

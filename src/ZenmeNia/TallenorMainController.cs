@@ -13,6 +13,7 @@ namespace ZenmeNia
 	public class TallenorMainController : MonoBehaviour
 	{
 		private const string LoadingPrefab = "GameLoading";
+		private const float UICameraSize = 5f;
 
 		private const string MiniStorePrefab = "MiniStorePopup";
 
@@ -46,12 +47,13 @@ namespace ZenmeNia
 			cameraObj.transform.localPosition = new Vector3(0, 0, -10);
 			UICamera = cameraObj.AddComponent<Camera>();
 			UICamera.orthographic = true;
-			UICamera.orthographicSize = Screen.height / 2f;
+			UICamera.orthographicSize = UICameraSize;
 
 			GameObject canvasObj = new GameObject("Canvas_UI", typeof(RectTransform));
 			canvasObj.transform.SetParent(transform, false);
 			Canvas_UI = canvasObj.AddComponent<Canvas>();
 			Canvas_UI.worldCamera = UICamera;
+			canvasObj.transform.localScale = Vector3.one * (UICameraSize * 2f / Screen.height);
 
 			m_Context = new TallenorRoot(this);
 			gameObject.AddComponent<DailyBounsRecordModule>();

@@ -23,7 +23,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		// The UI root convention: a root with a Canvas whose worldCamera is the orthographic child "UICamera" at z -10 (1 unit = 1 pixel).
+		// The UI root convention: a root with a Canvas whose worldCamera is the orthographic child "UICamera" at z -10, of size 5 as the engine's default, the canvas scaled so that one of its units is a pixel.
 		public static Canvas MakeCanvas(string name)
 		{
 			GameObject root = NewObject(name, null, true);
@@ -32,7 +32,8 @@ namespace UnityEngine
 			cam.transform.localPosition = new Vector3(0f, 0f, -10f);
 			canvas.worldCamera = cam.AddComponent<Camera>();
 			canvas.worldCamera.orthographic = true;
-			canvas.worldCamera.orthographicSize = 384f;
+			canvas.worldCamera.orthographicSize = 5f;
+			root.transform.localScale = Vector3.one * (10f / Screen.height);
 			return canvas;
 		}
 

@@ -35,7 +35,7 @@ namespace Game.Tests
 
 			Runner.Execute("drag Item 812 384");
 			Assert.Equal(DragMoveType.Horizontal, item.CurMoveType);
-			Assert.True(item.transform.position.x > 200f);
+			Assert.True(Runner.ScreenPoint(item.gameObject).x > 712f);
 			Runner.Execute("wait 0.3");
 			Assert.Equal(grid, item.transform.parent);
 			Assert.Equal(Vector3.zero, item.transform.localPosition);
