@@ -14,6 +14,7 @@ namespace UnityEngine
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
 		static readonly List<KeyValuePair<float, Object>> laterDestroy = new List<KeyValuePair<float, Object>>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
+		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> messages = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 		internal static float levelLoadTime;
 
 		// Raised once a frame after coroutines and Invoke, before LateUpdate: tween libraries run here.
@@ -107,22 +108,32 @@ namespace UnityEngine
 		// Calls a message method of any access on the component, as the engine does; exceptions are logged.
 		public static object Message(Component target, string method, object arg)
 		{
-			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			MethodInfo m = FindMessage(target.GetType(), method);
+			if (m == null) return null;
+			try
 			{
-				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length <= 1);
-				if (m == null) continue;
-				try
-				{
-					return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
-				}
-				catch (TargetInvocationException e)
-				{
-					Debug.LogException(e.InnerException);
-					return null;
-				}
+				return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
 			}
-			return null;
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
+				return null;
+			}
+		}
+
+		// The nearest declaration of the message in the type's line, looked up once per type and name.
+		static MethodInfo FindMessage(Type type, string method)
+		{
+			var key = new KeyValuePair<Type, string>(type, method);
+			MethodInfo m;
+			if (messages.TryGetValue(key, out m)) return m;
+			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length <= 1);
+			}
+			messages[key] = m;
+			return m;
 		}
 
 		internal static void Awaken(Component c)
