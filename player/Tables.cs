@@ -205,12 +205,12 @@ namespace Player
 				.Ui("Left/Back", Image, Button).At(-72, 300).Set("m_ButtonID", "Common_Return").Ui("Right").At(512, 0).Ui("Right/Next", Image, Button).At(72, 300)
 				.Ui("Right/bg_Category").At(85, 0).Ui("Right/bg_Category/UICollider", "UnityEngine.BoxCollider").Set("size", new Vector3(184, 768, 10))
 				.Ui("Right/bg_Category/Scroll", "ZenmeNia.TallenorScrollControl", "UnityEngine.UI.ScrollRect").Ui("Right/bg_Category/Scroll/m_GridGroup", "UnityEngine.UI.GridLayoutGroup")
-				.Set("cellSize", new Vector2(150, 150)).Get("Canvas/Right/bg_Category/Scroll").Set("content", "Canvas/Right/bg_Category/Scroll/m_GridGroup")
+				.Set("cellSize", new Vector2(150, 150)).On("Canvas/Right/bg_Category/Scroll").Set("content", "Canvas/Right/bg_Category/Scroll/m_GridGroup")
 				.Ui("PimpleGuide", "SpaGuide").Off().Ui("PouchGuide", "SpaGuide").Off();
 			for (int i = 0; i < 7; i++) s.Ui("PimpleGuide/Icon" + i, Image).At(-90 + 30 * i, 300);
 			for (int i = 0; i < 2; i++) s.Ui("PouchGuide/Icon" + i, Image).At(-40 + 80 * i, 300);
-			s.Get("Canvas/PimpleGuide").Set("m_Icons", Enumerable.Range(0, 7).Select(i => "Canvas/PimpleGuide/Icon" + i))
-				.Get("Canvas/PouchGuide").Set("m_Icons", new[] { "Canvas/PouchGuide/Icon0", "Canvas/PouchGuide/Icon1" });
+			s.On("Canvas/PimpleGuide").Set("m_Icons", Enumerable.Range(0, 7).Select(i => "Canvas/PimpleGuide/Icon" + i))
+				.On("Canvas/PouchGuide").Set("m_Icons", new[] { "Canvas/PouchGuide/Icon0", "Canvas/PouchGuide/Icon1" });
 			for (int i = 1; i <= 3; i++) s.Obj("Girls/Girl" + i, "SpaCharacterControl").Set("m_PimpleGuide", "Canvas/PimpleGuide").Set("m_PouchGuide", "Canvas/PouchGuide");
 			s.Ui("Spa", "Game.SpaSceneManager").Set("m_CharacterControl", new[] { "Girls/Girl1", "Girls/Girl2", "Girls/Girl3" }).Set("bg_Category", "Canvas/Right/bg_Category")
 				.Set("backButton", "Canvas/Left/Back").Set("homeButton", "Canvas/Left/Home").Set("nextButton", "Canvas/Right/Next")
@@ -451,8 +451,6 @@ namespace Player
 
 		// Back to the prefab itself: Add and Set act on it again.
 		public Build Self() { current = prefab; return this; }
-		// Back to an object already made (a path as Set's strings name it): Add and Set act on it again.
-		public Build Get(string path) { current = (GameObject)Ref(path, typeof(GameObject)); return this; }
 
 		public Build At(float x, float y, float z = 0f) { current.transform.localPosition = new Vector3(x, y, z); return this; }
 		public Build Off() { if (roots.Contains(current)) off.Add(current); else current.SetActive(false); return this; }

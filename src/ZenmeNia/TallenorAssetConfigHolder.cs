@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 
 namespace ZenmeNia
 {
@@ -90,11 +89,6 @@ namespace ZenmeNia
 		{
 			List<string> items;
 			return m_SceneItems.TryGetValue(sceneId, out items) ? items : new List<string>();
-		}
-
-		public List<string> GetScenesContainItem(string itemId)
-		{
-			return m_SceneItems.Where(s => s.Value.Contains(itemId)).Select(s => s.Key).ToList();
 		}
 
 		/// <summary>

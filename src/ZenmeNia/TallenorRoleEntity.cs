@@ -7,8 +7,6 @@ namespace ZenmeNia
 	/// </summary>
 	public class TallenorRoleEntity : MonoBehaviour
 	{
-		public string ConfigID { get; private set; }
-
 		public TallenorRoleBody Body { get; private set; }
 
 		public TallenorRoleDress Dress { get; private set; }
@@ -22,7 +20,6 @@ namespace ZenmeNia
 		/// </summary>
 		public void Init(string configID, GameObject model, TallenorAssetConfigHolder config)
 		{
-			ConfigID = configID;
 			Body = new TallenorRoleBody(model.transform);
 			Dress = new TallenorRoleDress(config, model.transform);
 			Animation = TallenorLoad.GetOrAddComponent<CCCharacterAnimation>(model);

@@ -6,14 +6,13 @@ using TabTale;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Kit;
 using ZenmeNia;
 
 namespace Game.Tests
 {
 	public class ContestTests
 	{
-		static bool Logged(string text) { return Debug.lines.Any(l => l.Contains(text)); }
-
 		static GameGlobalData GlobalData { get { return TallenorRoot.GetInstance<GameGlobalData>(); } }
 
 		static GameContestData ContestData { get { return TallenorRoot.GetInstance<GameContestData>(); } }

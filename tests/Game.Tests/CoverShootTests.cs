@@ -6,6 +6,7 @@ using TabTale;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Kit;
 using ZenmeNia;
 
 namespace Game.Tests
@@ -13,13 +14,9 @@ namespace Game.Tests
 	// No cover-shoot scene manager exists: the tests call the public entries it would call.
 	public class CoverShootTests
 	{
-		static bool Logged(string text) { return Debug.lines.Any(l => l.Contains(text)); }
-
 		static T Get<T>(string name) { return Runner.Find(name).GetComponent<T>(); }
 
 		static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
-
-		static bool Shown(string path) { return GameObject.Find("Canvas/" + path) != null; }
 
 		static void Start(int gold = 0)
 		{

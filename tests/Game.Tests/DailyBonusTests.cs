@@ -7,29 +7,14 @@ using TabTale;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Kit;
 using ZenmeNia;
 
 namespace Game.Tests
 {
 	public class DailyBonusTests
 	{
-		static string NewDataDir() { return Path.Combine(Path.GetTempPath(), "daily-" + Guid.NewGuid().ToString("N")); }
-
 		static GameRecordStateModel Records { get { return TallenorRoot.GetInstance<GameRecordStateModel>(); } }
-
-		// The active object at the path: its first part found by name, the rest child by child.
-		static GameObject Get(string path)
-		{
-			string[] parts = path.Split('/');
-			GameObject go = Runner.Find(parts[0]);
-			foreach (string part in parts.Skip(1))
-			{
-				go = go == null ? null : go.transform.Cast<Transform>().Select(t => t.gameObject).FirstOrDefault(c => c.name == part && c.activeInHierarchy);
-			}
-			return go;
-		}
-
-		static bool Shown(string path) { return Get(path) != null; }
 
 		static DailyRewardItemView Box(int i) { return Runner.Find("Gift" + i).GetComponent<DailyRewardItemView>(); }
 

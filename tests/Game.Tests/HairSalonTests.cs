@@ -15,7 +15,7 @@ namespace Game.Tests
 
 		static string Hair(string role) { return Runner.Find(role).GetComponent<TallenorRoleEntity>().Dress.GetDressIdsByCategory("hair")[0]; }
 
-		static int Logged(string text) { return Debug.lines.Count(l => l.Contains(text)); }
+		static int LogCount(string text) { return Debug.lines.Count(l => l.Contains(text)); }
 
 		// Starts the salon and taps the middle girl (Tallenor); the camera is in and the tray open.
 		static HairSalonRoleEntity Pick(string point = "526 400")
@@ -71,7 +71,7 @@ namespace Game.Tests
 			Assert.Equal(new Vector3(-0.03f, 1.01f, -0.94f), Camera.main.transform.localPosition);
 			Assert.Equal("hairsalon_animator", tallenor.role.Animation.animator.runtimeAnimatorController.name);
 			Assert.NotNull(Runner.Find("Shampoo"));
-			Assert.Equal(1, Logged("Character_Selected_per_Scene_Entry {Hairsalon=2 of character selected}"));
+			Assert.Equal(1, LogCount("Character_Selected_per_Scene_Entry {Hairsalon=2 of character selected}"));
 		}
 
 		[Fact]
@@ -98,8 +98,8 @@ namespace Game.Tests
 
 			Rub("Comb", 40, new Vector2(512, 594));
 			Rub("Comb", 10, new Vector2(512, 594));
-			Assert.Equal(1, Logged("Audio: play sound_effect/hair_salon_comb"));
-			Assert.Equal(1, Logged("Audio: stop sound_effect/hair_salon_comb"));
+			Assert.Equal(1, LogCount("Audio: play sound_effect/hair_salon_comb"));
+			Assert.Equal(1, LogCount("Audio: stop sound_effect/hair_salon_comb"));
 		}
 
 		[Fact]
@@ -136,15 +136,15 @@ namespace Game.Tests
 			Assert.Equal("hair_002_001", Hair("Tallenor"));
 			Assert.Equal(new Vector3(-0.03f, 1.068f, -1.436f), Camera.main.transform.localPosition);
 			Assert.Null(Runner.Find("Comb"));
-			Assert.Equal(1, Logged("Back_to_Character_Selection {Scene=Hairsalon}"));
-			Assert.Equal(0, Logged("Ads: show interstitial"));
+			Assert.Equal(1, LogCount("Back_to_Character_Selection {Scene=Hairsalon}"));
+			Assert.Equal(0, LogCount("Ads: show interstitial"));
 
 			Runner.Execute("tap 757 400");
 			Runner.Execute("wait 2");
 			Assert.Equal("Mia", Roles.CurRole.role.name);
 			Runner.Execute("back");
 			Runner.Execute("wait 2");
-			Assert.Equal(1, Logged("Ads: show interstitial"));
+			Assert.Equal(1, LogCount("Ads: show interstitial"));
 		}
 
 		[Fact]

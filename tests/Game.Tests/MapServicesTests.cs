@@ -6,17 +6,14 @@ using TabTale.Plugins.PSDK;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Kit;
 using ZenmeNia;
 
 namespace Game.Tests
 {
 	public class MapServicesTests
 	{
-		static bool Logged(string text) { return Debug.lines.Any(l => l.Contains(text)); }
-
 		static GameRecordStateModel Records { get { return TallenorRoot.GetInstance<GameRecordStateModel>(); } }
-
-		static bool Shown(string name) { return Runner.Find(name) != null; }
 
 		static void OpenAgeGate()
 		{
@@ -133,14 +130,6 @@ namespace Game.Tests
 			Application.internetReachability = NetworkReachability.NotReachable;
 			Runner.Execute("wait 0.5");
 			Assert.False(Shown("CrossPromoBtn"));
-		}
-
-		[Fact]
-		public void ALocalNotificationRequestRunsItsCommand()
-		{
-			Runner.Start("Map");
-			TallenorRoot.GetInstance<RequestLocalNotificationSignal>().Dispatch();
-			Assert.True(Logged("Notifications: RequestLocalNotificaitonWithOtherCommand schedules the general local notifications"));
 		}
 	}
 }

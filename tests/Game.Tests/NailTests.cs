@@ -5,16 +5,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Kit;
 using ZenmeNia;
 
 namespace Game.Tests
 {
 	public class NailTests
 	{
-		static bool Logged(string text) { return Debug.lines.Any(l => l.Contains(text)); }
-
-		static bool Shown(string name) { return Runner.Find(name) != null; }
-
 		// Starts the nail salon and taps Mia (on the left) on her body: her hands are shown.
 		static CCNailControl Pick()
 		{

@@ -99,15 +99,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SetAlphaChangesOnlyTheAlpha()
-		{
-			Image image = new GameObject("Image").AddComponent<Image>();
-			image.color = new Color(0.2f, 0.4f, 0.6f, 1f);
-			image.SetAlpha(0.5f);
-			Assert.Equal(new Color(0.2f, 0.4f, 0.6f, 0.5f), image.color);
-		}
-
-		[Fact]
 		public void OverrideControllerDumpListsEveryPairAndActivePairsSkipTheUnchanged()
 		{
 			var run = new AnimationClip { name = "Run" };

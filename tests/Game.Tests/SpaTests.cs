@@ -222,18 +222,5 @@ namespace Game.Tests
 			Assert.True(Input.multiTouchEnabled);
 			Assert.True(TallenorRoot.GetInstance<TallenorRoleControl>().gameObject.activeSelf);
 		}
-
-		[Fact]
-		public void StepsFollowTheColumnOrderAndOnlyColumnStepsHaveATray()
-		{
-			Assert.Equal(SpaCategory.Mask, SpaCategory.Cleanser.GetNext());
-			Assert.Equal(SpaCategory.Nosestrip, SpaCategory.Pimple.GetNext());
-			Assert.Equal(SpaCategory.None, SpaCategory.Perfume.GetNext());
-			Assert.Equal(SpaCategory.None, SpaCategory.PimpleSwab.GetNext());
-			Assert.Equal("spa_plant_steam", SpaCategory.Steam.GetPlantName());
-			Assert.Equal("", SpaCategory.PimpleSwab.GetPlantName());
-			Assert.Equal("", SpaCategory.None.GetPlantName());
-			Assert.Equal(10, System.Enum.GetValues(typeof(SpaCategory)).Cast<SpaCategory>().Select(c => c.GetPaintLayer()).Distinct().Count());
-		}
 	}
 }

@@ -5,14 +5,13 @@ using Player;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Kit;
 using ZenmeNia;
 
 namespace Game.Tests
 {
 	public class StartTests
 	{
-		static bool Logged(string text) { return Debug.lines.Any(l => l.Contains(text)); }
-
 		[Fact]
 		public void TheGameStartsOnTheTestSceneBehindTheLoadingTransition()
 		{

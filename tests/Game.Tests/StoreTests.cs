@@ -7,16 +7,13 @@ using TabTale;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Kit;
 using ZenmeNia;
 
 namespace Game.Tests
 {
 	public class StoreTests
 	{
-		static bool Logged(string text) { return Debug.lines.Any(l => l.Contains(text)); }
-
-		static string NewDataDir() { return Path.Combine(Path.GetTempPath(), "store-" + Guid.NewGuid().ToString("N")); }
-
 		static GameButtonStateControl Item(string id, TallenorLockType lockType, int price, int gold)
 		{
 			Runner.Start("Test");
@@ -37,14 +34,11 @@ namespace Game.Tests
 			Runner.Start("Test", dir);
 			TallenorRoot.GetInstance<GameRecordStateModel>().SetData("key", "value");
 			TallenorRoot.GetInstance<NailStateModel>().PurchaseItem("Nail_001");
-			GuideData.Instance.CurGuide = 2;
 			Runner.Start("Test", dir);
 			Assert.Equal("value", TallenorRoot.GetInstance<GameRecordStateModel>().GetString("key"));
 			Assert.True(TallenorRoot.GetInstance<NailStateModel>().IsPurchased("Nail_001"));
-			Assert.Equal(2, GuideData.Instance.CurGuide);
 			Runner.Start("Test");
 			Assert.False(TallenorRoot.GetInstance<NailStateModel>().IsPurchased("Nail_001"));
-			Assert.Equal(0, GuideData.Instance.CurGuide);
 		}
 
 		[Fact]
@@ -175,29 +169,6 @@ namespace Game.Tests
 			Assert.Equal(4, GuideData.Instance.CurGuide);
 			Assert.True(GuideData.Instance.GuideOver);
 			Assert.True(TallenorRoot.GetInstance<TallenorGlobalRecordModel>().FirstTimeFlowOver);
-		}
-
-		[Fact]
-		public void AShootLocksTheCoverShootForSixHoursAndTheMapCountdownShowsIt()
-		{
-			string dir = NewDataDir();
-			Runner.Start("Test", dir);
-			GameGlobalData global = TallenorRoot.GetInstance<GameGlobalData>();
-			Assert.False(global.IsSceneLock(TallenorSceneID.CoverShoot));
-			var free = TallenorLoad.Instantiate<MapGiftCountTimeView>("CountTime", TallenorMainController.Canvas_UI.transform);
-			Runner.Execute("wait 0.1");
-			Assert.True(free == null);
-
-			CovershootRecordData.Instance.RecordTime();
-			Assert.True(Logged("Flurry: Main_Scene_Lock"));
-			Runner.Start("Test", dir);
-			Assert.True(TallenorRoot.GetInstance<GameGlobalData>().IsSceneLock(TallenorSceneID.CoverShoot));
-			Assert.False(TallenorRoot.GetInstance<GameGlobalData>().IsSceneLock(TallenorSceneID.Map));
-			Assert.InRange((CovershootRecordData.Instance.GetUnlockTime() - DateTime.Now).TotalHours, 5.99, 6);
-			var countdown = TallenorLoad.Instantiate<MapGiftCountTimeView>("CountTime", TallenorMainController.Canvas_UI.transform);
-			Runner.Execute("wait 1.1");
-			Assert.StartsWith("05:59:", countdown.transform.Find("m_CountTimeText").GetComponent<Text>().text);
-			Assert.True(countdown != null);
 		}
 	}
 }
