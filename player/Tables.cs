@@ -22,11 +22,17 @@ namespace Player
 			["DressupEclaires"] = s => Dressup(s, "DressupEclaires"),
 			["DressupRMoney"] = s => Dressup(s, "DressupRMoney"),
 			["DressupSunSports"] = s => Dressup(s, "DressupSunSports"),
-			["Map"] = s => s.MainCamera().Ui("StopPos").At(0, -200).Ui("StopPos/P0").At(-80, 0).Ui("StopPos/P1").At(80, 0).Ui("StopPos/P2").At(-160, 0).Ui("StopPos/P3").At(160, 0)
+			["Map"] = s =>
+			{
+				s.MainCamera().Ui("StopPos").At(0, -200).Ui("StopPos/P0").At(-80, 0).Ui("StopPos/P1").At(80, 0).Ui("StopPos/P2").At(-160, 0).Ui("StopPos/P3").At(160, 0)
 				.Ui("Npc0", "NPCController").At(0, -200).Set("m_StopPosParent", "Canvas/StopPos").Ui("CrossPromo", "CrossPromoButton").At(-440, 300).Ui("CrossPromo/CrossPromoBtn", Image)
-				.Ui("Guide", "GuideManager").Ui("Guide/mMask", Image).Ui("Guide/guidePanel")
-				.Ui("CoverShoot", Image, "MapHouseButton", "GiftSymbolControl").Set("sceneId", "CoverShoot").Set("sceneType", "CoverShoot")
-				.Ui("CoverShoot/CountTime", "MapGiftCountTimeView").At(0, -80),
+				.Ui("Guide", "GuideManager").Ui("Guide/mMask", Image).Ui("Guide/guidePanel");
+				// A house for each scene the map leads to, named after it.
+				string[] houses = { "DressupPopShop", "DressupClubCraze", "DressupEclaires", "DressupRMoney", "DressupSunSports", "MakeupEyes", "Hairsalon", "Contest", "CoverShoot" };
+				for (int i = 0; i < houses.Length; i++) s.Ui(houses[i], Image, "MapHouseButton").At(-400 + 100 * i, 100).Set("sceneId", houses[i]);
+				s.On("Canvas/CoverShoot").Add("GiftSymbolControl").Set("sceneType", "CoverShoot").Ui("CoverShoot/CountTime", "MapGiftCountTimeView").At(0, -80)
+					.Obj("GameMapSceneManage", "Game.GameMapSceneManage").Set("m_DressupHouse", "Canvas/DressupPopShop").Set("m_ContestHouse", "Canvas/Contest");
+			},
 			["Contest"] = Contest,
 			["Hairsalon"] = HairSalon,
 			["Nail"] = Nail,

@@ -62,7 +62,7 @@ namespace Game.Tests
 			Assert.Equal(250, CharacterProfileData.Instance.GoldNum);
 			Runner.Execute("wait 2.5");
 			Assert.False(Shown("DailyBounsPopup"));
-			Assert.Equal(3, GuideData.Instance.CurGuide);
+			Assert.Equal(4, GuideData.Instance.CurGuide);
 		}
 
 		[Theory]

@@ -15,13 +15,14 @@ namespace Game.Tests
 	{
 		static GameRecordStateModel Records { get { return TallenorRoot.GetInstance<GameRecordStateModel>(); } }
 
+		// A new game's map asks for the age first.
 		static void OpenAgeGate()
 		{
 			Runner.Start("Map");
 			Runner.Execute("wait 3");
-			TallenorGcGpgsService.Instance.ShowAgeGatePopup();
-			Runner.Execute("wait 0.5");
 		}
+
+		static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
 		[Fact]
 		public void AgeGateWheelPicksAnAgeThatOkRecordsWithoutSignInForTheYoung()
@@ -45,9 +46,10 @@ namespace Game.Tests
 			Assert.False(Logged("Social: init"));
 			Assert.False(Logged("Exception"));
 
-			TallenorGcGpgsService.Instance.ShowAgeGatePopup();
-			Runner.Execute("wait 0.5");
+			Runner.Start("Map", Runner.DataDir);
+			Runner.Execute("wait 3");
 			Assert.Null(Runner.Find("GameAgeGatePopup"));
+			Assert.False(Logged("Social: init"));
 		}
 
 		[Fact]
@@ -68,25 +70,64 @@ namespace Game.Tests
 		public void GuideDimsTheScreenAndPointsAtTheTargetThenPutsItBack()
 		{
 			Runner.Start("Map");
-			GuideManager guide = Runner.Find("Guide").GetComponent<GuideManager>();
-			Transform target = Runner.Find("CrossPromo").transform, canvas = target.parent;
-			guide.SetGuideEnable(true);
-			guide.ShowGuide(target.gameObject);
-			Runner.Execute("wait 0.5");
+			Transform target = Runner.Find("DressupPopShop").transform, canvas = target.parent;
+			Runner.Execute("wait 3");
 			Assert.Equal("guidePanel", target.parent.name);
 			Assert.Equal(0.5f, Runner.Find("mMask").GetComponent<Image>().color.a, 2);
 			Assert.Equal(target.position, Runner.Find("UI_Guide").transform.position);
-			guide.HideGuide();
+			Runner.Execute("click DressupPopShop");
 			Assert.Same(canvas, target.parent);
 			Assert.Equal(0f, Runner.Find("mMask").GetComponent<Image>().color.a);
 			Assert.Null(Runner.Find("UI_Guide"));
 		}
 
 		[Fact]
+		public void TheFirstTimeFlowLeadsThroughADressupShopAndTheContestToTheDailyBonus()
+		{
+			Runner.Start("Map");
+			Runner.Execute("wait 3");
+			Runner.Execute("click DressupPopShop");
+			Runner.Execute("wait 3");
+			Assert.Equal(1, GuideData.Instance.CurGuide);
+			Runner.Execute("click right");
+			Runner.Execute("wait 3");
+			Assert.Equal("guidePanel", Runner.Find("Contest").transform.parent.name);
+			Runner.Execute("click Contest");
+			Runner.Execute("wait 3");
+			Runner.Execute("popup Panel_ContestResult");
+			foreach (string line in new[] { "click Close", "click Close", "click Close", "wait 3" }) Runner.Execute(line);
+			Assert.True(Logged("FirstTimeFlow_14_DailyBonus_PopUp_Open"));
+			Assert.False(Shown("BackGround/Close"));
+			Runner.Execute("click Gift1");
+			Runner.Execute("wait 3.5");
+			Assert.False(Shown("DailyBounsPopup"));
+			Assert.Equal(4, GuideData.Instance.CurGuide);
+			Assert.True(TallenorRoot.GetInstance<TallenorGlobalRecordModel>().FirstTimeFlowOver);
+		}
+
+		[Fact]
+		public void AfterTheFlowTheMapOpensAnAvailableDailyBonusAndTheLockedCoverShootStaysShut()
+		{
+			string dir = NewDataDir();
+			Runner.Start("Map", dir);
+			GuideData.Instance.CurGuide = 4;
+			CovershootRecordData.Instance.RecordTime();
+			Runner.Start("Map", dir);
+			Runner.Execute("wait 3");
+			Assert.True(Shown("DailyBounsPopup"));
+			Runner.Execute("click CoverShoot");
+			Runner.Execute("wait 3");
+			Assert.Equal("Map", Scene);
+			Runner.Execute("click Hairsalon");
+			Runner.Execute("wait 3");
+			Assert.Equal("Hairsalon", Scene);
+		}
+
+		[Fact]
 		public void TenTapsSkipTheGuide()
 		{
 			Runner.Start("Map");
-			Runner.Find("Guide").GetComponent<GuideManager>().SetGuideEnable(true);
+			Runner.Execute("wait 3");
 			for (int i = 0; i < 9; i++) Runner.Execute("tap 100 100");
 			Assert.False(GuideData.Instance.GuideOver);
 			Runner.Execute("tap 100 100");
