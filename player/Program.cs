@@ -38,6 +38,7 @@ namespace Player
 				string output = Runner.Execute(line);
 				if (output != "") shown.AppendFormat(CultureInfo.InvariantCulture, "== {0} at {1:F2} ==\n{2}", line.Trim(), Time.time, output);
 			}
+			Application.Quit();
 			foreach (string l in Debug.lines) Console.WriteLine(l);
 			Console.Write(shown);
 			Console.WriteLine("== dump ==");

@@ -131,6 +131,10 @@ public class CCCharacterAnimation : MonoBehaviour
 		if (data != null)
 		{
 			PlayState(data.m_StateName, GetAnimatinClipLength(data));
+			if (data.m_Voice.HasValue)
+			{
+				TallenorAudio.PlaySound(data.m_Voice.Value);
+			}
 		}
 	}
 

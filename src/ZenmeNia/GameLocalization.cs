@@ -12,7 +12,7 @@ namespace ZenmeNia
 			{ "txt_dailybonus_cometomorrow", "Come back tomorrow for your next gift!" },
 			{ "txt_dailybonus_pickgift", "Pick a gift!" },
 			{ "txt_dailybonus_pickanothergift", "Pick another gift!" },
-			{ "txt_dailybonus_chooseanothergift", "Choose another gift!" },
+			{ "txt_dialybonus_chooseanothergift", "Choose another gift!" },
 			{ "txt_dailybonus_day", "Day {0}" },
 			{ "txt_win", "You win!" },
 			{ "txt_contest_popup", "You are the star of the show!" },

@@ -4,8 +4,8 @@ using UnityEngine;
 namespace ZenmeNia
 {
 	/// <summary>
-	/// Plays the clips of the audio table: one-shot sounds on a shared source, looping ones on a
-	/// source of the object that makes them.
+	/// Plays the clips of the audio table: sounds on a shared source (one-shots unless they loop, so
+	/// that they do not cut each other off), or on a source of the object that makes them.
 	/// </summary>
 	public static class TallenorAudio
 	{
@@ -28,12 +28,12 @@ namespace ZenmeNia
 				Object.DontDestroyOnLoad(go);
 				s_Source = go.AddComponent<AudioSource>();
 			}
-			Play(s_Source, id, loop);
+			Play(s_Source, id, loop, !loop);
 		}
 
 		public static void PlayOnTarget(GameObject target, TallenorAudioID id, bool loop = false)
 		{
-			Play(TallenorLoad.GetOrAddComponent<AudioSource>(target), id, loop);
+			Play(TallenorLoad.GetOrAddComponent<AudioSource>(target), id, loop, false);
 		}
 
 		public static void StopOnTarget(GameObject target)
@@ -45,7 +45,7 @@ namespace ZenmeNia
 			}
 		}
 
-		private static void Play(AudioSource source, TallenorAudioID id, bool loop)
+		private static void Play(AudioSource source, TallenorAudioID id, bool loop, bool oneShot)
 		{
 			if (!IsOn || s_Datas == null)
 			{
@@ -54,6 +54,11 @@ namespace ZenmeNia
 			AudioClip clip = Resources.Load<AudioClip>(s_Datas.GetPath(id));
 			if (clip == null)
 			{
+				return;
+			}
+			if (oneShot)
+			{
+				source.PlayOneShot(clip);
 				return;
 			}
 			source.clip = clip;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioSource: nothing is heard; each play is logged.
+// Stand-in for UnityEngine.AudioSource: nothing is heard; each play is logged, and so is a clip cut off before its end.
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
@@ -7,11 +7,16 @@ namespace UnityEngine
 		public bool loop;
 		public float volume = 1f;
 		public bool mute;
-		public bool isPlaying { get; private set; }
+		AudioClip playing;
+		float playedAt;
+
+		public bool isPlaying { get { return playing != null && (loop || Time.time - playedAt < playing.length); } }
 
 		public void Play()
 		{
-			isPlaying = clip != null;
+			Stop();
+			playing = clip;
+			playedAt = Time.time;
 			if (clip != null) Debug.Log("Audio: play " + clip.name + (loop ? " (loop)" : ""));
 		}
 
@@ -22,8 +27,8 @@ namespace UnityEngine
 
 		public void Stop()
 		{
-			if (isPlaying) Debug.Log("Audio: stop " + clip.name);
-			isPlaying = false;
+			if (isPlaying) Debug.Log("Audio: stop " + playing.name);
+			playing = null;
 		}
 	}
 }

@@ -128,6 +128,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ATapOnADoubleButtonPlaysBothItsSounds()
+		{
+			Runway(false);
+			Runner.Execute("wait 0.5");
+			Runner.Execute("click GameContestSceneManage/MiniGame/Catwalk_Button_Double/mDanceButton1/mButtonObj");
+			Assert.True(Logged("Audio: play sound_effect/contest_plosive") && Logged("Audio: play sound_effect/contest_cheering"));
+			Assert.False(Logged("Audio: stop"));
+		}
+
+		[Fact]
 		public void TheRingsSizeAtTheTapGivesTheGradeAndAnUntappedButtonMisses()
 		{
 			Start(true);

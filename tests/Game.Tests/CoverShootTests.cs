@@ -95,6 +95,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APosePlaysItsVoice()
+		{
+			Start();
+			CCCharacterAnimation animation = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.Animation;
+			animation.Play(CoverPageData.Instance.CA_CoverPage_Role01_Pos01);
+			Assert.Equal("photo_camera01", animation.animator.CurrentState);
+			Assert.True(Logged("Audio: play voice/player@photo_camera01"));
+		}
+
+		[Fact]
 		public void TheCoverPhotoIsSavedAsAPngShownInItsFrameAndLocksTheShootForSixHours()
 		{
 			Start();

@@ -154,6 +154,8 @@ namespace Game.Tests
 			Runner.Execute("wait 1");
 			Assert.True(Shown("MoreAward"));
 			Assert.Equal("Pick another gift!", Help());
+			Runner.Execute("click MoreAward");
+			Assert.Equal("Choose another gift!", Help());
 
 			string dir = NewDataDir();
 			Runner.Start("Map", dir);
@@ -194,6 +196,19 @@ namespace Game.Tests
 			Records.SetData("Last_LevelGame", "");
 			Application.Quit();
 			Assert.NotEqual("", Records.GetString("Last_LevelGame"));
+		}
+
+		[Fact]
+		public void TheQuitAtTheEndOfARunStampsTheLeaveTimeAndTwoDaysAwayStartAgainAtDayOne()
+		{
+			string dir = NewDataDir(), script = Path.GetTempFileName();
+			File.WriteAllLines(script, new[] { "wait 3", "popup DailyBounsPopup", "wait 1", "click Gift1", "wait 4" });
+			Program.Main(new[] { "Map", script, "--data", dir });
+			string left = Records.GetString("Last_LevelGame");
+			Assert.Equal(CCTool.RecordCurTime(), left, new TimeTolerance());
+			Reopen(dir, HoursAgo(49), (long.Parse(left) - 49 * 3600L).ToString());
+			Assert.True(Shown("Day1/ActivePanel"));
+			Assert.Equal(1, Records.GetInt("Daily_Progress"));
 		}
 
 		[Fact]
