@@ -163,7 +163,7 @@ namespace Player
 		}
 
 		// The cover shoot: the camera and its three places, backdrop and curtains, the cover, four themes (1 and 3 locked behind a video),
-		// the photo and its result button, and the image editor (tabs, item list, photo, sticker layer, selection border and its handle).
+		// the photo and its result button, the image editor (tabs, item list, photo, sticker layer, selection border and its handle, sure) and the manager.
 		static void CoverShoot(Build s)
 		{
 			const string Text = "UnityEngine.UI.Text";
@@ -191,7 +191,8 @@ namespace Player
 				.Ui(Panel + "DecTab", Image, "ImageEditorCategoryButton").At(0, 300).Set("m_Category", "Dec")
 				.Ui(Panel + "StickerTab", Image, "ImageEditorCategoryButton").At(100, 300).Set("m_Category", "Sticker")
 				.Ui(Panel + "Scroll", "ZenmeNia.TallenorScrollControl").Ui(Panel + "Scroll/m_GridGroup", "UnityEngine.UI.GridLayoutGroup").Set("sizeDelta", new Vector2(300, 0))
-				.Ui(Panel + "Scroll/View", "UnityEngine.UI.ScrollRect").Set("content", "Canvas/" + Panel + "Scroll/m_GridGroup");
+				.Ui(Panel + "Scroll/View", "UnityEngine.UI.ScrollRect").Set("content", "Canvas/" + Panel + "Scroll/m_GridGroup")
+				.Ui("Editor/sureButton", Image, Button).At(440, -300).Obj("GameCoverShootSceneManage", "Game.GameCoverShootSceneManage").Set("m_SceneID", "CoverShoot");
 		}
 
 		// The spa: three girls, the shower nozzle (its showerhead's forward axis points at the face while it is held), the camera with the

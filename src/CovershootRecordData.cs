@@ -229,7 +229,7 @@ using Game;
 		}
 		public bool IsCurEventContainScene(string scenename)
 		{
-			TallenorSceneID id = globalData.GetSceneIDWithSceneName(scenename);
+			TallenorSceneID id = globalData.GetSceneIDWithSceneName("Dressup" + scenename);
 			if(id == TallenorSceneID.None)
 			{
 				return false;
@@ -295,7 +295,7 @@ using Game;
 				{
 					result += GameGlobalData.TopNotMatch;
 				}
-				if(IsContansItem(roles,"buttom"))
+				if(IsContansItem(roles,"bottom"))
 				{
 					result += GameGlobalData.ButtonMatch;
 				}
@@ -315,7 +315,7 @@ using Game;
 				result += GameGlobalData.ShoesNotMatch;
 			}
 			//sock
-			if(IsContansItem(roles,"socks"))
+			if(IsContansItem(roles,"stockings"))
 			{
 				result += GameGlobalData.SocksMatch;
 			}

@@ -11,12 +11,14 @@ using ZenmeNia;
 
 namespace Game.Tests
 {
-	// No cover-shoot scene manager exists: the tests call the public entries it would call.
+	// The cover shoot through its scene manager (GameCoverShootSceneManage).
 	public class CoverShootTests
 	{
 		static T Get<T>(string name) { return Runner.Find(name).GetComponent<T>(); }
 
 		static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
+
+		static string State(string role) { return Get<TallenorRoleEntity>(role).Animation.animator.CurrentState; }
 
 		static void Start(int gold = 0)
 		{
@@ -25,34 +27,26 @@ namespace Game.Tests
 			CharacterProfileData.Instance.GoldNum = gold;
 		}
 
-		static List<CSStartItem> Picks(params string[] themes)
-		{
-			var picked = new List<CSStartItem>();
-			foreach (string t in themes) Get<CSStartItem>(t).onPhotoClick = picked.Add;
-			return picked;
-		}
-
 		[Fact]
-		public void ThemesDropInAndATapSelectsOneWhileAnRVThemeStaysLocked()
+		public void ThemesDropInAndAPickDeselectsTheOthersWhileAnRVThemeStaysLocked()
 		{
-			Start();
-			CSStartItem casual = Get<CSStartItem>("Theme0"), party = Get<CSStartItem>("Theme1");
-			Vector3 place = casual.transform.localPosition;
-			casual.InitPosition();
-			Assert.Equal(768f, casual.transform.localPosition.y);
-			casual.Show();
-			Runner.Execute("wait 0.9");
-			Near(place, casual.transform.localPosition);
+			Runner.Start("CoverShoot");
+			Assert.InRange(Runner.Find("Theme0").transform.localPosition.y, 700f, 768f);
+			Runner.Execute("wait 3");
+			Near(new Vector3(-300, -300, 0), Runner.Find("Theme0").transform.localPosition);
+			Assert.Equal(1, CovershootRecordData.Instance.EnterTime);
+			Assert.True(State("Mia") == "com_standby" && Get<TallenorRoleEntity>("Marry").gameObject.activeInHierarchy);
 
-			List<CSStartItem> picked = Picks("Theme0", "Theme1");
-			Runner.Execute("click Theme0");
 			Runner.Execute("click Theme1");
-			Assert.Equal(new[] { casual }, picked);
-			Assert.True(Shown("Themes/Theme0/selected") && !Shown("Themes/Theme1/selected"));
-			Assert.True(Logged("Flurry: CoverShoot_Theme_Selected {Theme=Casual}"));
 			Assert.True(Logged("Ads: ready? False"));
-			Assert.True(party.StateControl.IsLocked);
-			Assert.Equal("+2000", Runner.Find("Theme0").transform.Find("coinText").GetComponent<Text>().text);
+			Assert.True(Get<CSStartItem>("Theme1").StateControl.IsLocked && !Shown("Themes/Theme1/selected"));
+			Runner.Execute("click Theme0");
+			Runner.Execute("wait 4");
+			Runner.Execute("click Theme2");
+			Assert.True(Shown("Themes/Theme2/selected") && !Shown("Themes/Theme0/selected"));
+			Assert.True(Logged("Flurry: CoverShoot_Theme_Selected {Theme=Sport}"));
+			Assert.Equal(2, CovershootRecordData.Instance.SelectCoverIndex);
+			Assert.False(CovershootRecordData.Instance.SelectCoverLockState);
 			Assert.Equal("+4000", Runner.Find("Theme1").transform.Find("coinText").GetComponent<Text>().text);
 		}
 
@@ -60,52 +54,38 @@ namespace Game.Tests
 		public void AWatchedVideoUnlocksAnRVThemeAndSelectsIt()
 		{
 			Start();
-			List<CSStartItem> picked = Picks("Theme1");
 			AdsService.Ready = true;
 			Runner.Execute("click Theme1");
-			Assert.Equal(new[] { Get<CSStartItem>("Theme1") }, picked);
 			Assert.True(Logged("Flurry: CoverShoot_Theme_Selected {Theme=Party}"));
 			Assert.True(TallenorRoot.GetInstance<TallenorDressStateModel>().IsPurchased("Covershoot_Party"));
+			Assert.True(CovershootRecordData.Instance.SelectCoverLockState);
+			Assert.Equal("coverShoot/cover_01", Runner.Find("Curtain").GetComponent<Renderer>().material.mainTexture.name);
 		}
 
 		[Fact]
-		public void ASelectedCoverDressesTheStageAndTheCameraDriftsAndMovesToAPreset()
+		public void APickDressesTheStageMovesTheCameraInAndTakesThePhotoAsAPng()
 		{
 			Runner.Start("CoverShoot");
 			Transform cam = Runner.Find("Main Camera").transform;
 			Near(new Vector3(0, 1, -10), cam.localPosition);
 			Runner.Execute("wait 3");
 			Assert.Equal(0.1f, cam.localPosition.x, 2);
+			var shown = new List<bool>();
+			TallenorRoot.GetInstance<CSCoverShowSingal>().AddListener(shown.Add);
 
-			var cover = TallenorRoot.GetInstance<CSStartSelectedSingal>();
-			cover.Dispatch(2, false);
+			Runner.Execute("click Theme2");
 			Assert.Equal("coverShoot/cover_02", Runner.Find("Curtain").GetComponent<Renderer>().material.mainTexture.name);
 			Assert.Null(Runner.Find("NormalCurtain"));
-			Assert.Equal("coverShoot/cover_02", GameObject.Find("Canvas/Cover").transform.Find("m_SelectedCover").GetComponent<Image>().sprite.texture.name);
-			cover.Dispatch(9, false);
-			Assert.Equal("coverShoot/cover_02", Runner.Find("Curtain").GetComponent<Renderer>().material.mainTexture.name);
-
-			Get<CoverShootCameraControl>("Main Camera").MoveIn(1);
+			Assert.False(TallenorMainController.Instance.TouchEnable);
 			Runner.Execute("wait 1.3");
 			Near(new Vector3(0, 1.2f, -7), cam.localPosition);
 			Assert.Equal(5f, cam.localEulerAngles.x, 2);
 			Assert.Equal(1.2f, Runner.Find("photoBg").transform.localScale.x, 3);
-			Runner.Execute("wait 3");
-			Assert.Equal(0.05f, cam.localPosition.x, 2);
-		}
+			Assert.Equal("photo_camera01", State("Tallenor"));
+			Runner.Execute("wait 2.5");
 
-		[Fact]
-		public void TheCoverPhotoIsSavedAsAPngShownInItsFrameAndLocksTheShootForSixHours()
-		{
-			Start();
 			var view = Get<CoverShootPhotoView>("Photo");
-			var shown = new List<bool>();
-			TallenorRoot.GetInstance<CSCoverShowSingal>().AddListener(shown.Add);
-			view.StartCoroutine(view.TakeShoot());
 			Assert.Equal(new[] { true, false }, shown);
-			Assert.False(TallenorMainController.Instance.TouchEnable);
-			Runner.Execute("wait 1.2");
-
 			Texture2D shot = view.Photo.sprite.texture;
 			Assert.Equal(514, shot.width);
 			Assert.Equal(768, shot.height);
@@ -114,11 +94,59 @@ namespace Game.Tests
 			Assert.Equal(0.4f, view.Photo.transform.localScale.x, 2);
 			Assert.True(Shown("Photo/m_Selected") && Shown("Cover/m_Nomal_Bg") && !Shown("Cover/m_SelectedCover"));
 			Assert.True(TallenorMainController.Instance.TouchEnable);
-
-			CovershootRecordData.Instance.RecordTime();
-			Assert.True(TallenorRoot.GetInstance<GameGlobalData>().IsSceneLock(TallenorSceneID.CoverShoot));
+			Assert.Equal("com_standby", State("Tallenor"));
+			Assert.Equal(view.Photo.sprite, Runner.Find("Result").transform.Find("m_Photo").GetComponent<Image>().sprite);
+			Runner.Execute("wait 0.5");
+			Assert.Equal(0.05f, cam.localPosition.x, 2);
 			view.gameObject.SetActive(false);
 			Assert.Null(view.Photo.sprite);
+		}
+
+		[Fact]
+		public void TheResultOpensTheEditorWithGoldAndFansLocksTheShootForSixHoursAndSureGoesToTheMap()
+		{
+			Start();
+			Runner.Execute("click Theme0");
+			Runner.Execute("wait 4");
+			Runner.Execute("click Result");
+			Assert.True(Shown("Editor/editPanelBG") && Shown("Editor/mainTexture/m_Photo"));
+			Assert.True(Logged("Flurry: Main_Scene_Lock"));
+			Assert.True(TallenorRoot.GetInstance<GameGlobalData>().IsSceneLock(TallenorSceneID.CoverShoot));
+			Runner.Execute("wait 3");
+			Assert.Equal(2000, CharacterProfileData.Instance.GoldNum);
+			Assert.Equal(20, CharacterProfileData.Instance.FunsNum);
+			Assert.True(Logged("Flurry: Coins_Earned {Scene=CoverShoot_CoverShootResult"));
+
+			Runner.Execute("click sureButton");
+			Runner.Execute("wait 3");
+			Assert.Equal("Map", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.StartsWith("05:59", Get<Text>("m_CountTimeText").text);
+		}
+
+		[Fact]
+		public void TheBackKeyGoesToTheMap()
+		{
+			Start();
+			Runner.Execute("back");
+			Runner.Execute("wait 3");
+			Assert.Equal("Map", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		}
+
+		// Dress and shoes from PopShop, and stockings added, match the Sport cover after the Dressup salon: 60 + 30 + 20 + 10 + 20.
+		[Fact]
+		public void ClothesFromTheCoversWardrobesRaiseTheFans()
+		{
+			Runner.Start("DressupPopShop");
+			Runner.Execute("wait 3");
+			Runner.Execute("scene CoverShoot");
+			Runner.Execute("wait 3");
+			Get<TallenorRoleEntity>("Mia").Dress.AddDressItem("stockings_001");
+			Runner.Execute("click Theme2");
+			Runner.Execute("wait 4");
+			Runner.Execute("click Result");
+			Runner.Execute("wait 3");
+			Assert.True(Logged("fashionScore is : 140"));
+			Assert.Equal(3600 * 140 / 300 + 20, CharacterProfileData.Instance.FunsNum);
 		}
 
 		[Fact]
