@@ -46,7 +46,7 @@ namespace Player
 				.Ui("Back", Image, Button).At(-72, 300).Set("m_ButtonID", "Common_Back").Ui("Home", Image, Button).At(-440, 300).Set("m_ButtonID", "Common_Return")
 				.Ui("Random", Image, Button).At(-440, -300).Set("m_ButtonID", "Dress_Romdom").Ui("right", Image, Button).At(440, -300)
 				.Ui("UICollider", "UnityEngine.BoxCollider").At(362, 0).Set("size", new Vector3(300, 768, 10))
-				.Obj("GameDressupSceneManage", "Game.GameDressupSceneManage", "ZenmeNia.TallenorDressupUIControl").Set("m_SceneID", id)
+				.Obj("GameDressupSceneManage", "Game.GameDressupSceneManage", "ZenmeNia.TallenorDressupUIControl").Set("m_SceneID", id).Set("m_TapToPick", true)
 				.Set("m_RightScorllBg", "Canvas/RightPanel").Set("backButton", "Canvas/Back").Set("homeButton", "Canvas/Home").Set("canvas", "Canvas")
 				.Set("m_CategoryParent", "Canvas/RightPanel/Categories").Set("m_ItemParent", "Canvas/RightPanel/Items").Set("m_UICollider", "Canvas/UICollider");
 		}

@@ -17,10 +17,19 @@ public class CCCharacterAnimation : MonoBehaviour
 	private bool m_AutoSwitch;
 	private bool m_CrossEnable;
 	private float m_ClipEndTime;
+	private Animator m_Animator;
 
+	/// <summary>
+	/// The model's animator: on the model itself or on the role that holds it.
+	/// </summary>
 	public Animator animator
 	{
-		get { return GetComponent<Animator>(); }
+		get { return m_Animator; }
+	}
+
+	private void Awake()
+	{
+		m_Animator = GetComponentInChildren<Animator>();
 	}
 
 	public ISceneAnimationData SceneAnimData

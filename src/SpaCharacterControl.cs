@@ -113,7 +113,7 @@ public class SpaCharacterControl : TabTale.GameView {
         headMaterial.SetFloat("_RimPower", 4.0f);
 
         // 创建动作组件建议在好AnimationData，对应的控制器文件
-        spaAnimtion = TallenorLoad.GetOrAddComponent<CCCharacterAnimation>(role.Animation.gameObject);
+        spaAnimtion = TallenorLoad.GetOrAddComponent<CCCharacterAnimation>(role.gameObject);
         spaAnimtion.SetAnimationData(new SpaAnimationData());
         spaAnimtion.SetAnimatorController(string.Format("Spa{0}_Animator", charName));
 

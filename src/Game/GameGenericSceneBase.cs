@@ -7,9 +7,11 @@ using ZenmeNia;
 namespace Game
 {
 	/// <summary>
-	/// The scene of the three main roles: they stand in a line-up; a tap on one moves the camera to
-	/// her (CameraFinishSignal), and NeedCameraSignal brings the camera back. Back leaves for
-	/// BackSceneID, the map unless set. Leaving the scene ends it: PlayEnd, then Clear.
+	/// The scene of the three main roles: they stand in a line-up; where the scene picks by tap, a
+	/// tap on one leaves her alone in the middle role's place, the others hidden, and moves the camera
+	/// to her (CameraFinishSignal); NeedCameraSignal brings the camera back and her to her own place
+	/// and turn (the scene shows the others). Back leaves for BackSceneID, the map unless set.
+	/// Leaving the scene ends it: PlayEnd, then Clear.
 	/// A salon's scene counts as entered once it starts, and as finished by its done button ("right"
 	/// or Common_Complete).
 	/// </summary>
@@ -20,6 +22,12 @@ namespace Game
 		[SerializeField]
 		protected TallenorSceneID m_SceneID;
 
+		/// <summary>
+		/// Whether a tap on a role picks her (the dress-up); the other scenes pick their own way.
+		/// </summary>
+		[SerializeField]
+		private bool m_TapToPick;
+
 		protected TallenorRoleEntity[] m_Roles;
 		protected TallenorRoleEntity m_CurRole;
 		protected GenericSceneStatus m_CurSceneStatus = GenericSceneStatus.SelectCharacter;
@@ -27,6 +35,9 @@ namespace Game
 		private Vector3 m_LineUpCameraPos;
 		private Quaternion m_LineUpCameraRot;
 		private bool m_CameraMoving;
+		private TallenorRoleEntity m_PickedRole;
+		private Vector3 m_PickedRolePos;
+		private Quaternion m_PickedRoleRot;
 
 		[Inject]
 		public TallenorRoleControl roleControl { get; set; }
@@ -96,10 +107,12 @@ namespace Game
 		}
 
 		/// <summary>
-		/// Gets the three main roles, hidden; the scene shows and places them.
+		/// Gets the three main roles, hidden; the scene shows and places them. The current role is
+		/// the role control's.
 		/// </summary>
 		protected virtual void initCharacter()
 		{
+			m_CurRole = roleControl.CurRole;
 			m_Roles = new TallenorRoleEntity[gameGlobalData.MainRoleNames.Count];
 			for (int i = 0; i < m_Roles.Length; i++)
 			{
@@ -110,7 +123,8 @@ namespace Game
 		}
 
 		/// <summary>
-		/// Hides the main roles again, their idle clips stopped, for the next scene.
+		/// Hides the main roles again, their idle clips stopped, each back at her own place and turn,
+		/// for the next scene.
 		/// </summary>
 		protected virtual void cleanCharacter()
 		{
@@ -125,6 +139,8 @@ namespace Game
 					LeanTween.cancel(role.gameObject);
 					role.Animation.SetAutoSwithEnable(false);
 					role.gameObject.SetActive(false);
+					role.transform.localPosition = Vector3.zero;
+					role.transform.localRotation = Quaternion.identity;
 				}
 			}
 		}
@@ -165,7 +181,7 @@ namespace Game
 		private void OnSelectTap(TapGesture gesture)
 		{
 			RaycastHit hit;
-			if (m_CurSceneStatus != GenericSceneStatus.SelectCharacter || m_CameraMoving || m_Roles == null
+			if (!m_TapToPick || m_CurSceneStatus != GenericSceneStatus.SelectCharacter || m_CameraMoving || m_Roles == null
 				|| !TallenorMainController.Instance.TouchEnable || !Physics.Raycast(Camera.main.ScreenPointToRay(gesture.Position), out hit))
 			{
 				return;
@@ -178,13 +194,22 @@ namespace Game
 		}
 
 		/// <summary>
-		/// The camera slides across until the role is in the middle of the view.
+		/// The role takes the middle role's place, the others are hidden, and the camera slides
+		/// across until she is in the middle of the view.
 		/// </summary>
 		private void MoveCameraToRole(TallenorRoleEntity role)
 		{
 			Transform cam = Camera.main.transform;
 			m_LineUpCameraPos = cam.position;
 			m_LineUpCameraRot = cam.rotation;
+			m_PickedRole = role;
+			m_PickedRolePos = role.transform.localPosition;
+			m_PickedRoleRot = role.transform.localRotation;
+			role.transform.localPosition = m_Roles[m_Roles.Length / 2].transform.localPosition;
+			foreach (TallenorRoleEntity other in m_Roles)
+			{
+				other.gameObject.SetActive(other == role);
+			}
 			m_CameraMoving = true;
 			TallenorMainController.Instance.TouchEnable = false;
 			Vector3 target = new Vector3(role.transform.position.x, cam.position.y, cam.position.z);
@@ -200,6 +225,8 @@ namespace Game
 			Transform cam = Camera.main.transform;
 			LeanTween.cancel(cam.gameObject);
 			cam.rotation = m_LineUpCameraRot;
+			m_PickedRole.transform.localPosition = m_PickedRolePos;
+			m_PickedRole.transform.localRotation = m_PickedRoleRot;
 			LeanTween.move(cam.gameObject, m_LineUpCameraPos, CameraMoveTime).setEase(LeanTweenType.easeInOutQuad).setOnComplete(() =>
 			{
 				TallenorMainController.Instance.TouchEnable = true;

@@ -42,6 +42,7 @@ namespace Game
                 GameCenterData.Instance.AddHairSalonConmpleteTimes();
             }
             m_RoleControl.PlayEnd();
+            m_RoleControl.SendMessage("ClearCharacter");
         }
 
         protected override void OnButtonClickWithButtonId(TallenorUINormalButton button, TallenorUIButtonID pButtonId)

@@ -35,7 +35,6 @@ namespace Game
         protected override void initCharacter()
         {
             base.initCharacter();
-            m_CurRole = roleControl.CurRole;
             m_CurRole.gameObject.SetActive(true);
             GetComponent<TallenorMakeupControl>().Init(m_CurRole.Body);
             CurAniData = new MakeupAnimationData();

@@ -12,7 +12,7 @@ namespace ZenmeNia
 		{
 			ItemHolder = holder;
 			Model = model;
-			ItemRenderers = new List<SkinnedMeshRenderer> { model.GetComponentInChildren<SkinnedMeshRenderer>() };
+			ItemRenderers = new List<SkinnedMeshRenderer> { model.GetComponentInChildren<SkinnedMeshRenderer>(true) };
 		}
 
 		public TallenorDressItemHolder ItemHolder { get; private set; }

@@ -4,6 +4,7 @@ using Player;
 using UnityEngine;
 using Xunit;
 using ZenmeNia;
+using static Game.Tests.Kit;
 
 namespace Game.Tests
 {
@@ -64,6 +65,33 @@ namespace Game.Tests
 			Assert.InRange(near, 1.78f, 3.62f);
 			Runner.Execute("pinch 4000");
 			Assert.Equal(1.79f, Camera.main.transform.position.z, 2);
+		}
+
+		[Fact]
+		public void ASwipeInTheLineUpTurnsNobody()
+		{
+			Runner.Start("DressupRMoney");
+			Runner.Execute("wait 2.5");
+			Runner.Execute("swipe 100 700 500 700");
+			Assert.False(Logged("Exception"));
+			Assert.Equal(new[] { 15f, 0f, 340f }, Scene.Roles.Select(r => Mathf.Round(r.transform.eulerAngles.y)));
+		}
+
+		[Fact]
+		public void ThePickedGirlStandsAloneInTheMiddlePlaceFramedLeftOfThePanelAndBackPutsTheLineUpBack()
+		{
+			TallenorRoleEntity mia = Pick("Mia");
+			Assert.Equal(-0.41f, mia.transform.localPosition.x, 2);
+			Assert.Equal(new[] { mia }, Scene.Roles.Where(r => r.gameObject.activeSelf));
+			Runner.Execute("pinch 4000");
+			Assert.InRange(Camera.main.WorldToScreenPoint(mia.transform.position).x, 512f, 724f);
+			Runner.Execute("click shoes");
+			Runner.Execute("wait 1");
+			Assert.InRange(Camera.main.WorldToScreenPoint(mia.transform.position).x, 512f, 724f);
+			Runner.Execute("click Back");
+			Runner.Execute("wait 2");
+			Assert.Equal(new[] { -1.29f, -0.41f, 0.52f }, Scene.Roles.Where(r => r.gameObject.activeSelf).Select(r => r.transform.localPosition.x));
+			Assert.Equal(15f, mia.transform.eulerAngles.y, 1);
 		}
 
 		[Fact]

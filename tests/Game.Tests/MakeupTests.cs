@@ -54,6 +54,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FromTheDressupAndTheHairSalonTheGirlsComeToTheirOwnPlacesAndAreStillPickedByName()
+		{
+			Runner.Start("DressupPopShop");
+			Runner.Execute("wait 2.5");
+			Runner.Execute("tap Tallenor");
+			Runner.Execute("wait 2");
+			Runner.Execute("swipe Tallenor 900 400");
+			Runner.Execute("scene MakeupEyes");
+			Runner.Execute("wait 3");
+			Assert.Equal(Vector3.zero, Role("Tallenor").transform.localPosition);
+			Assert.Equal(Quaternion.identity, Role("Tallenor").transform.localRotation);
+
+			Runner.Execute("scene Hairsalon");
+			Runner.Execute("tap 526 400");
+			Runner.Execute("wait 2");
+			Runner.Execute("scene MakeupEyes");
+			Runner.Execute("wait 3");
+			Assert.Equal(new[] { -0.5f, 0f, 0.5f }, new[] { "Mia", "Tallenor", "Marry" }.Select(n => Role(n).transform.position.x));
+			Assert.Null(Role("Tallenor").GetComponent<Collider>());
+			Assert.Empty(Role("Tallenor").GetComponentsInChildren<ParticleSystem>(true));
+			Runner.Execute("tap Tallenor");
+			Runner.Execute("click Canvas/Names/Mia");
+			Runner.Execute("wait 3");
+			Assert.Same(Role("Mia"), TallenorRoot.GetInstance<TallenorRoleControl>().CurRole);
+			Assert.Equal(0f, Role("Mia").transform.position.x, 2);
+		}
+
+		[Fact]
 		public void DraggingAnItemOverHerFacePaintsItsLayerPlaysTheFaceAndCountsForTheAchievement()
 		{
 			TallenorRoleEntity tallenor = Pick("Tallenor", "Eyelash");
