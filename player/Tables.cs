@@ -96,7 +96,7 @@ namespace Player
 			string[] List = { "UnityEngine.UI.ScrollRect", "UnityEngine.UI.GridLayoutGroup", "ZenmeNia.TallenorScrollControl" };
 			s.MainCamera(0, 1, -5).Obj("CameraFar").At(0, 1, -5).Obj("CameraNear").At(0, 0, -1).Obj("CameraBracelets").At(-0.1f, 0, -1.5f)
 				.Obj("BackgroundFar").Obj("BackgroundNear").Off().Obj("BraceletsCollider").At(-0.2f, 0, 0)
-				.Ui("Left").At(-512, 0).Ui("Left/Map", Image, Button).At(65, 300).Ui("Left/nail_select_role", Image, Button).At(-65, 300)
+				.Ui("Left").At(-512, 0).Ui("Left/Map", Image, Button).At(65, 300).Set("m_ButtonID", "Common_Return").Ui("Left/nail_select_role", Image, Button).At(-65, 300)
 				.Ui("Right").At(512, 0).Ui("Right/Next", Image, Button).At(-65, -300).Set("m_ButtonID", "Common_Complete")
 				.Ui("NailPanel").Off().Ui("NailPanel/nail_photo", Image, Button).At(-440, -180).Ui("NailPanel/NailStateButton", Image, "NailStateButton").At(-440, -300)
 				.Ui("NailPanel/Categories", List).At(300, 0).Set("horizontal", false).Set("content", L + "Categories").Set("m_ScrollRect", L + "Categories").Set("m_GridGroup", L + "Categories")
@@ -113,7 +113,7 @@ namespace Player
 		}
 
 		// A nail item: its class and its lock.
-		static void NailItem(Build p, string type) { p.Add(Image, type).Ui("ItemLock", "GameButtonStateControl"); }
+		static void NailItem(Build p, string type) { p.Add(Image, type).Ui("m_Icon", Image).Ui("ItemLock", "GameButtonStateControl"); }
 		// A makeup scene: the camera looks at her face (-z), the panel of tab and item lists, the face
 		// areas of the clear tool and the scene's object (the makeup bindings first).
 		static Build Makeup(Build s, string manager)
@@ -202,7 +202,7 @@ namespace Player
 				.Obj("Nozzle", "GameSpaNozzleItemView", "UnityEngine.BoxCollider").At(-0.6f, 1.097f, 0.381f).Set("size", Vector3.one * 0.08f)
 				.Obj("Nozzle/Showerhead", "ZenmeNia.TallenorMakeupShowerhead").Set("localEulerAngles", new Vector3(5.5f, 13f, 0f))
 				.Ui("Left").At(-512, 0).Ui("Left/Home", Image, Button).At(68, 300).Set("m_ButtonID", "Common_Return")
-				.Ui("Left/Back", Image, Button).At(-72, 300).Set("m_ButtonID", "Common_Return").Ui("Right").At(512, 0).Ui("Right/Next", Image, Button).At(72, 300)
+				.Ui("Left/Back", Image, Button).At(-72, 300).Set("m_ButtonID", "Common_Return").Ui("Right").At(512, 0).Ui("Right/Next", Image, Button).At(72, 300).Set("m_ButtonID", "Common_Complete")
 				.Ui("Right/bg_Category").At(85, 0).Ui("Right/bg_Category/UICollider", "UnityEngine.BoxCollider").Set("size", new Vector3(184, 768, 10))
 				.Ui("Right/bg_Category/Scroll", "ZenmeNia.TallenorScrollControl", "UnityEngine.UI.ScrollRect").Ui("Right/bg_Category/Scroll/m_GridGroup", "UnityEngine.UI.GridLayoutGroup")
 				.Set("cellSize", new Vector2(150, 150)).On("Canvas/Right/bg_Category/Scroll").Set("content", "Canvas/Right/bg_Category/Scroll/m_GridGroup")
@@ -287,7 +287,7 @@ namespace Player
 				s.Obj("GameContestSceneManage/m_" + cam + "Camera", "Game.GameCameraAniControl");
 			}
 			for (int i = 1; i <= 3; i++) s.Obj("GameContestSceneManage/CharacterPlay0" + i + "InitTrans").At(i - 2, 0f, 0f);
-			s.Obj("GameContestSceneManage/MiniGame", "UnityEngine.Canvas", "Game.GameNoteMiniGameControl").Set("m_GoldTrans", "Canvas/Gold").Set("m_FansTrans", "Canvas/Fans");
+			s.Obj("GameContestSceneManage/MiniGame", "UnityEngine.Canvas", "Game.GameNoteMiniGameControl").Set("localScale", Vector3.one * (10f / 768)).Set("m_GoldTrans", "Canvas/Gold").Set("m_FansTrans", "Canvas/Fans");
 		}
 
 		// Four points of a walk path (one bezier group), half a unit apart along x from (x, 0, -1.5).

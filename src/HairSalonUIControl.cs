@@ -210,9 +210,9 @@ public class HairSalonUIControl : GameView
 		LeanTween.cancel(gameObject);
 		LeanTween.moveLocalX(gameObject, 0, 0.5f).setOnComplete(()=>{
             HairSalonData.Instance.canDrag = true;
-            // She wears her saved hairstyle again, instead of the washing preview, before the
-            // first list is built, so the list starts with what she wears selected.
-            m_RoleControl.CurRole.SetHairShape(m_RoleControl.CurRole.shape_index, false);
+            // Hairstyle index is reset to 1 before the first list is built, so item 1 starts
+            // selected.
+            m_RoleControl.CurRole.shape_index = 1;
             OnCategoryClick(buttons[0]);
 		});
 	}

@@ -55,7 +55,7 @@ using ZenmeNia;
             }
         }
 
-        private Game.GameMakeupFaceAndEyeSceneManage manager;
+        private Game.IMakeupScene manager;
 
         protected override void OnStartDarg()
         {
@@ -63,7 +63,7 @@ using ZenmeNia;
             // The scene manager is looked up once, on the first drag, and cached.
             if (manager == null)
             {
-                manager = FindObjectOfType<Game.GameMakeupFaceAndEyeSceneManage>();
+                manager = (Game.IMakeupScene)FindObjectOfType<Game.GameGenericSceneBase>();
             }
             TallenorAudio.PlaySound(Game.TallenorAudioID.Button_Click_03,false);
             manager.CameraCharacter(true);

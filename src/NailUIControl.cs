@@ -74,7 +74,7 @@ public class NailUIControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Opens the panel on the first category, for the role's hand.
+	/// Opens the panel on the first category, for the role's hand, its brush sized for the hand's state.
 	/// </summary>
 	public void Init(TallenorRoleEntity role, CCNailControl nail)
 	{
@@ -89,6 +89,7 @@ public class NailUIControl : MonoBehaviour
 				m_CategoryButtons.Add(button);
 			}
 		}
+		m_NailControl.SetHandState(m_NailControl.m_HandState);
 		ShowHandState();
 		SelectCategory(m_CategoryButtons[0], null);
 	}

@@ -9,7 +9,8 @@ namespace Game
 	/// <summary>
 	/// The scene of the three main roles: they stand in a line-up; a tap on one moves the camera to
 	/// her (CameraFinishSignal), and NeedCameraSignal brings the camera back. Back leaves for
-	/// BackSceneID, the map unless set. Leaving the scene ends it: PlayEnd, then Clear.
+	/// BackSceneID, the map unless set. Leaving the scene ends it: PlayEnd, then Clear (unless the next
+	/// scene leads back here).
 	/// A salon's scene counts as entered once it starts, and as finished by its done button ("right"
 	/// or Common_Complete).
 	/// </summary>
@@ -87,7 +88,16 @@ namespace Game
 		protected override void OnUnRegister()
 		{
 			PlayEnd();
-			Clear();
+			// Left for a scene that leads back here (the contest's salon detours), the scene is not
+			// over: only its roles are put away.
+			if (gameGlobalData.BackToSceneID != TallenorSceneID.None && gameGlobalData.BackToSceneID == m_SceneID)
+			{
+				cleanCharacter();
+			}
+			else
+			{
+				Clear();
+			}
 			base.OnUnRegister();
 		}
 

@@ -14,6 +14,41 @@ namespace Game
         [UnityEngine.SerializeField]
         HairsalonRoleSelectControl m_RoleSelectControl;
 
+        [Inject]
+        public HairSalonPlayCompletePSSignal completePsSignal { get; set; }
+
+        /// <summary>
+        /// Entered from another scene (the contest), back and Next return there.
+        /// </summary>
+        protected override void Start()
+        {
+            base.Start();
+            if (gameGlobalData.BackToSceneID != TallenorSceneID.None)
+            {
+                BackSceneID = gameGlobalData.BackToSceneID;
+            }
+        }
+
+        protected override void AddListeners()
+        {
+            base.AddListeners();
+            completePsSignal.AddListener(OnPlayCompletePS);
+        }
+
+        protected override void RemoveListeners()
+        {
+            completePsSignal.RemoveListener(OnPlayCompletePS);
+            base.RemoveListeners();
+        }
+
+        /// <summary>
+        /// A washing step is over: her finished effect plays.
+        /// </summary>
+        private void OnPlayCompletePS(HairsalonCategory category)
+        {
+            m_RoleControl.PlayFinishedEffect();
+        }
+
         /// <summary>
         /// The line-up and its taps are the hair salon's own, so the base's roles stay unset and its
         /// tap-to-camera does not run.
@@ -50,6 +85,10 @@ namespace Game
             if (pButtonId == TallenorUIButtonID.Common_Back || pButtonId == TallenorUIButtonID.Common_Return)
             {
                 OnBackButtonClick();
+            }
+            else if (pButtonId == TallenorUIButtonID.Common_Complete && gameGlobalData.BackToSceneID != TallenorSceneID.None)
+            {
+                TallenorMainController.EnterScene(gameGlobalData.BackToSceneID);
             }
         }
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using ZenmeNia;
 namespace Game{
 	
-	public class GameMakeupFaceAndEyeSceneManage :GameGenericSceneBase{
+	public class GameMakeupFaceAndEyeSceneManage :GameGenericSceneBase, IMakeupScene{
 
 		Vector3 CameraPosChar = new Vector3(0, 1.6f, 2.15f);
 		[SerializeField]

@@ -7,7 +7,7 @@ namespace Game
     /// Makeup scene: dragging turns the character, pinching zooms the camera between
     /// m_CameraNearPos and m_CameraFarPos, and makeup signals drive the face and eye animations.
     /// </summary>
-    public class GameMakeupSceneManage : GameGenericSceneBase
+    public class GameMakeupSceneManage : GameGenericSceneBase, IMakeupScene
     {
         private MakeupAnimationData CurAniData;
 
@@ -229,7 +229,7 @@ namespace Game
         /// OnStart is true on drag start and false on drag end. Categories that are not listed,
         /// such as Eyelash, change nothing here.
         /// </summary>
-        private void PlayCharacterAnimation(TallenorMakeupCategory _category,bool OnStart)
+        public void PlayCharacterAnimation(TallenorMakeupCategory _category,bool OnStart)
         {
             if (OnStart)
             {
@@ -279,6 +279,22 @@ namespace Game
 
                 }
             }
+        }
+
+        /// <summary>
+        /// The clear tool turns her to the camera and zooms as an item drag does.
+        /// </summary>
+        public void CameraCharacter(bool zoomIn)
+        {
+            MakeCharacterFaceToCamera();
+            ZoomCameraToCharacter(zoomIn);
+        }
+
+        /// <summary>
+        /// This scene shows no guide.
+        /// </summary>
+        public void StopGuide()
+        {
         }
 
         private void PlayCharacterAnimation(CCAnimationData animData, bool forcePlay = false)

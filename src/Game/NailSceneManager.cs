@@ -78,6 +78,10 @@ namespace Game
             {
                 TallenorMainController.EnterScene(TallenorSceneID.Hairsalon);
             }
+            else if (pButtonId == TallenorUIButtonID.Common_Return)
+            {
+                OnBackButtonClick();
+            }
             
         }
 

@@ -102,10 +102,30 @@ namespace Game.Tests
 			Assert.NotNull(Runner.Find("Panel_ContestChooseScene"));
 			Assert.True(Logged("Contest_GetReady_Return"));
 			Assert.True(GlobalData.GetEnterScene(SceneStatusType.Dressup) && GlobalData.GetCompleteScene(SceneStatusType.Dressup));
+			Runner.Execute("click MakeupEyes");
+			Runner.Execute("wait 4");
+			Runner.Execute("click right");
+			Runner.Execute("wait 4");
+			Assert.True(GlobalData.GetEnterScene(SceneStatusType.Dressup) && GlobalData.GetEnterScene(SceneStatusType.Makeup));
 			Runner.Execute("click Ready");
 			Runner.Execute("wait 1");
 			Assert.NotNull(Runner.Find("stage_daily"));
 			Assert.False(GlobalData.ContestEventAvailable);
+		}
+
+		[Fact]
+		public void TheHairSalonVisitedFromGetReadyLeadsBackByNextAndByBack()
+		{
+			Start(true);
+			Runner.Execute("click Daily");
+			foreach (string leave in new[] { "click Next", "back" })
+			{
+				Runner.Execute("click Hairsalon");
+				Runner.Execute("wait 4");
+				Runner.Execute(leave);
+				Runner.Execute("wait 4");
+				Assert.NotNull(Runner.Find("Panel_ContestChooseScene"));
+			}
 		}
 
 		[Fact]
@@ -137,7 +157,8 @@ namespace Game.Tests
 			{
 				int gold = CharacterProfileData.Instance.GoldNum;
 				var button = TallenorLoad.Instantiate<DanceSceneButton>("Catwalk_Button_One", parent);
-				button.SetButtonPosition(Vector2.zero, parent.position, DanceButtonType.DanceButton_One);
+				button.SetButtonPosition(new Vector2(177, 116), parent.position, DanceButtonType.DanceButton_One);
+				Assert.Equal(new Vector2(689, 500), Runner.ScreenPoint(button.mButtonObj));
 				Runner.Execute("wait " + tap.Item1);
 				if (tap.Item2 != "Miss") Runner.Execute("click mButtonObj");
 				Assert.True(button.transform.Find("mScore" + tap.Item2).gameObject.activeSelf, tap.Item1 + " s: " + tap.Item2);

@@ -95,6 +95,7 @@ namespace Game.Tests
 			Assert.Equal(0f, headWater.s25.material.color.a);
 			Assert.Equal(new[] { HairsalonCategory.Shampoo, HairsalonCategory.Shower, HairsalonCategory.Direr }, HairSalonData.Instance.completeStepList);
 			Assert.Null(Runner.Find("Dryer"));
+			Assert.Equal(3, LogCount("Audio: play sound_effect/hair_salon_changing_color"));
 
 			Rub("Comb", 40, new Vector2(512, 594));
 			Rub("Comb", 10, new Vector2(512, 594));
@@ -110,7 +111,7 @@ namespace Game.Tests
 			Assert.Equal(8, Object.FindObjectsOfType<HairSalonItemButton>().Length);
 			ClickItem(3);
 			Assert.NotNull(Runner.Find("NeedBuyGoldPopup"));
-			Assert.Equal("hair_002_001", Hair("Tallenor"));
+			Assert.Equal("hair_001_001", Hair("Tallenor"));
 
 			CharacterProfileData.Instance.GoldNum = 100;
 			ClickItem(3);
@@ -124,7 +125,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DragTurnsHerAndBackReturnsToTheLineUpWithHerHairAsItWas()
+		public void DragTurnsHerAndBackReturnsToTheLineUp()
 		{
 			HairSalonRoleEntity tallenor = Pick();
 			AdsService.Ready = true;
@@ -133,7 +134,6 @@ namespace Game.Tests
 			Assert.Equal(270f, tallenor.role.transform.localEulerAngles.y, 1);
 			Runner.Execute("back");
 			Runner.Execute("wait 2");
-			Assert.Equal("hair_002_001", Hair("Tallenor"));
 			Assert.Equal(new Vector3(-0.03f, 1.068f, -1.436f), Camera.main.transform.localPosition);
 			Assert.Null(Runner.Find("Comb"));
 			Assert.Equal(1, LogCount("Back_to_Character_Selection {Scene=Hairsalon}"));

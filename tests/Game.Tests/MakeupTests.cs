@@ -130,5 +130,20 @@ namespace Game.Tests
 			Assert.StartsWith("face_eyeblack_", mia.Animation.animator.CurrentState);
 			Assert.NotEqual(0f, Runner.Find("Eyes").transform.localPosition.x);
 		}
+
+		[Fact]
+		public void InTheMakeupSceneTheClearToolWipesTheLayer()
+		{
+			Runner.Start("Makeup");
+			Runner.Execute("wait 1");
+			Runner.Execute("click Eyelash");
+			Runner.Execute("wait 1");
+			RedSwatch("Sprite/eyelash/makeup_eyelash_01");
+			Runner.Execute("drag makeup_eyelash_01 EyeL");
+			Texture2D lash = Texture(Role("Mia"), TallenorRoleRendererID.Eyelash);
+			int before = Painted(lash);
+			Runner.Execute("drag makeup_item_clear EyeL");
+			Assert.InRange(Painted(lash), 0, before - 1000);
+		}
 	}
 }

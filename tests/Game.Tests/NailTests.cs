@@ -52,6 +52,25 @@ namespace Game.Tests
 			Assert.True(Shown("nailsalon_bracelets") && Shown("nailsalon_Shape_005") && Shown("NailClearButton"));
 			Assert.True(Logged("Character_Selected_per_Scene_Entry {None=1 of character selected}"));
 			Assert.True(TallenorMainController.Instance.TouchEnable);
+			Assert.Equal(new Vector2(30, 30), GameObject.Find("MainRoles/Mia/nail_root").GetComponent<CCNailControl>().GetPaintKit(1).CurrentBrush.Size);
+		}
+
+		[Fact]
+		public void TheMapButtonLeavesTheLineUpForTheMap()
+		{
+			Runner.Start("Nail");
+			Runner.Execute("wait 3");
+			Runner.Execute("click Map");
+			Runner.Execute("wait 3");
+			Assert.Equal("Map", SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void AnItemDroppedOffTheHandDecoratesNothing()
+		{
+			CCNailControl nail = Pick();
+			Put("shape", "nailsalon_Shape_001", "150 150");
+			Assert.Equal("nail_a_01", nail.GetItem(NailCategory.Shape, 1).name);
 		}
 
 		[Theory]

@@ -168,7 +168,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WhenAllEightStepsAreDoneOnOneGirlNextShowsInTheLineUp()
+		public void WhenAllEightStepsAreDoneOnOneGirlNextShowsInTheLineUpAndRecordsTheSpaDone()
 		{
 			Runner.Start("Spa");
 			Runner.Execute("wait 2.5");
@@ -184,6 +184,8 @@ namespace Game.Tests
 			Runner.Execute("click Back");
 			Runner.Execute("wait 2.5");
 			Assert.Equal(-68f, Runner.Find("Next").transform.localPosition.x, 1);
+			Runner.Execute("click Next");
+			Assert.True(TallenorRoot.GetInstance<Game.GameGlobalData>().GetCompleteScene(Game.SceneStatusType.SPA));
 		}
 
 		[Fact]
