@@ -11,7 +11,7 @@ namespace Game
 	/// tap on one leaves her alone in the middle role's place, the others hidden, and moves the camera
 	/// to her (CameraFinishSignal); NeedCameraSignal brings the camera back and her to her own place
 	/// and turn (the scene shows the others). Back leaves for BackSceneID, the map unless set.
-	/// Leaving the scene ends it: PlayEnd, then Clear.
+	/// Leaving the scene ends it: PlayEnd, then Clear (unless the next scene leads back here).
 	/// A salon's scene counts as entered once it starts, and as finished by its done button ("right"
 	/// or Common_Complete).
 	/// </summary>
@@ -98,7 +98,16 @@ namespace Game
 		protected override void OnUnRegister()
 		{
 			PlayEnd();
-			Clear();
+			// Left for a scene that leads back here (the contest's salon detours), the scene is not
+			// over: only its roles are put away.
+			if (gameGlobalData.BackToSceneID != TallenorSceneID.None && gameGlobalData.BackToSceneID == m_SceneID)
+			{
+				cleanCharacter();
+			}
+			else
+			{
+				Clear();
+			}
 			base.OnUnRegister();
 		}
 
