@@ -123,7 +123,7 @@ namespace Player
 					case "wait": EngineLoop.Run(Num(a[1])); break;
 					case "click": Click(Need(rest)); break;
 					case "drag": GameObject go = Need(a[i++]); GameObject target; Vector2 to = Point(a, ref i, out target); Drag(go, to, target, i < a.Count ? Num(a[i]) : 0f); break;
-					case "tap": Vector2 p = Point(a, ref i); Fingers(new[] { p }, new[] { p }, 0); break;
+					case "tap": Vector2 p = Point(a, ref i); Tap(p); break;
 					case "swipe": Fingers(new[] { Point(a, ref i) }, new[] { Point(a, ref i) }, 10); break;
 					case "pinch": Pinch(Num(a[1])); break;
 					case "back": Input.SetKeyDown(KeyCode.Escape); EngineLoop.Frame(); break;
@@ -157,11 +157,14 @@ namespace Player
 		}
 
 		// Where the object is on screen: through its canvas's camera (or an orthographic one) under a Canvas, else Camera.main.
-		public static Vector2 ScreenPoint(GameObject go)
+		public static Vector2 ScreenPoint(GameObject go) { return ScreenPoint(go, go.transform.position); }
+
+		// A world point on the screen through the object's camera.
+		static Vector2 ScreenPoint(GameObject go, Vector3 world)
 		{
 			Canvas canvas = go.GetComponentInParent<Canvas>();
 			Camera cam = canvas == null ? Camera.main : canvas.worldCamera != null ? canvas.worldCamera : Camera.allCameras.FirstOrDefault(c => c.orthographic);
-			return cam != null ? (Vector2)cam.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
+			return cam != null ? (Vector2)cam.WorldToScreenPoint(world) : (Vector2)world;
 		}
 
 		static Vector2 Point(List<string> a, ref int i) { GameObject named; return Point(a, ref i, out named); }
@@ -225,6 +228,32 @@ namespace Player
 			if (target != null) ExecuteEvents.ExecuteHierarchy(target, e, ExecuteEvents.dropHandler);
 			ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.endDragHandler);
 			EngineLoop.Frame();
+		}
+
+		// A touch: the fingers' tap, and pointer down, up and click on the UI graphic under it, as the engine's UI raycast finds it.
+		static void Tap(Vector2 p)
+		{
+			GameObject ui = UiAt(p);
+			PointerEventData e = ui != null ? Pointer(ui, p) : null;
+			if (ui != null) ExecuteEvents.ExecuteHierarchy(ui, e, ExecuteEvents.pointerDownHandler);
+			Fingers(new[] { p }, new[] { p }, 0);
+			if (ui == null) return;
+			ExecuteEvents.ExecuteHierarchy(ui, e, ExecuteEvents.pointerUpHandler);
+			ExecuteEvents.ExecuteHierarchy(ui, e, ExecuteEvents.pointerClickHandler);
+		}
+
+		// The last made active raycast target on a canvas whose rect holds the screen point.
+		static GameObject UiAt(Vector2 p)
+		{
+			foreach (Graphic g in Object.FindObjectsOfType<Graphic>().Reverse())
+			{
+				if (!g.enabled || !g.raycastTarget || g.rectTransform == null || g.canvas == null || !g.gameObject.activeInHierarchy) continue;
+				Rect r = g.rectTransform.rect;
+				Vector2 at = ScreenPoint(g.gameObject), corner = ScreenPoint(g.gameObject, g.transform.TransformPoint(new Vector3(r.xMax, r.yMax, 0f)));
+				Vector2 half = new Vector2(Mathf.Abs(corner.x - at.x), Mathf.Abs(corner.y - at.y));
+				if (Mathf.Abs(p.x - at.x) <= half.x && Mathf.Abs(p.y - at.y) <= half.y) return g.gameObject;
+			}
+			return null;
 		}
 
 		// Two fingers 200 px apart about the screen's centre, moved apart by d px (together when negative).

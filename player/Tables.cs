@@ -318,7 +318,7 @@ namespace Player
 		// A runway tap target (under `under`): the button, its ring (from 1.5 wide, shrinking while it shows) and the grade pictures, hidden until graded.
 		static void Tap(Build p, string under)
 		{
-			p.Ui(under + "mButtonObj", Image, "UnityEngine.CanvasGroup").Ui(under + "Image - Button - BG", Image).Set("localScale", new Vector3(1.5f, 1.5f, 1f));
+			p.Ui(under + "mButtonObj", Image, "UnityEngine.CanvasGroup").Ui(under + "Image - Button - BG", Image).Set("localScale", new Vector3(1.5f, 1.5f, 1f)).Set("raycastTarget", false);
 			foreach (string grade in new[] { "Perfect", "Good", "Cool", "Miss" }) p.Ui(under + "mScore" + grade).Off();
 		}
 

@@ -168,9 +168,8 @@ namespace Game.Tests
 				int gold = CharacterProfileData.Instance.GoldNum;
 				var button = TallenorLoad.Instantiate<DanceSceneButton>("Catwalk_Button_One", parent);
 				button.SetButtonPosition(new Vector2(177, 116), parent.position, DanceButtonType.DanceButton_One);
-				Assert.Equal(new Vector2(689, 500), Runner.ScreenPoint(button.mButtonObj));
 				Runner.Execute("wait " + tap.Item1);
-				if (tap.Item2 != "Miss") Runner.Execute("click mButtonObj");
+				if (tap.Item2 != "Miss") Runner.Execute("tap 689 500");
 				Assert.True(button.transform.Find("mScore" + tap.Item2).gameObject.activeSelf, tap.Item1 + " s: " + tap.Item2);
 				Runner.Execute("wait 1");
 				Assert.Equal(gold + tap.Item3, CharacterProfileData.Instance.GoldNum);

@@ -75,6 +75,7 @@ namespace Game.Tests
 			Assert.Null(Role("Tallenor").GetComponent<Collider>());
 			Assert.Empty(Role("Tallenor").GetComponentsInChildren<ParticleSystem>(true));
 			Runner.Execute("tap Tallenor");
+			Runner.Execute("wait 3");
 			Runner.Execute("click Canvas/Names/Mia");
 			Runner.Execute("wait 3");
 			Assert.Same(Role("Mia"), TallenorRoot.GetInstance<TallenorRoleControl>().CurRole);
