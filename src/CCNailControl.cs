@@ -226,7 +226,7 @@ public class CCNailControl : MonoBehaviour
 		Material newMaterial = new Material (firstMaterial);
 		Texture2D texture = Resources.Load<Texture2D> (NailCategory.Rhinestone.GetTexturePath(texture_index));
 		newMaterial.SetTexture ("_MainTex", texture);
-		newMaterial.name = NailCategory.Pattern.GetRVKey (texture_index);
+		newMaterial.name = NailCategory.Rhinestone.GetRVKey (texture_index);
 
 		Material[] materialArray = new Material[3];
 		materialArray[0] = firstMaterial;

@@ -22,7 +22,7 @@ public class CrossPromoButton : MonoBehaviour
         if (_locationManager != null)
             CrossPromoBtn.SetActive(_locationManager.IsLocationReady(CROSS_PROMO_LOCATION));
 
-        if (_locationManager.IsLocationReady(CROSS_PROMO_LOCATION))
+        if (_locationManager != null && _locationManager.IsLocationReady(CROSS_PROMO_LOCATION))
         {
             LogEvent("cp_button_Imp");
             LogEvent(GetLoadedLevelName() +"cp_button_Imp");
@@ -38,7 +38,7 @@ public class CrossPromoButton : MonoBehaviour
 		else
 		{
 			// Brings the button back once connectivity returns, but only if a promotion is ready.
-			if (!CrossPromoBtn.activeSelf && _locationManager.IsLocationReady(CROSS_PROMO_LOCATION))
+			if (!CrossPromoBtn.activeSelf && _locationManager != null && _locationManager.IsLocationReady(CROSS_PROMO_LOCATION))
 				CrossPromoBtn.SetActive(true);
 		}
     }
@@ -66,7 +66,7 @@ public class CrossPromoButton : MonoBehaviour
     public void CrossPromoButtonClick() 
     {
         // Ignores repeat taps until OnCrossPromoClosed clears the flag for this location.
-        if (isClicked)
+        if (isClicked || _locationManager == null)
             return;
 
         _locationManager.ReportLocation(CROSS_PROMO_LOCATION);

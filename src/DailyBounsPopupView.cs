@@ -673,8 +673,8 @@ public class DailyBounsPopupView : TallenorGenericPopupBase
     #region rvh
 
     /// <summary>
-    /// Runs on every ad-status refresh. The button appears only after a pick and only while it is
-    /// hidden, so a refresh does not restart its pop-in.
+    /// Runs on every ad-status refresh. The button appears only after a pick, while a closed box is
+    /// left, and only while it is hidden, so a refresh does not restart its pop-in.
     /// </summary>
     void InitRv()
     {
@@ -704,7 +704,7 @@ public class DailyBounsPopupView : TallenorGenericPopupBase
             }
 
         }
-        else if (AfterSelectGift && !mShowRvButton.activeSelf)
+        else if (AfterSelectGift && !mShowRvButton.activeSelf && !AllBoxIsOpen())
         {
 
             UpdateHelpText();

@@ -56,7 +56,7 @@ public class DailyRewardCoinView : GameView {
                 {
 					// The int Range excludes its max, so 250 coins over 5 sprites gives 5..49 per
 					// coin. The last coin takes whatever remains.
-					randomNum = UnityEngine.Random.Range(5, CoinNum / coinCount);
+					randomNum = UnityEngine.Random.Range(Mathf.Min(5, CoinNum / coinCount), CoinNum / coinCount);
                     coinRemainNum -= randomNum;
                 }
                 else

@@ -208,11 +208,14 @@ public class DanceSceneDoubleButton : TabTale.GameView
 
 	private void Button1Down(GameObject pObj)
 	{
-        // The first tap removes the hand hint and stops its delayed creation.
-        if (InGuide && m_Guide_01 != null)
+        // A tap removes its hand hint; the first one stops their delayed creation.
+        if (m_Guide_01 != null)
         {
             Destroy(m_Guide_01.gameObject);
             m_Guide_01 = null;
+        }
+        if (InGuide)
+        {
             InGuide = false;
             StopCoroutine(m_GuideCoroutine);
         }
@@ -247,12 +250,13 @@ public class DanceSceneDoubleButton : TabTale.GameView
 
 	private void Button2Down(GameObject pObj)
 	{
-        // This checks m_Guide_01 but destroys m_Guide_02, so it relies on both hints being created
-        // together.
-        if (InGuide && m_Guide_01 != null)
+        if (m_Guide_02 != null)
         {
             Destroy(m_Guide_02.gameObject);
             m_Guide_02 = null;
+        }
+        if (InGuide)
+        {
             InGuide = false;
             StopCoroutine(m_GuideCoroutine);
         }

@@ -70,6 +70,9 @@ public class GameAgeGateDragView : GameView, IBeginDragHandler, IDragHandler, IE
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        // The click that ends a drag on the item comes before this; one released off it never
+        // comes, so the flag is cleared here too.
+        haveDraged = false;
         onEndDragSignal.Dispatch(eventData);
     }
 }

@@ -31,13 +31,12 @@ public class GameCenterRecordData: IStateData
     public IStateData Clone()
     {
         GameCenterRecordData data = new GameCenterRecordData();
-        // The lists are assigned, not copied, so the clone and this object share them; only the
-        // two counters are independent.
-        data.nailFreakAchievementsList = nailFreakAchievementsList;
+        // The lists are copied, so the clone does not change with this object.
+        data.nailFreakAchievementsList = new List<string>(nailFreakAchievementsList);
         data.completeHairSclonTime = completeHairSclonTime;
-        data.shopAchievementsList = shopAchievementsList;
-        data.fashionDesignerAchievementsList = fashionDesignerAchievementsList;
-        data.makeUpAchievementsList = makeUpAchievementsList;
+        data.shopAchievementsList = new List<string>(shopAchievementsList);
+        data.fashionDesignerAchievementsList = new List<string>(fashionDesignerAchievementsList);
+        data.makeUpAchievementsList = new List<string>(makeUpAchievementsList);
         data.winTimes = winTimes;
         return data;
     }

@@ -54,6 +54,7 @@ public class GameVoteStatusBar : GameView {
 		}
 		m_StarEnd.sprite = m_StarEndNormalSpr;
 		LeanTween.cancel (m_StarEnd.gameObject);
+		m_StarEnd.transform.localScale = Vector3.one;
 		StartCoroutine (Show ());
 	}
 

@@ -95,6 +95,7 @@ public class HairMoveAnimationControl : GameView
 			Debug.LogError("Animation lost : " + pAnimData.AnimName);
 			yield break;
 		}
+		m_CurrAnimData = pAnimData;
 		m_animation.Stop();
 		m_animation.wrapMode = pAnimData.mWrapMode;
 		// A 0.1 second cross-fade smooths the switch from the previous clip.

@@ -24,6 +24,8 @@ public class HairSalonUIControl : GameView
 
 	HairSalonItemButton m_SelectedItemButton;
 
+	Coroutine m_UpdateListCoroutine;
+
     bool isFinish = false;
 
     bool m_SceneGuided = false;
@@ -62,8 +64,13 @@ public class HairSalonUIControl : GameView
 		button.SetSelected();
 		m_SelectedCategoryButton = button;
 
-		// Runs as a coroutine because the old list slides out before it is replaced.
-		StartCoroutine(UpdateList());
+		// Runs as a coroutine because the old list slides out before it is replaced; a rebuild
+		// still running is stopped, so only one list is ever built.
+		if (m_UpdateListCoroutine != null)
+		{
+			StopCoroutine(m_UpdateListCoroutine);
+		}
+		m_UpdateListCoroutine = StartCoroutine(UpdateList());
 	}
 
 	IEnumerator UpdateList()

@@ -69,6 +69,7 @@ public class HairsalonWaterItem : GameView
 
         LeanTween.cancel(m_pao.gameObject);
         LeanTween.cancel(m_water.gameObject);
+        m_Action = null;
         CCTool.SetImageAlpha(m_pao, 0.0f);
         CCTool.SetImageAlpha(m_water, 0.0f);
 
@@ -124,7 +125,7 @@ public class HairsalonWaterItem : GameView
         {
             hasShowWater = true;
             LeanTween.alpha(m_paoRect, 0.0f, 1.0f);
-            LeanTween.alpha(m_waterRect, 0.0f, 1.0f).setOnComplete(() =>
+            LeanTween.alpha(m_waterRect, 1.0f, 1.0f).setOnComplete(() =>
             {
                 m_pao.gameObject.SetActive(false);
                 if (onComplete != null)

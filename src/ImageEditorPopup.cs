@@ -500,7 +500,7 @@ public class ImageEditorPopup : GameView
 
         if(nextpos.x > StickerPanelSize.x/2  || nextpos.y < -StickerPanelSize.y / 2)
         {
-            return new Vector3(DefaulePos.x,DefaulePos.y,0);
+            return new Vector3(DefaulePos.x + textureSize.x/2,DefaulePos.y - textureSize.y/2,0);
 
         }
 

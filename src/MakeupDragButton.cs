@@ -130,7 +130,7 @@ using Game;
             if (CurMoveType == DragMoveType.None)
             {
                 CurMoveType = GetMoveType(DragStartPos, eventData.position);
-                if (CurMoveType == m_ScrollView.DragType)
+                if (m_ScrollView != null && CurMoveType == m_ScrollView.DragType)
                 {
                     base.OnButtonPress(false);
                     if (m_ScrollView != null)
@@ -143,18 +143,21 @@ using Game;
                 {
                     // Lifted to the drag root so the item is drawn above the list while dragged.
                     m_DragTrans.SetSiblingIndex(1000);
-                    m_DragTrans.SetParent(m_ScrollView.DragRootObj.transform);
+                    if (m_ScrollView != null)
+                    {
+                        m_DragTrans.SetParent(m_ScrollView.DragRootObj.transform);
+                    }
                     OnStartDarg();
                 }
             }
             else if (CurMoveType == m_DefaultDragType)
             {
                 // Locked or unpurchased items do not follow the pointer.
-                if (m_StateControl.IsLocked)
+                if (m_StateControl != null && m_StateControl.IsLocked)
                 {
                     return;
                 }
-                if (!m_StateControl.IsPurchased)
+                if (m_StateControl != null && !m_StateControl.IsPurchased)
                 {
                     return;
                 }

@@ -29,6 +29,7 @@ using ZenmeNia;
 
         public void PlayPosGuide(TallenorMakeupCategory category, int index = -1)
         {
+            Stop();
             switch (category)
             {
                 case TallenorMakeupCategory.Painting:

@@ -151,11 +151,11 @@ public class NailItemTag : MonoBehaviour
 
 	public string GetIconPath()
 	{
-		return category.GetItemSpritePath(index);
+		return category.GetItemSpritePath(texture_index);
 	}
 
 	public string GetToolPath()
 	{
-		return category.GetItemToolPath(index);
+		return category.GetItemToolPath(texture_index);
 	}
 }

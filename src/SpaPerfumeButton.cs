@@ -56,6 +56,7 @@ public class SpaPerfumeButton : SpaDragButton
             m_Shadow.SetActive(true);
         }
         m_Progress.gameObject.SetActive(false);
+        SpaData.Particle.HidePerfume();
 
         SpaData.CharacterControl.spaAnimtion.SetAutoSwithEnable(true);
         SpaData.CharacterControl.SetEyeOpenEnable(true);

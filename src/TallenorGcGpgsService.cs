@@ -170,8 +170,8 @@ public class TallenorGcGpgsService : GameView {
         }
 
         Debug.LogError("Initialize social service");
-        // Each call adds the handler again, so repeated calls deliver duplicate authentication
-        // callbacks.
+        // Removed first, so repeated calls keep one handler.
+        socialService.onAuthenticateEvent -= onAuthenticateEvent;
         socialService.onAuthenticateEvent += onAuthenticateEvent;
         Debug.LogError("SocialService.Init");
         socialService.Init ();

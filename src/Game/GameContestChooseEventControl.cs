@@ -189,7 +189,7 @@ namespace Game
 
         public void OnClickReadyButton()
         {
-            // No code here sets this back to true.
+            // ShowChooseEvent lets clicks in again.
             CanClick = false;
             Debug.LogError("OnClickReadyButton");
             StartCoroutine(SelectEventAction());
@@ -244,6 +244,7 @@ namespace Game
         {
             // Each call instantiates a fresh set of cards.
             Init();
+            CanClick = true;
 
             if (GlobalData.BackToSceneID == TallenorSceneID.Contest)
             {

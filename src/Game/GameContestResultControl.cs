@@ -74,9 +74,9 @@ namespace Game
 		{
 			m_ImageNum.gameObject.SetActive(false);
 
-			// Collected from children each time Show runs, so any status rows under this object
-			// join the review in hierarchy order.
-			m_ScenesStatus = GetComponentsInChildren<GameContestResultSceneStatus>();
+			// Collected from children each time Show runs, hidden ones too, so any status rows under
+			// this object join the review in hierarchy order.
+			m_ScenesStatus = GetComponentsInChildren<GameContestResultSceneStatus>(true);
 			for(var i=0; i<m_ScenesStatus.Length; i++)
 			{
 				m_ScenesStatus[i].gameObject.SetActive(false);
@@ -109,10 +109,9 @@ namespace Game
 
             // Waits for a tap or 5 seconds, whichever comes first; the listener is removed right
             // after so later taps don't touch this view.
+            m_IsTap = false;
             tapGesture.AddListener(OnTapGesture);
             float time = Time.time;
-            // m_IsTap is never reset here, so a second call to Show on the same component would
-            // skip this wait.
             while (m_IsTap == false && Time.time < time + 5f)
             {
                 yield return new WaitForEndOfFrame();

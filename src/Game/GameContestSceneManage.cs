@@ -269,9 +269,12 @@ namespace Game
             {
                 if (score == 0 && InWalk)
                 {
-                    // The handle is kept so EnterScene can stop a stumble that is still running
-                    // when the pose starts. A stumble started during the second walk is not
-                    // stopped that way.
+                    // The handle is kept so a new stumble, and EnterScene when a pose starts, can
+                    // stop one that is still running.
+                    if (m_PlayFallCoroutine != null)
+                    {
+                        StopCoroutine(m_PlayFallCoroutine);
+                    }
                     m_PlayFallCoroutine = StartCoroutine(PlayFallAni());
                 }
             }
@@ -610,6 +613,10 @@ namespace Game
             }
             yield return new WaitForSeconds(1);
             m_MainCameraParent.parent = m_Roles[1].transform;
+            if (m_PlayFallCoroutine != null)
+            {
+                StopCoroutine(m_PlayFallCoroutine);
+            }
             m_WalkButtonCoroutine = StartCoroutine(m_NoteMiniGameControl.ShowCameraButton());
 
             index = UnityEngine.Random.Range(0, m_PosAnimationDatas.Count);

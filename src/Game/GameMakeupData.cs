@@ -28,11 +28,9 @@ namespace Game
 
         public virtual TallenorMakeupCategoryData GetCategoryData(TallenorMakeupCategory pCategory)
         {
-            // Unlike CategoryList(), this does not build the list first: m_CategoryList stays null
-            // until CategoryList() has run once, so calling this before then throws a
-            // NullReferenceException from the foreach. Returns null when no entry has the
-            // requested category.
-            foreach(TallenorMakeupCategoryData lData in m_CategoryList)
+            // Goes through CategoryList(), which builds the list on the first call. Returns null
+            // when no entry has the requested category.
+            foreach(TallenorMakeupCategoryData lData in CategoryList())
             {
                 if(lData.Category == pCategory)
                 {

@@ -114,7 +114,7 @@ namespace Game
                         targetLocalPos.x = CheckValue(targetLocalPos.x, m_CameraNearPos.x, m_CameraFarPos.x);
                         targetLocalPos.y = CheckValue(targetLocalPos.y, m_CameraNearPos.y, m_CameraFarPos.y);
                         targetLocalPos.z = CheckValue(targetLocalPos.z, m_CameraNearPos.z, m_CameraFarPos.z);
-                        Camera.main.transform.position = targetLocalPos;
+                        Camera.main.transform.localPosition = targetLocalPos;
                     }
                     break;
                 case ContinuousGesturePhase.Finished:
@@ -206,7 +206,7 @@ namespace Game
                 m_CurRole.Animation.SetAutoSwithEnable(false);
                 m_CurCollider.transform.parent.localPosition = new Vector3(-0.04f, 0, 0);
                 m_EyeAnimationEnable = false;
-                if (m_CurRole.Animation.animator.GetCurrentAnimatorClipInfo(0).ToString() != "face_eyeblack_left")
+                if (!m_CurRole.Animation.animator.GetCurrentAnimatorStateInfo(0).IsName("face_eyeblack_left"))
                 {
                     m_CurRole.Animation.Play("face_eyeblack_left");
                 }
@@ -216,7 +216,7 @@ namespace Game
                 m_CurRole.Animation.SetAutoSwithEnable(false);
                 m_CurCollider.transform.parent.localPosition = new Vector3(0.04f, 0, 0);
                 m_EyeAnimationEnable = false;
-                if (m_CurRole.Animation.animator.GetCurrentAnimatorClipInfo(0).ToString() != "face_eyeblack_right")
+                if (!m_CurRole.Animation.animator.GetCurrentAnimatorStateInfo(0).IsName("face_eyeblack_right"))
                 {
                     m_CurRole.Animation.Play("face_eyeblack_right");
                 }
@@ -240,7 +240,7 @@ namespace Game
                     case TallenorMakeupCategory.Lipstick:
                     case TallenorMakeupCategory.Cheek:
                     case TallenorMakeupCategory.Painting:
-                        if (m_CurRole.Animation.animator.GetCurrentAnimatorClipInfo(0).ToString() != "face_standby")
+                        if (!m_CurRole.Animation.animator.GetCurrentAnimatorStateInfo(0).IsName("face_standby"))
                         {
                             m_CurRole.Animation.Play("face_standby");
                         }

@@ -23,6 +23,7 @@ namespace ZenmeNia
 
         private List<TallenorMakeupCategoryButton> m_CategoryList = new List<TallenorMakeupCategoryButton>();
         private List<TallenorMakeupItemButton> m_ButtonList = new List<TallenorMakeupItemButton>();
+        private Coroutine m_ItemListCoroutine;
         protected override void AddListeners()
         {
             base.AddListeners();
@@ -85,7 +86,12 @@ namespace ZenmeNia
         }
         private void OnMakeupCategoryBtnClick(TallenorMakeupCategoryButton pButton)
         {
-            StartCoroutine(UpdateItemList(pButton.MakeupCategoryData));
+            // A rebuild still running is stopped, so only one list is ever built.
+            if (m_ItemListCoroutine != null)
+            {
+                StopCoroutine(m_ItemListCoroutine);
+            }
+            m_ItemListCoroutine = StartCoroutine(UpdateItemList(pButton.MakeupCategoryData));
         }
 
         private IEnumerator UpdateItemList(TallenorMakeupCategoryData data)

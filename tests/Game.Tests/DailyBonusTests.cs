@@ -156,6 +156,15 @@ namespace Game.Tests
 			Assert.Equal("Pick another gift!", Help());
 			Runner.Execute("click MoreAward");
 			Assert.Equal("Choose another gift!", Help());
+			// Once the last closed box is picked, an ad-status refresh offers no more.
+			for (int i = 2; i <= 6; i++)
+			{
+				Runner.Execute("click Gift" + i);
+				Runner.Execute("wait 1");
+				if (i < 6) Runner.Execute("click MoreAward");
+			}
+			TallenorRoot.GetInstance<UpdateRvStatusSignal>().Dispatch();
+			Assert.False(Shown("MoreAward"));
 
 			string dir = NewDataDir();
 			Runner.Start("Map", dir);

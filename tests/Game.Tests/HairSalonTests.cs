@@ -85,6 +85,7 @@ namespace Game.Tests
 
 			Rub("Shower", 10, new Vector2(462, 660), new Vector2(512, 660), new Vector2(562, 660));
 			Assert.All(spots, s => Assert.False(s.m_pao.gameObject.activeSelf));
+			Assert.All(spots, s => Assert.Equal(1f, s.m_water.color.a));
 			Assert.All(spots, s => Assert.NotNull(s.GetComponentInChildren<HairSalonDropWaterControl>()));
 			HairSalonDyeWaterHideControl headWater = Roles.HeadWater;
 			Assert.Equal(1f, headWater.s16.material.color.a);

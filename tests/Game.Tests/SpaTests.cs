@@ -161,7 +161,8 @@ namespace Game.Tests
 			Assert.True(Changed(face, "_MainTex") > 0);
 			Assert.Equal("spa_plant_perfume", Plant);
 
-			Drag("Perfume", 0.5f, 0.5f, 2.7f);
+			Runner.Execute("drag Perfume " + At(0.5f, 0.5f) + " 2.7");
+			Assert.False(Runner.Find("m_Perfume").GetComponent<ParticleSystem>().isPlaying);
 			Assert.Equal("face_perfume", SpaData.CharacterControl.spaAnimtion.animator.CurrentState);
 			Runner.Execute("wait 1.5");
 			Assert.Equal("none", Plant);
