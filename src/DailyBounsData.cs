@@ -139,8 +139,7 @@ public class DailyBounsData
         };
 
         TallenorRoleDressHolder dressHolder = roleControl.CurRole.Dress.DressHolder;
-        List<TallenorRoleDressItemHolder> unOwnedHolders = dressHolder.GetUnOwnedItemHolders(switchingTypes, true);
-        return unOwnedHolders;
+        return dressHolder.GetUnOwnedItemHolders(switchingTypes, true);
     }
 
     #region gameRecord
@@ -396,13 +395,9 @@ public class DailyBounsData
             return AllRewardItemDatas_Coin[UnityEngine.Random.Range(0, AllRewardItemDatas_Coin.Count)];
         }
 
-        DailyRewardItemData rewardWrap = null;
-
         // Dress draws are with replacement, so a dress can repeat unless the caller removes it
         // with RemoveDressRewardItem.
-        rewardWrap = AllRewardItemDatas_Dress[UnityEngine.Random.Range(0, AllRewardItemDatas_Dress.Count)];
-
-        return rewardWrap;
+        return AllRewardItemDatas_Dress[UnityEngine.Random.Range(0, AllRewardItemDatas_Dress.Count)];
     }
 
     /// <summary>

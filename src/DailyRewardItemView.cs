@@ -278,9 +278,7 @@ public class DailyRewardItemView : GameView, IEventSystemHandler, IPointerDownHa
 
 		private void showGiftInbox()
 		{
-				DailyRewardItemData item = null;
-
-				item = DailyBounsData.Instance.GetRandomReward();
+				DailyRewardItemData item = DailyBounsData.Instance.GetRandomReward();
 				mItemData = item;
 				DailyRewardType type = item.type;
 				if (type == DailyRewardType.Dress)

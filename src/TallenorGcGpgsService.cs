@@ -146,8 +146,7 @@ public class TallenorGcGpgsService : GameView {
     {
         get
         {
-            bool result = recordStateModel.HasKey(ageGateAgeKey);
-            return result;
+            return recordStateModel.HasKey(ageGateAgeKey);
         }
     }
 
@@ -187,8 +186,7 @@ public class TallenorGcGpgsService : GameView {
     public bool IsGcGpgsReady
     {
         get {
-            bool isAuthenticated = socialService.IsAuthenticated;
-            return isAuthenticated;
+            return socialService.IsAuthenticated;
         }
     }
         

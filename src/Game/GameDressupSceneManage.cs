@@ -627,9 +627,7 @@ namespace Game
                 min = x;
                 max = y;
             }
-            value = Mathf.Clamp(value, min , max);
-            
-            return value;
+            return Mathf.Clamp(value, min , max);
         }
 
         Vector3 GetNearPos()
