@@ -93,8 +93,8 @@ public class DailyBounsProgressView : GameView {
 			{
 					// Once today is claimed, the tip marks the previous day, with day 1 wrapping
 					// back to day 5: curDay 3 gives 2, curDay 1 gives 5.
-					int x = curDay - 1 < 1 ? 5 : curDay - 1;
-					bool b = DayIndex == x;
+					int previousDay = curDay - 1 < 1 ? 5 : curDay - 1;
+					bool b = DayIndex == previousDay;
 					todayTip.SetActive(b);
 			}
     }

@@ -202,9 +202,9 @@ public class DailyRewardItemView : GameView, IEventSystemHandler, IPointerDownHa
 
 					// Until the guide is over, the reward is a fixed 250 gold instead of a random
 					// draw.
-					bool _guide_daily = GuideData.Instance.GuideOver;
+					bool guideOver = GuideData.Instance.GuideOver;
 					 DailyRewardItemData getGiftData = null;
-					  if(_guide_daily)
+					  if(guideOver)
 					{
 					  getGiftData = DailyBounsData.Instance.GetRandomReward();
 					 

@@ -657,12 +657,12 @@ namespace Game
             float zScale = (m_CameraFarPos.z - Camera.main.transform.position.z)/(m_CameraFarPos.z - m_CameraNearPos.z);
 
             float cY = Camera.main.transform.position.y;
-            float maxY = Drag_Max_Y - Drag_Min_Y;
-            float y = Drag_Max_Y - (1 - zScale) * (Drag_Max_Y - m_CameraFarPos.y);
+            float rangeY = Drag_Max_Y - Drag_Min_Y;
+            float maxY = Drag_Max_Y - (1 - zScale) * (Drag_Max_Y - m_CameraFarPos.y);
             
-            float x = y - maxY * zScale;
+            float minY = maxY - rangeY * zScale;
             
-            cY = Mathf.Clamp(cY, x,y);
+            cY = Mathf.Clamp(cY, minY,maxY);
 
             CCPosition.Set_Y(Camera.main.transform, cY);
         }
