@@ -114,7 +114,7 @@ public class NPCController : GameView
         }
         m_RT = gameObject.GetComponent<RectTransform>();
         ResetStopStatus();
-        RandomSpeed();
+        RandomDirection();
         StartCoroutine(MoveFun());
     }
     /// <summary>
@@ -131,7 +131,7 @@ public class NPCController : GameView
                 if (m_RT.localPosition.x > mRightPos)
                 {
                     ResetStopStatus();
-                    RandomSpeed();
+                    RandomDirection();
                     if (m_MoveRight)
                     {
                         m_RT.localPosition = new Vector3(mLeftPos, m_RT.localPosition.y, m_RT.localPosition.z);
@@ -148,7 +148,7 @@ public class NPCController : GameView
                 if (m_RT.localPosition.x < mLeftPos)
                 {
                     ResetStopStatus();
-                    RandomSpeed();
+                    RandomDirection();
                     if (m_MoveRight)
                     {
                         m_RT.localPosition = new Vector3(mLeftPos, m_RT.localPosition.y, m_RT.localPosition.z);
@@ -237,7 +237,7 @@ public class NPCController : GameView
     /// <summary>
     /// Besides choosing the direction, this sets the facing: +90 on y for right, -90 for left.
     /// </summary>
-    private void RandomSpeed()
+    private void RandomDirection()
     {
         m_MoveRight = CCTool.RandomBool;
         if (m_MoveRight)
