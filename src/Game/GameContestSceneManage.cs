@@ -92,7 +92,7 @@ namespace Game
 
         int m_CurIndex;
         bool m_HideVote;
-        bool m_FontVote;
+        bool m_ShowVote;
 
         [SerializeField]
         private Transform m_CharacterAStartTrans;
@@ -735,13 +735,13 @@ namespace Game
         }
 
         /// <summary>
-        /// If the pair is still walking in (m_FontVote), wait for that entry coroutine, then send
+        /// If the pair is still walking in (m_ShowVote), wait for that entry coroutine, then send
         /// them off. Otherwise send them off only when no exit is already running, so repeated taps
         /// do not start overlapping exits.
         /// </summary>
         IEnumerator OnVoteNextBtn()
         {
-            if (m_FontVote && m_ShowVoteCoroutine != null)
+            if (m_ShowVote && m_ShowVoteCoroutine != null)
             {
                 yield return m_ShowVoteCoroutine;
                 StartCoroutine(HideVote());
@@ -856,12 +856,12 @@ namespace Game
 
         /// <summary>
         /// Puts both outfit sets back at their start marks, applies the next dresses, and walks
-        /// them in one model per second. m_FontVote is true until they arrive, and OnVoteNextBtn
+        /// them in one model per second. m_ShowVote is true until they arrive, and OnVoteNextBtn
         /// relies on that.
         /// </summary>
         IEnumerator ShowVote()
         {
-            m_FontVote = true;
+            m_ShowVote = true;
             m_VoteControl.ResetDress(m_CharacterA, m_CharacterB);
 
             for (int i = 0; i < m_Roles.Length; i++)
@@ -886,7 +886,7 @@ namespace Game
             {
                 m_VoteControl.ShowVoteButton();
             }
-            m_FontVote = false;
+            m_ShowVote = false;
         }
         /// <summary>
         /// The third LeanTween argument is a duration, not a speed: it is the path length divided
@@ -894,13 +894,13 @@ namespace Game
         /// moves usually expect points laid out as Bezier control groups, so the transforms must be
         /// set up in that format.
         /// </summary>
-        private void RoleWalk(TallenorRoleEntity roleControl, Vector3[] path)
+        private void RoleWalk(TallenorRoleEntity role, Vector3[] path)
         {
-            float speed = getPathLength(path) / Speed;
-            LeanTween.move(roleControl.gameObject, path, speed).setOrientToPath(true).setOnComplete(
+            float time = getPathLength(path) / Speed;
+            LeanTween.move(role.gameObject, path, time).setOrientToPath(true).setOnComplete(
                 () =>
                 {
-                    roleControl.Animation.Play(ContestData.CA_Contest_Standby);
+                    role.Animation.Play(ContestData.CA_Contest_Standby);
                 }
                 );
         }
