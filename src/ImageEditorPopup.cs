@@ -437,10 +437,10 @@ public class ImageEditorPopup : GameView
             float lastScale = mCurSelectSticker.transform.localScale.x;
             // If the previous offset has zero length, this division produces Infinity or NaN.
             float scaleFactor = secondDrageScreenOffset.magnitude / firstDrageScreenOffset.magnitude;
-            float mMul = scaleFactor * mCurSelectSticker.transform.localScale.x;
+            float scale = scaleFactor * mCurSelectSticker.transform.localScale.x;
             // Clamping keeps the scale in range even when the ratio above is extreme.
-            mMul = Mathf.Clamp(mMul, 0.3f, 3);
-            mCurSelectSticker.transform.localScale = Vector3.one * mMul;
+            scale = Mathf.Clamp(scale, 0.3f, 3);
+            mCurSelectSticker.transform.localScale = Vector3.one * scale;
 
             float cosangle = Vector2.Dot(secondDrageScreenOffset.normalized, firstDrageScreenOffset.normalized); 
             float angle = Mathf.Acos(cosangle);

@@ -473,10 +473,9 @@ namespace Game
         /// </summary>
         private float GetWinningProbability(TallenorRoleEntity[] roles)
         {
-            float tWinProbability = GameGlobalData.BaseWinProbability +
+            return GameGlobalData.BaseWinProbability +
                 GameGlobalData.ScoreFactor *
                 ((float)GetFashionScore(roles) / (float)GameGlobalData.MaxFashionScore);
-            return tWinProbability;
         }
 
         /// <summary>

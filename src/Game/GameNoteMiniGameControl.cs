@@ -87,9 +87,9 @@ namespace Game
                 }
                 DanceSceneCameraButton tButton = TallenorLoad.Instantiate<DanceSceneCameraButton>(Contest_Catwalk_Button_Camera, transform, TallenorLoad.TransStayOption.Non);
                 tButton.SetButtonPosition(NoteMiniGameData.GetOneButtonData(), m_GoldTrans.position);
-                const float cur = 3.0f;
-                time += cur;
-                yield return new WaitForSeconds(cur);
+                const float interval = 3.0f;
+                time += interval;
+                yield return new WaitForSeconds(interval);
             }
             
         }
