@@ -187,7 +187,7 @@ namespace Game{
 		private void OnSceneDown(FingerDownEvent downEvent) {
 			isUGUITouched = CCCollider.IsTouchCollider(ZenmeNia.TallenorMainController.UICamera, m_UICollider);
 			// The gesture hint is removed on the first touch after a role has been picked. IsDes
-			// is raised at the end of lululu.
+			// is raised at the end of SwitchRoleEffect.
 			if(IsDes){
 				if(gesture!=null){
 					Destroy(gesture.transform.parent.gameObject);
@@ -266,8 +266,7 @@ namespace Game{
 				minX = x;
 				maxX = y;
 			}
-			value = Mathf.Clamp(value, minX, maxX);
-			return value;
+			return Mathf.Clamp(value, minX, maxX);
 		}
 
 		private void OnMakeupCategoryClick(TallenorMakeupCategoryButton pButton) {			
@@ -495,10 +494,10 @@ namespace Game{
 			DonotMove = true;
 			foreach(GameObject tempg in m_Gesture)
 				Destroy(tempg);
-			StartCoroutine (lululu (name));
+			StartCoroutine (SwitchRoleEffect (name));
 		}
 		
-		IEnumerator lululu(string name) {
+		IEnumerator SwitchRoleEffect(string name) {
 			TallenorMainController.Instance.TouchEnable = false;
 			
 			m_NameUI.localPosition = new Vector3 (0,-900f,0);
@@ -604,8 +603,8 @@ namespace Game{
 				ResetTexture(m_HeadDetailLayer,_targetGO,"_DetailTex1");
 				ResetTexture(m_HeadUV2,_targetGO, "_DetailTex2");
 
-				GameObject _targetGOo = role.Body.GetRenderer(TallenorRoleRendererID.Eyelash).gameObject;
-				ResetTexture(m_EyelashTexture,_targetGOo);
+				GameObject _eyelashGO = role.Body.GetRenderer(TallenorRoleRendererID.Eyelash).gameObject;
+				ResetTexture(m_EyelashTexture,_eyelashGO);
 
 			}
 		}
@@ -624,8 +623,8 @@ namespace Game{
 					ResetTexture(m_HeadDetailLayer,_targetGO,"_DetailTex1");
 					ResetTexture(m_HeadUV2,_targetGO, "_DetailTex2");
 
-					GameObject _targetGOo = role.Body.GetRenderer(TallenorRoleRendererID.Eyelash).gameObject;
-					ResetTexture(m_EyelashTexture,_targetGOo);
+					GameObject _eyelashGO = role.Body.GetRenderer(TallenorRoleRendererID.Eyelash).gameObject;
+					ResetTexture(m_EyelashTexture,_eyelashGO);
 				}
 
 			}

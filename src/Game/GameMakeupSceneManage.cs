@@ -139,8 +139,7 @@ namespace Game
                 _min = x;
                 _max = y;
             }
-            value = Mathf.Clamp(value, _min, _max);
-            return value;
+            return Mathf.Clamp(value, _min, _max);
         }
         #endregion
 
@@ -331,13 +330,13 @@ namespace Game
             // Stops any CCAction on the camera before the tween so only the tween moves it.
             CCAction.Stop(_cam.gameObject);
 
-            Vector3 _dir = zoomIn ? m_CameraNearPos : m_CameraFarPos;
-            float _distance = Vector3.Distance(_dir, _cam.localPosition);
+            Vector3 _endPos = zoomIn ? m_CameraNearPos : m_CameraFarPos;
+            float _distance = Vector3.Distance(_endPos, _cam.localPosition);
             // Moves at 0.25 units per second. The default near-to-far distance of 0.3 takes 1.2 s,
             // and gaps under 0.01 are skipped.
             if (_distance > 0.01f)
             {
-                LeanTween.moveLocal(_cam.gameObject, _dir, _distance / 0.25f).setEase(LeanTweenType.easeOutQuad);
+                LeanTween.moveLocal(_cam.gameObject, _endPos, _distance / 0.25f).setEase(LeanTweenType.easeOutQuad);
             }
         }
 
