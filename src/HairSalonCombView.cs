@@ -22,7 +22,7 @@ public class HairSalonCombView : HairSalonBaseItem
 	Camera UICamera;
 
 	float value;
-	int tempValue = 1;
+	int maxValue = 1;
 	float speed = 1f;
 
 	bool m_SoundInPlay = false;
@@ -77,8 +77,8 @@ public class HairSalonCombView : HairSalonBaseItem
 	/// </summary>
 	void CombProgress() {
 		value += speed * Time.deltaTime;
-		value = Mathf.Clamp (value, 0, tempValue);
-		if (value == tempValue) {
+		value = Mathf.Clamp (value, 0, maxValue);
+		if (value == maxValue) {
 			ShowBugPop ();
 		}
 	}

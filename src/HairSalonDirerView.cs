@@ -63,10 +63,10 @@ public class HairSalonDirerView : HairSalonBaseItem
             // Null event data ends the drag programmatically, so overrides reached from here must
             // tolerate null.
             OnCCDragEnd(null);
-            delayPlayZhaojingziAnmation();
+            playMirrorAnimation();
         }
     }
-	void delayPlayZhaojingziAnmation()
+	void playMirrorAnimation()
 	{
         HairSalonAnimationData animData = m_Role.Animation.SceneAnimData as HairSalonAnimationData;
 

@@ -30,7 +30,7 @@ public class HairSalonItemButton : TallenorScrollDragButton
 	[SerializeField]
     private Image iconImage;
 
-    private GameObject Duicon;
+    private GameObject iconObject;
 
     public bool m_MoveSelectSprite;
 
@@ -99,7 +99,7 @@ public class HairSalonItemButton : TallenorScrollDragButton
             string iconPath = HeadDressPath();
 
             TallenorSprite.SetSprite(iconImage, iconPath);
-            Duicon = iconImage.gameObject;
+            iconObject = iconImage.gameObject;
 
             iconImage.SetNativeSize();
         }
@@ -111,7 +111,7 @@ public class HairSalonItemButton : TallenorScrollDragButton
             string iconPath = ColorPath();
 
             TallenorSprite.SetSprite(iconImage, iconPath);
-            Duicon = iconImage.gameObject;
+            iconObject = iconImage.gameObject;
 
             iconImage.SetNativeSize();
         }
@@ -159,9 +159,9 @@ public class HairSalonItemButton : TallenorScrollDragButton
 	{
 		onDressDragEnd(this, CurMoveType);
 
-        // Duicon is only assigned for the two known categories; any other category leaves it null
+        // iconObject is only assigned for the two known categories; any other category leaves it null
         // here.
-        Duicon.transform.localScale = Vector3.one;
+        iconObject.transform.localScale = Vector3.one;
         
         base.OnCCDragEnd (eventData);
 	}

@@ -42,7 +42,7 @@ public class HairSalonShowerView : HairSalonBaseItem
         isPlayPar = false;
     }
 
-    void showPaoHandler()
+    void clearPaoHandler()
     {
         if (m_Finished)
         {
@@ -81,7 +81,7 @@ public class HairSalonShowerView : HairSalonBaseItem
     {
         base.OnCCDragMove(eventData);
         CheckSplash();
-        m_WaterControl.RemovePao(Trigger.position, showPaoHandler);
+        m_WaterControl.RemovePao(Trigger.position, clearPaoHandler);
     }
 
     protected override void OnCCDragEnd (UnityEngine.EventSystems.PointerEventData eventData)

@@ -62,12 +62,12 @@ public class HairsalonRoleSelectControl : GameView
         m_Guide.gameObject.SetActive(true);
         // Places the guide over one of the three characters at random; the -380, 0 and 380 offsets
         // match left, middle and right.
-        int a = UnityEngine.Random.Range(0, 3);
-        if (a == 0)
+        int slot = UnityEngine.Random.Range(0, 3);
+        if (slot == 0)
         {
             m_Guide.transform.SetLocal_X(-380);
         }
-        else if (a == 1)
+        else if (slot == 1)
         {
             m_Guide.transform.SetLocal_X(0);
         }
