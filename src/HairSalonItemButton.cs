@@ -138,16 +138,12 @@ public class HairSalonItemButton : TallenorScrollDragButton
     private string HeadDressPath()
     {
         // Icon names pad to two digits, for example index 3 gives "item/ico_hair_03".
-        string value = string.Format("item/ico_hair_{0:D2}", iconIndex);
-
-        return value;
+        return string.Format("item/ico_hair_{0:D2}", iconIndex);
     }
 
     private string ColorPath()
     {
-        string value = string.Format("item/hairsalon_dye_{0:D2}", iconIndex);
-
-        return value;
+        return string.Format("item/hairsalon_dye_{0:D2}", iconIndex);
     }
 
     protected override void OnCCDragMove (PointerEventData eventData)

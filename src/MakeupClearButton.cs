@@ -17,8 +17,7 @@ using ZenmeNia;
 
         public static MakeupClearButton CreateClearButton(Transform parent)
         {
-            var item = TallenorLoad.InstantiateOrCreate<MakeupClearButton>("prefabs/makeup_item_clear", parent, TallenorLoad.TransStayOption.Non);
-            return item;
+            return TallenorLoad.InstantiateOrCreate<MakeupClearButton>("prefabs/makeup_item_clear", parent, TallenorLoad.TransStayOption.Non);
         }
 
         public void SetData(TallenorMakeupCategory category)
