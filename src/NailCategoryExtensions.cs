@@ -195,8 +195,8 @@ public static class NailCategoryExtensions
 		// character into '?' (63).
 		if (character.Length == 1)
 		{
-			ASCIIEncoding aSCIIEncoding = new ASCIIEncoding();
-			return aSCIIEncoding.GetBytes(character)[0];
+			ASCIIEncoding encoding = new ASCIIEncoding();
+			return encoding.GetBytes(character)[0];
 		}
 		throw new Exception("Character is not valid.");
 	}
@@ -206,12 +206,12 @@ public static class NailCategoryExtensions
 		// Accepts 0..255, but ASCIIEncoding decodes bytes above 127 as '?'.
 		if (asciiCode >= 0 && asciiCode <= 255)
 		{
-			ASCIIEncoding aSCIIEncoding = new ASCIIEncoding();
+			ASCIIEncoding encoding = new ASCIIEncoding();
 			byte[] bytes = new byte[1]
 			{
 				(byte)asciiCode
 			};
-			return aSCIIEncoding.GetString(bytes);
+			return encoding.GetString(bytes);
 		}
 		throw new Exception("ASCII Code is not valid.");
 	}

@@ -75,16 +75,16 @@ public class NailColliderControl : TabTale.GameView
 		// entirely, including its ring target.
 		for (int i = 1; i <= 5; i++)
 		{
-			string text = nail_pathlist[i - 1];
-			Transform transform = m_BoneRoot.Find(text);
-			if (transform == null)
+			string path = nail_pathlist[i - 1];
+			Transform bone = m_BoneRoot.Find(path);
+			if (bone == null)
 			{
-				Debug.LogError("lost : " + text);
+				Debug.LogError("lost : " + path);
 				continue;
 			}
-			AddColliderTag(transform, NailCategory.Shape, i);
-			AddColliderTag(transform, NailCategory.Pattern, i);
-			AddColliderTag(transform, NailCategory.Rhinestone, i);
+			AddColliderTag(bone, NailCategory.Shape, i);
+			AddColliderTag(bone, NailCategory.Pattern, i);
+			AddColliderTag(bone, NailCategory.Rhinestone, i);
 			// Only rings 1..5 get touch targets here. Rings 6..10 are stored but are only
 			// reachable through GetRingRoot.
 			Transform ringRoot = GetRingRoot(i);
@@ -103,15 +103,15 @@ public class NailColliderControl : TabTale.GameView
 		// Missing ring bones are logged and left out, so GetRingRoot returns null for them.
 		for (int i = 1; i <= 10; i++)
 		{
-			string text = ring_pathlist[i - 1];
-			Transform transform = m_BoneRoot.FindChild(text);
-			if (transform == null)
+			string path = ring_pathlist[i - 1];
+			Transform bone = m_BoneRoot.FindChild(path);
+			if (bone == null)
 			{
-				Debug.LogError("lost : " + text);
+				Debug.LogError("lost : " + path);
 			}
 			else
 			{
-				m_RingDict.Add(i, transform);
+				m_RingDict.Add(i, bone);
 			}
 		}
 		// Not logged when it is missing; AccessoryTransform can be null.
@@ -220,9 +220,9 @@ public class NailColliderControl : TabTale.GameView
 		}
 		foreach (KeyValuePair<NailCategory, List<NailItemTag>> item in m_ColliderDict)
 		{
-			foreach (NailItemTag item2 in item.Value)
+			foreach (NailItemTag tag in item.Value)
 			{
-				UnityEngine.Object.Destroy(item2.gameObject);
+				UnityEngine.Object.Destroy(tag.gameObject);
 			}
 		}
 	}

@@ -106,8 +106,8 @@ public class NailGuideControl :MonoBehaviour {
     /// Expects at least one bracelet collider; an empty list throws on the index.
     /// </summary>
     public void InitAccessoryPosition() {
-        Vector3 Non = m_ColliderControl.GetColliderList(NailCategory.Bracelets)[0].transform.position;       
-        m_AccessoryGuide.SetTipPosition(CCTool.GetSceneToUIWorldPos(Non), GuideArrowType.Up);
+        Vector3 position = m_ColliderControl.GetColliderList(NailCategory.Bracelets)[0].transform.position;       
+        m_AccessoryGuide.SetTipPosition(CCTool.GetSceneToUIWorldPos(position), GuideArrowType.Up);
     }
     private void ShowAccessoryGuide() {
         if (m_AccessoryGuide == null)

@@ -93,11 +93,11 @@ public class NailItemTag : MonoBehaviour
 		// Once the first mesh collider exists, later calls do nothing.
 		if (m_MeshCollider_01 == null)
 		{
-			SkinnedMeshRenderer componentInChildren = base.gameObject.GetComponentInChildren<SkinnedMeshRenderer>();
-			if (componentInChildren != null)
+			SkinnedMeshRenderer nailRenderer = base.gameObject.GetComponentInChildren<SkinnedMeshRenderer>();
+			if (nailRenderer != null)
 			{
-				m_MeshCollider_01 = componentInChildren.gameObject.AddComponent<MeshCollider>();
-				m_MeshCollider_01.sharedMesh = componentInChildren.sharedMesh;
+				m_MeshCollider_01 = nailRenderer.gameObject.AddComponent<MeshCollider>();
+				m_MeshCollider_01.sharedMesh = nailRenderer.sharedMesh;
 			}
 			AddCollider();
 		}
@@ -118,22 +118,22 @@ public class NailItemTag : MonoBehaviour
 			return;
 		}
 		string colliderPath = category.GetColliderPath(index, texture_index);
-		GameObject gameObject = TallenorLoad.Instantiate(colliderPath, base.transform.parent, TallenorLoad.TransStayOption.Non);
-		if (gameObject == null)
+		GameObject colliderObject = TallenorLoad.Instantiate(colliderPath, base.transform.parent, TallenorLoad.TransStayOption.Non);
+		if (colliderObject == null)
 		{
 			return;
 		}
-		SkinnedMeshRenderer componentInChildren = gameObject.GetComponentInChildren<SkinnedMeshRenderer>();
-		if (componentInChildren != null)
+		SkinnedMeshRenderer colliderRenderer = colliderObject.GetComponentInChildren<SkinnedMeshRenderer>();
+		if (colliderRenderer != null)
 		{
-			componentInChildren.enabled = false;
-			m_MeshCollider_02 = componentInChildren.gameObject.AddComponent<MeshCollider>();
-			m_MeshCollider_02.sharedMesh = componentInChildren.sharedMesh;
+			colliderRenderer.enabled = false;
+			m_MeshCollider_02 = colliderRenderer.gameObject.AddComponent<MeshCollider>();
+			m_MeshCollider_02.sharedMesh = colliderRenderer.sharedMesh;
 			// The collider object is moved out before the loaded root is destroyed, so it survives
 			// that Destroy.
-			componentInChildren.transform.parent = m_MeshCollider_01.transform.parent;
+			colliderRenderer.transform.parent = m_MeshCollider_01.transform.parent;
 		}
-		Object.Destroy(gameObject);
+		Object.Destroy(colliderObject);
 	}
 
 	public bool GetTouchEnable(Vector3 position)
