@@ -339,8 +339,8 @@ namespace Game
             Dictionary<string, object> dic = new Dictionary<string, object>();
             // E.g. picking the third character logs "3 of character selected" under the current
             // scene's name.
-            string sceneName = curIndex.ToString() + " of character selected";
-            dic.Add(CCFlurry.GetFlurrySceneName(m_GameData.CurSceneID), sceneName);
+            string label = curIndex.ToString() + " of character selected";
+            dic.Add(CCFlurry.GetFlurrySceneName(m_GameData.CurSceneID), label);
             CCFlurry.LogEvent("Character_Selected_per_Scene_Entry", dic);
 
             // The home button slides away while a character is centred and comes back at x 68 on
