@@ -90,9 +90,9 @@ public class DanceSceneDoubleButton : TabTale.GameView
 		if (pos_02_.x - pos_01_.x == 0) {
 			angle = 90f;
 		} else {
-			// Atan gives radians in -90..90; the constant converts to degrees. Example: buttons at
+			// Atan gives radians in -90..90, turned into degrees. Example: buttons at
 			// (0,0) and (100,100) give 45.
-			angle = 57.2957795f * Mathf.Atan ((pos_02_.y - pos_01_.y) / (pos_02_.x - pos_01_.x));
+			angle = Mathf.Rad2Deg * Mathf.Atan ((pos_02_.y - pos_01_.y) / (pos_02_.x - pos_01_.x));
 		}
 
 

@@ -450,12 +450,11 @@ public class ImageEditorPopup : GameView
             // near x = 0 can flip it.
             if (firstDrageScreenOffset.y / firstDrageScreenOffset.x > secondDrageScreenOffset.y / secondDrageScreenOffset.x)
             {
-                // This converts radians to degrees: 57.29578 = 180/π.
-                angle = -57.29578f * angle;
+                angle = -Mathf.Rad2Deg * angle;
             }
             else
             {
-                angle = 57.29578f * angle;
+                angle = Mathf.Rad2Deg * angle;
 
             }
 
